@@ -1,5 +1,6 @@
 using System;
 using UpdateFW.Utils;
+using Utils;
 namespace UpdateFW
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using System.IO.Ports;
+using Utils;
 
 namespace UpdateFW
 {
@@ -33,7 +34,7 @@ namespace UpdateFW
                 if (global.transportObj == null)
                     global.transportObj = new UARTTransportClass("USB");
                 serial_port_conf_t uartpara = new serial_port_conf_t();
-                uartpara.bauddRate = 115200;
+                uartpara.baundRate = 115200;
                 uartpara.dataBits = 8;
                 uartpara.parity = Parity.None;
                 uartpara.stopBit = StopBits.One;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using System.Runtime.InteropServices;
 using UpdateFW.Utils;
+using Utils;
 using System.IO.Ports;
 
 namespace UpdateFW
@@ -15,10 +16,23 @@ namespace UpdateFW
         /// Win32 menu calls used by EnableCancelButton to grey the title bar close item while the
         /// update thread runs, so the window cannot be closed mid-write.
         /// </summary>
-        [DllImport("user32.dll")]
-        private static extern IntPtr GetSystemMenu(IntPtr hwnd, bool bRevert);
-        [DllImport("USER32.DLL")]
-        private static extern bool EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, uint uEnable);
+        [DllImport("user32.dll", EntryPoint = "GetSystemMenu")]
+        private static extern IntPtr GetSystemMenu_Win32(IntPtr hwnd, bool bRevert);
+        [DllImport("USER32.DLL", EntryPoint = "EnableMenuItem")]
+        private static extern bool EnableMenuItem_Win32(IntPtr hMenu, uint uIDEnableItem, uint uEnable);
+        // Without user32 (Mono on Linux) there is no system menu: IntPtr.Zero / false.
+        private static IntPtr GetSystemMenu(IntPtr hwnd, bool bRevert)
+        {
+            try { return GetSystemMenu_Win32(hwnd, bRevert); }
+            catch (EntryPointNotFoundException) { return IntPtr.Zero; }
+            catch (DllNotFoundException) { return IntPtr.Zero; }
+        }
+        private static bool EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, uint uEnable)
+        {
+            try { return EnableMenuItem_Win32(hMenu, uIDEnableItem, uEnable); }
+            catch (EntryPointNotFoundException) { return false; }
+            catch (DllNotFoundException) { return false; }
+        }
         #endregion
         /// <summary>
         /// 应答 ACK=0x79

@@ -617,7 +617,7 @@ namespace _3D_ToF_Client
 
         /// <summary>
         /// Maps a GPIO name to its enum value. An unknown name, including an empty one, gives
-        /// MaxOfGPIOTypeTypeDef when flag is true and GPOUT_1 when it is false. Both callers pass
+        /// GPOUT_1 whatever the flag. Both callers pass
         /// false.
         /// </summary>
         private HE201DeviceClass.GPIOTypeDef StringToGPIOTypeDef(string gpio, bool flag)
@@ -646,7 +646,7 @@ namespace _3D_ToF_Client
                 default:
                     if (flag)
                     {
-                        geter = HE201DeviceClass.GPIOTypeDef.MaxOfGPIOTypeTypeDef;
+                        geter = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
                     }
                     else
                     {
@@ -696,7 +696,7 @@ namespace _3D_ToF_Client
             try
             {
                 //Initialize
-                gpioInConf.function = HE201DeviceClass.GPInFunctionTypeDef.DISABLE;
+                gpioInConf.function = HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_DISABLE;
                 gpioInConf.polarity = HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_LOW;
 
                 //get

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.IO;
 
 using Utils;
-using _3D_ToF_Client.Properties;
 
 namespace _3D_ToF_Client
 {

@@ -752,9 +752,9 @@ namespace _3D_ToF_Client
                     // x and y are scaled down by 15 while z is kept as it is, so the shape matches
                     // what the renderer expects from the other point cloud path. The loop walks
                     // rows, then columns, to follow the row-major point_data layout.
-                    pointClouds[j, i, 0] = point_cloud_data.point_data[index].x / 15f;
-                    pointClouds[j, i, 1] = point_cloud_data.point_data[index].y / 15f;
-                    pointClouds[j, i, 2] = point_cloud_data.point_data[index].z;
+                    pointClouds[j, i, 0] = (float)(point_cloud_data.point_data[index].x / 15f);
+                    pointClouds[j, i, 1] = (float)(point_cloud_data.point_data[index].y / 15f);
+                    pointClouds[j, i, 2] = (float)point_cloud_data.point_data[index].z;
                     index += 1;
                 }
             }

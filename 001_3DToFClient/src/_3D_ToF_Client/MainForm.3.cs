@@ -9,10 +9,7 @@ using SharpGL.SceneGraph;
 using SharpGL.SceneGraph.Cameras;
 using SharpGL.SceneGraph.Core;
 using SharpGL.SceneGraph.Effects;
-using SharpGL.SceneGraph.Lighting;
 using SharpGL.SceneGraph.Primitives;
-using SharpGL.SceneGraph.Transformations;
-using SharpGL.SceneGraph.Assets;
 using System.Windows.Forms.DataVisualization.Charting;
 using Utils;
 using Microsoft.VisualBasic;
@@ -622,7 +619,7 @@ namespace _3D_ToF_Client
                     HE201DeviceClass.GPIOInConfTypeDef GPIOInConfig = new HE201DeviceClass.GPIOInConfTypeDef();
                     GPIOInConfig.gpio = StringToGPIOTypeDef(g_params.AdvanceParamBuffer.GpioIn[i].GPIN,false);
                     // Any function text other than "DISABLE" enables the input.
-                    GPIOInConfig.function = g_params.AdvanceParamBuffer.GpioIn[i].GPFunc == "DISABLE" ? HE201DeviceClass.GPInFunctionTypeDef.GPIO_IN_FUNC_DISABLE : HE201DeviceClass.GPInFunctionTypeDef.GPIO_IN_FUNC_ENABLE;
+                    GPIOInConfig.function = g_params.AdvanceParamBuffer.GpioIn[i].GPFunc == "DISABLE" ? HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_DISABLE : HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_CAPTURE;
                     GPIOInConfig.polarity = g_params.AdvanceParamBuffer.GpioIn[i].GPPolarity == true ? HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_HIGH : HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_LOW;
                     if (HE201.SetGPIOIn(GPIOInConfig.gpio, GPIOInConfig.function, GPIOInConfig.polarity) == false)
                         return false;

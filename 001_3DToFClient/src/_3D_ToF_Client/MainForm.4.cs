@@ -8,12 +8,9 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime.InteropServices;
-using RALTERIX3D;
 using Utils;
 using SharpGL.SceneGraph;
 using SharpGL;
-using SharpGL.SceneGraph.Lighting;
-using SharpGL.SceneGraph.Shaders;
 
 namespace _3D_ToF_Client
 {

@@ -1,4 +1,3 @@
-using _3D_ToF_Client.Properties;
 using Microsoft.VisualBasic;
 using System;
 using System.Data;

@@ -1,7 +1,6 @@
 using System;
 using SharpGL;
 using SharpGL.SceneGraph;
-using SharpGL.WinForms;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -70,6 +69,108 @@ namespace _3D_ToF_Client
         private HE201DeviceClass.HDRConfTypeDef Current_auto_hdr_conf = default(HE201DeviceClass.HDRConfTypeDef);
         private uint keep_count = 0u;
         private bool serverStartFlag = false;
+
+        #region 数据类型定义
+        /// <summary>
+        /// 单个点云数据 (x, y, z)
+        /// </summary>
+        public struct PerPointCloudDataTypeDef
+        {
+            public double x;
+            public double y;
+            public double z;
+        }
+        /// <summary>
+        /// 一帧点云数据，point_data 按行排列 (x + y * width)
+        /// </summary>
+        public struct PointCloudDataTypeDef
+        {
+            public ushort width;
+            public ushort height;
+            public ushort points;
+            public PerPointCloudDataTypeDef[] point_data;
+        }
+        /// <summary>
+        /// 障碍物信息：各极值点与整帧大小的像素缓存
+        /// </summary>
+        public struct ObstacleDataTypedef
+        {
+            public byte Id;
+            public uint FrameCount;
+            public ushort DistanceAverage;
+            public uint PixelNumber;
+            public PerPointCloudDataTypeDef LeftPoint;
+            public PerPointCloudDataTypeDef RightPoint;
+            public PerPointCloudDataTypeDef UpperPoint;
+            public PerPointCloudDataTypeDef DownPoint;
+            public PerPointCloudDataTypeDef MinPoint;
+            public PerPointCloudDataTypeDef MaxPoint;
+            public PerPointCloudDataTypeDef[] PixelBuffer;
+        }
+        /// <summary>
+        /// 录制数据类型
+        /// </summary>
+        public enum RecordingDataType
+        {
+            HEAD_INFO,
+            DEPTH_DATA,
+            SIMPLE_DEPTH_DATA,
+            FULL_ROI_DATA,
+            SIMPLE_ROI_DATA,
+            PIXEL_DATA,
+            POINT_CLOUD_DATA,
+            POINT_CLOUD_DATA_PLY,
+        }
+        private delegate void updateUIHandler(object[] args);
+        #endregion
+
+        #region 全局变量
+        // 像元间距 0.02mm，镜头焦距 2.08mm (与 HE201DeviceClass.AutoDrawROI 相同)
+        public const double PIXEL_WIDTH_SIZE = 0.02;
+        public const double PIXEL_HEIGHT_SIZE = 0.02;
+        public const double CAMERA_FOCAL_LENGTH = 2.08;
+        // 有效距离上限，65300 起为无效标记值
+        public static int g_over_range = 65000;
+        public static int[] Distance = new int[SharedObjects.FRAMESIZE];
+        public static int threshold_offset = 0;//障碍物分割阈值偏移
+        public static int connected_pix_num_thre = 10;//连通域最小像素数
+        public static int split_line = 10;//分割行数
+        public static int column_split_ratio = 4;//列分割数
+        public static int MountingAngle = 90;//安放角度 (90 - 输入角度)
+        public static int MountingHeight = 0;//安放高度
+        public static bool isPointCloudConvert = true;//距离转点云
+        public static bool isMovePointCloudXYZ = false;
+        public static bool isObstacle = false;
+        public static bool isPlotChartView = false;
+        public static bool isDistanceView = false;
+        public static bool isReplayFlag = false;
+        public static bool isColorDebugEnable = false;
+        public static ObstacleDataTypedef[] obstacleDatas = new ObstacleDataTypedef[0];
+        public static int period = 1000;//回放周期 ms
+        public static string FileType = "";
+        public static object[] ReplayDataArgs = new object[5];
+        public static double fps = 0;
+        public static string CUR_DIR = System.AppDomain.CurrentDomain.BaseDirectory;
+
+        bool isStart = false;//已连接
+        bool isStartFlag = false;//连续测量中
+        bool isRoiEnable = false;
+        bool isPointCloudView = false;
+        bool isRecordingPlyData = false;
+        bool isRecDepthData = true;
+        bool isKeepAlive = false;
+        bool isHotKeyClick = false;
+        bool ReplayZt = false;
+        bool isExitThreadFlag = false;
+        ushort DistAvg = 0, AmpAvg = 0, AmpWhole = 0, SatCount = 0, DistMax = 0, DistMin = 0;
+        int FrameRateCnt = 0;
+        int tick_tock_count = 0;
+        int obstacle_id = 0;
+        int obstacle_number = 0;
+        private int[] MovingAverageFilterBuff = new int[SharedObjects.DistanceSmoothAverageNumber * SharedObjects.FRAMESIZE];
+        private int[] MedianFilterBuff = new int[SharedObjects.DistanceMedianNumber * SharedObjects.FRAMESIZE];
+        private int[] AverageBuff = new int[SharedObjects.DistanceAverageNumber];
+        #endregion
 
         private System.ComponentModel.IContainer components = null;
 
@@ -189,7 +290,7 @@ namespace _3D_ToF_Client
 
             g_params = SharedObjects.getInstance();
 
-            HE201 = g_params.deviceObj;
+            HE201 = (HE201DeviceClass)g_params.deviceObj;
 
             HE201CommandClass commandObj = HE201CommandClass.getInstance();
             Utils.Pack packObj = new Utils.Pack(409600);
@@ -606,8 +707,8 @@ namespace _3D_ToF_Client
 
             HE201DeviceClass.PacketTypeDef packetType;
             HE201.GetPacketType(out packetType);
-            // Any packet type other than FUll is shown as the simple packet.
-            SharedObjects.FullPacketType = packetType == HE201DeviceClass.PacketTypeDef.FUll ? true : false;
+            // Any packet type other than PACKET_FULL is shown as the simple packet.
+            SharedObjects.FullPacketType = packetType == HE201DeviceClass.PacketTypeDef.PACKET_FULL ? true : false;
             if (SharedObjects.FullPacketType)
             {
                 radioButton_FullPacket.Checked = true;

@@ -1,6 +1,3 @@
-using LibUsbDotNet.DeviceNotify; //库文件引用
-using LibUsbDotNet.LibUsb;
-using LibUsbDotNet.Main;
 using Microsoft.VisualBasic.Devices;
 using SharpGL.SceneGraph; //界面渲染库文件引用，可通过NuGet引入
 using SharpGL.SceneGraph.Cameras;
@@ -23,7 +20,7 @@ namespace _3D_ToF_Client
     {
       // isStart is not cleared here, unlike the firmware-update path. This means handlers that
       // check it still treat the form as started after a disconnect.
-      if (!this.isStart)
+      if (!isStart)
         return;
       // Every device is put into MinOfRunModeType before disconnect so it stops streaming. The
       // cast assumes every entry in the list is an HE201DeviceClass.
@@ -35,7 +32,7 @@ namespace _3D_ToF_Client
       }
       this.devList.Clear();
 
-      this.isStartFlag = false;
+      isStartFlag = false;
       this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
       this.button9.BackColor = Color.Orange;
 
@@ -46,24 +43,24 @@ namespace _3D_ToF_Client
       this.textBox6.Text = "0";
 
       //释放缓存内存
-      for (int deviceIndx = 0; deviceIndx < this.deviceInfo.Length; ++deviceIndx)
+      for (int deviceIndx = 0; deviceIndx < deviceInfo.Length; ++deviceIndx)
       {
-        this.deviceInfo[deviceIndx].DistanceBitmap = null;
-        this.deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
-        this.deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+        deviceInfo[deviceIndx].DistanceBitmap = null;
+        deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
+        deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
 
         //用于偏移参数保存
-        this.deviceInfo[deviceIndx].MoveXYZ.x = this.deviceInfo[deviceIndx].MoveXYZ.y = this.deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
-        this.deviceInfo[deviceIndx].angle_x = this.deviceInfo[deviceIndx].angle_y = this.deviceInfo[deviceIndx].angle_z = 0.0;
-        this.deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
+        deviceInfo[deviceIndx].MoveXYZ.x = deviceInfo[deviceIndx].MoveXYZ.y = deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
+        deviceInfo[deviceIndx].angle_x = deviceInfo[deviceIndx].angle_y = deviceInfo[deviceIndx].angle_z = 0.0;
+        deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
       }
 
       //释放内存
-      this.ConnectNumber = 0;
+      ConnectNumber = 0;
       this.status = 0;
       // The cloud array is twice the image size in each dimension, matching the render element
       // that InitElements creates.
-      this.pointClouds = new float[this.width * 2, this.height * 2, 3];
+      this.pointClouds = new float[width * 2, height * 2, 3];
       //初始化3D场景
       Scene scene = this.sceneControl1.Scene;
       LookAtCamera camera = this.GetCamera();
@@ -84,7 +81,7 @@ namespace _3D_ToF_Client
     //设置单帧显示
     private void button_single_Click(object sender, EventArgs e)
     {
-      this.isStartFlag = false;
+      isStartFlag = false;
       this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
       this.button9.BackColor = Color.Orange;
       foreach (AbstractDeviceClass dev in this.devList)
@@ -116,20 +113,20 @@ namespace _3D_ToF_Client
       this.pictureBox10.Image = M_DistanceBitmap;
       // Slots 0 to 3 are read without checking ConnectNumber, so deviceInfo must always hold at
       // least four entries. A disconnected slot shows nothing because its bitmap is null.
-      this.pictureBox1.Image = this.deviceInfo[0].DistanceBitmap;
-      this.pictureBox3.Image = this.deviceInfo[1].DistanceBitmap;
-      this.pictureBox5.Image = this.deviceInfo[2].DistanceBitmap;
-      this.pictureBox7.Image = this.deviceInfo[3].DistanceBitmap;
+      this.pictureBox1.Image = deviceInfo[0].DistanceBitmap;
+      this.pictureBox3.Image = deviceInfo[1].DistanceBitmap;
+      this.pictureBox5.Image = deviceInfo[2].DistanceBitmap;
+      this.pictureBox7.Image = deviceInfo[3].DistanceBitmap;
 
       //显示鼠标选取点的距离、坐标
-      if (this.MouseClickDeviceIndx < this.ConnectNumber && this.deviceInfo[MouseClickDeviceIndx].point_cloud_data.point_data != null)
+      if (MouseClickDeviceIndx < ConnectNumber && deviceInfo[MouseClickDeviceIndx].point_cloud_data.point_data != null)
       {
-        this.textBox_XYZ.Text = "(" + ((int) this.deviceInfo[this.MouseClickDeviceIndx].point_cloud_data.point_data[this.MouseClickIndx].x).ToString() + "," + ((int) this.deviceInfo[this.MouseClickDeviceIndx].point_cloud_data.point_data[this.MouseClickIndx].y).ToString() + "," + ((int) this.deviceInfo[this.MouseClickDeviceIndx].point_cloud_data.point_data[this.MouseClickIndx].z).ToString() + ")";
-        this.textBox2.Text = "(" + this.MouseClickX.ToString() + "," + this.MouseClickY.ToString() + "," + this.deviceInfo[this.MouseClickDeviceIndx].DistanceBuff[this.MouseClickIndx].ToString() + ")";
+        this.textBox_XYZ.Text = "(" + ((int) deviceInfo[MouseClickDeviceIndx].point_cloud_data.point_data[MouseClickIndx].x).ToString() + "," + ((int) deviceInfo[MouseClickDeviceIndx].point_cloud_data.point_data[MouseClickIndx].y).ToString() + "," + ((int) deviceInfo[MouseClickDeviceIndx].point_cloud_data.point_data[MouseClickIndx].z).ToString() + ")";
+        this.textBox2.Text = "(" + MouseClickX.ToString() + "," + MouseClickY.ToString() + "," + deviceInfo[MouseClickDeviceIndx].DistanceBuff[MouseClickIndx].ToString() + ")";
       }
 
       //统计帧率数
-      this.textBox6.Text = this.ConnectNumber.ToString();
+      this.textBox6.Text = ConnectNumber.ToString();
       this.textBox_dist.Text = this.DistAvg.ToString();
       this.textBox_Sat.Text = this.SatCnt.ToString();
       this.fps_cal();
@@ -140,7 +137,7 @@ namespace _3D_ToF_Client
     private void MultipleCameras_FormClosing(object sender, FormClosingEventArgs e)
     {
       // Closing the form stops and disconnects the devices but leaves devList populated.
-      if (!this.isStart)
+      if (!isStart)
         return;
       foreach (AbstractDeviceClass dev in this.devList)
       {
@@ -171,7 +168,7 @@ namespace _3D_ToF_Client
       scene.SceneContainer.AddChild(axis_container);
       this.axisArcBallEffect = new ArcBallEffect((double) camera.Position.X, (double) camera.Position.Y, (double) camera.Position.Z, (double) camera.Target.X, (double) camera.Target.Y, (double) camera.Target.Z, (double) camera.UpVector.X, (double) camera.UpVector.Y, (double) camera.UpVector.Z);
       axis_container.AddEffect(this.axisArcBallEffect);
-      this.InitRendingPointCloudElem(this.width * 2, this.height * 2, sceneContainer);
+      this.InitRendingPointCloudElem(width * 2, height * 2, sceneContainer);
     }
 
     private LookAtCamera GetCamera()
@@ -249,12 +246,12 @@ namespace _3D_ToF_Client
       // notch toward the user. Scrolling away from the user makes the scale larger.
       this.objectArcBallEffect.ArcBall.Scale -= (float) e.Delta * 0.0001f;
       // The lower bound of 0.014 keeps the cloud from shrinking to nothing. Above 0.1 the scale is
-      // set to the value of this.near.
+      // set to the value of near.
       if ((double) this.objectArcBallEffect.ArcBall.Scale < 0.014f)
         this.objectArcBallEffect.ArcBall.Scale = 0.014f;
       else if ((double) this.objectArcBallEffect.ArcBall.Scale > 0.1)
       {
-        this.objectArcBallEffect.ArcBall.Scale = (float) this.near;
+        this.objectArcBallEffect.ArcBall.Scale = (float) near;
       }
     }
 
@@ -279,15 +276,15 @@ namespace _3D_ToF_Client
     {
       // Selecting a serial fills the info fields from the matching device. Empty text matches no
       // slot, so the fields are left as they were.
-      for (int index = 0; index < this.ConnectNumber; ++index)
+      for (int index = 0; index < ConnectNumber; ++index)
       {
-        if (this.comboBox_DeviceID.Text == this.deviceInfo[index].SerialNO)
+        if (this.comboBox_DeviceID.Text == deviceInfo[index].SerialNO)
         {
-          this.isDeviceIndx = (byte)index;
-          this.textBox4.Text= this.deviceInfo[index].version;
-          this.textBox5.Text = this.deviceInfo[index].portName;
-          this.comboBox_Mirror.Text = this.deviceInfo[index].mirrorType.ToString();
-          this.textBox_Attitude.Text = "(" + this.deviceInfo[index].angle_x.ToString() + "," + this.deviceInfo[index].angle_y.ToString() + "," + this.deviceInfo[index].angle_z.ToString() + ")";
+          isDeviceIndx = (byte)index;
+          this.textBox4.Text= deviceInfo[index].version;
+          this.textBox5.Text = deviceInfo[index].portName;
+          this.comboBox_Mirror.Text = deviceInfo[index].mirrorType.ToString();
+          this.textBox_Attitude.Text = "(" + deviceInfo[index].angle_x.ToString() + "," + deviceInfo[index].angle_y.ToString() + "," + deviceInfo[index].angle_z.ToString() + ")";
         }
       }
     }
@@ -310,26 +307,26 @@ namespace _3D_ToF_Client
                 // A horizontal mirror swaps each column with width-1-col within every row. Only
                 // the first width/2 columns are visited, so an odd middle column stays put and no
                 // pair is swapped twice.
-                for (int row = 0; row < this.height; ++row)
+                for (int row = 0; row < height; ++row)
                 {
-                    for (int col = 0; col < this.width / 2; ++col)
+                    for (int col = 0; col < width / 2; ++col)
                     {
-                        temp = Distance[col + row * this.width];
-                        Distance[col + row * this.width] = Distance[width - col - 1 + row * this.width];
-                        Distance[width - col - 1 + row * this.width] = temp;
+                        temp = Distance[col + row * width];
+                        Distance[col + row * width] = Distance[width - col - 1 + row * width];
+                        Distance[width - col - 1 + row * width] = temp;
                     }
                 }
                 break;
             case MultipleCameras.MirrorTypeDef.MIRROR_VERTICLA://垂直镜像
                 // A vertical mirror swaps whole rows top to bottom in the same way, visiting only
                 // height/2 rows.
-                for (int row = 0; row < this.height / 2; ++row)
+                for (int row = 0; row < height / 2; ++row)
                 {
-                    for (int col = 0; col < this.width; ++col)
+                    for (int col = 0; col < width; ++col)
                     {
-                        temp = Distance[col + row * this.width];
-                        Distance[col + row * this.width] = Distance[col + (height - row - 1) * this.width];
-                        Distance[col + (height - row - 1) * this.width] = temp;
+                        temp = Distance[col + row * width];
+                        Distance[col + row * width] = Distance[col + (height - row - 1) * width];
+                        Distance[col + (height - row - 1) * width] = temp;
                     }
                 }
                 break;
@@ -337,11 +334,11 @@ namespace _3D_ToF_Client
                 // A combined horizontal and vertical mirror is the same as reversing the whole
                 // row-major buffer. For example, with 4×2, index 0 swaps with 7 and index 3 with
                 // 4.
-                for (int index = 0; index < this.height * this.width / 2; ++index)
+                for (int index = 0; index < height * width / 2; ++index)
                 {
                     temp = Distance[index];
-                    Distance[index] = Distance[this.height * this.width - 1 - index];
-                    Distance[this.height * this.width - 1 - index] = temp;
+                    Distance[index] = Distance[height * width - 1 - index];
+                    Distance[height * width - 1 - index] = temp;
                 }
                 break;
             case MultipleCameras.MirrorTypeDef.MIRROR_DISABLE://无镜像
@@ -372,11 +369,11 @@ namespace _3D_ToF_Client
       }
       // This applies the mirror setting to every connected device whose serial matches the
       // selected ID, not only the first match.
-      for (int index = 0; index < this.ConnectNumber; ++index)
+      for (int index = 0; index < ConnectNumber; ++index)
       {
-        if (this.comboBox_DeviceID.Text == this.deviceInfo[index].SerialNO)
+        if (this.comboBox_DeviceID.Text == deviceInfo[index].SerialNO)
         {
-          this.deviceInfo[index].mirrorType = device;
+          deviceInfo[index].mirrorType = device;
         }
       }
     }
@@ -387,100 +384,100 @@ namespace _3D_ToF_Client
       // This maps the click from control pixels to sensor pixels by integer scaling. For example,
       // with width 320 and a 640-pixel-wide box, a click at x=100 gives column 50. Callers of
       // MouseClickIndx expect the row-major index col + row*width.
-      this.MouseClickX = e.X * this.width / this.pictureBox_Draw.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox_Draw.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
+      MouseClickX = e.X * width / this.pictureBox_Draw.Width;
+      MouseClickY = e.Y * height / this.pictureBox_Draw.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
       // pictureBox_Draw and pictureBox1 both select device 0. Each following pair (2/3, 4/5, 6/7)
       // selects devices 1, 2 and 3.
-      this.MouseClickDeviceIndx = (byte) 0;
+      MouseClickDeviceIndx = (byte) 0;
     }
 
     //UI Display
     private void pictureBox1_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox1.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox1.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 0;
+      MouseClickX = e.X * width / this.pictureBox1.Width;
+      MouseClickY = e.Y * height / this.pictureBox1.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 0;
     }
 
     //UI Display
     private void pictureBox2_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox2.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox2.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 1;
+      MouseClickX = e.X * width / this.pictureBox2.Width;
+      MouseClickY = e.Y * height / this.pictureBox2.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 1;
     }
 
     //UI Display
     private void pictureBox3_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox3.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox3.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 1;
+      MouseClickX = e.X * width / this.pictureBox3.Width;
+      MouseClickY = e.Y * height / this.pictureBox3.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 1;
     }
 
     //UI Display
     private void pictureBox4_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox4.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox4.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 2;
+      MouseClickX = e.X * width / this.pictureBox4.Width;
+      MouseClickY = e.Y * height / this.pictureBox4.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 2;
     }
 
     //UI Display
     private void pictureBox5_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox5.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox5.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 2;
+      MouseClickX = e.X * width / this.pictureBox5.Width;
+      MouseClickY = e.Y * height / this.pictureBox5.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 2;
     }
 
     //UI Display
     private void pictureBox6_MouseClick(object sender, MouseEventArgs e)
     {
-      this.MouseClickX = e.X * this.width / this.pictureBox6.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox6.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 3;
+      MouseClickX = e.X * width / this.pictureBox6.Width;
+      MouseClickY = e.Y * height / this.pictureBox6.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 3;
     }
 
     //UI Display
     private void pictureBox7_MouseClick(object sender, MouseEventArgs e)
     {
       //UI
-      this.MouseClickX = e.X * this.width / this.pictureBox7.Width;
-      this.MouseClickY = e.Y * this.height / this.pictureBox7.Height;
-      this.MouseClickIndx = this.MouseClickX + this.MouseClickY * this.width;
-      this.MouseClickDeviceIndx = (byte) 3;
+      MouseClickX = e.X * width / this.pictureBox7.Width;
+      MouseClickY = e.Y * height / this.pictureBox7.Height;
+      MouseClickIndx = MouseClickX + MouseClickY * width;
+      MouseClickDeviceIndx = (byte) 3;
 
       //Hardware information
       if (this.devList.Count > 3)
         this.g_params.deviceObj = this.devList[3];
       // Only this handler publishes the picked index to SharedObjects and points
       // g_params.deviceObj at device 3, and only when a fourth device is connected.
-      SharedObjects.MouseClickIndx = this.MouseClickIndx;
+      SharedObjects.MouseClickIndx = MouseClickIndx;
     }
 
     //UI Display
     private void button4_Click(object sender, EventArgs e)
     {
-      if (!this.isConverFlag)
+      if (!isConverFlag)
       {
-        this.isConverFlag = true;
-        this.isPointCloudConvert = true;
-        this.isMovePointCloudXYZ = true;
+        isConverFlag = true;
+        isPointCloudConvert = true;
+        isMovePointCloudXYZ = true;
         this.button4.Text = "深度图显示";
       }
       else
       {
-        this.isConverFlag = false;
-        this.isPointCloudConvert = false;
-        this.isMovePointCloudXYZ = false;
+        isConverFlag = false;
+        isPointCloudConvert = false;
+        isMovePointCloudXYZ = false;
         this.button4.Text = "点云图显示";
       }
     }
@@ -495,7 +492,7 @@ namespace _3D_ToF_Client
       MessageBoxTimeoutA((IntPtr) 0, "姿态获取中请耐心等待，2秒后自动关闭", "消息框", 0, (ushort) 0, 2000);
       // All sensors are self-tested first, so no angle is stored unless every connected device
       // passes. The first failure aborts the whole operation.
-      for (int index = 0; index < this.ConnectNumber; ++index)
+      for (int index = 0; index < ConnectNumber; ++index)
       {
         HE201DeviceClass heDeviceClass = (HE201DeviceClass) this.devList[index];
         HE201DeviceClass.AttitudeSensorErrorTypeDef attitude_sensor_error;
@@ -504,13 +501,13 @@ namespace _3D_ToF_Client
           MessageBox.Show("姿态自检失败");
           return;
         }
-        else if (attitude_sensor_error != HE201DeviceClass.AttitudeSensorErrorTypeDef.ATTITUDE_SENSOR_OK)
+        else if (attitude_sensor_error != HE201DeviceClass.AttitudeSensorErrorTypeDef.AS_ERROR_NONE)
         {
           MessageBox.Show("Error:" + attitude_sensor_error.ToString());
           return;
         }
       }
-      for (int index = 0; index < this.ConnectNumber; ++index)
+      for (int index = 0; index < ConnectNumber; ++index)
       {
         HE201DeviceClass heDeviceClass = (HE201DeviceClass) this.devList[index];
         double[] angle = new double[5];
@@ -526,13 +523,13 @@ namespace _3D_ToF_Client
           else
             Thread.Sleep(30);
         }
-        this.deviceInfo[index].angle_x = angle[0];
-        this.deviceInfo[index].angle_y = angle[1];
+        deviceInfo[index].angle_x = angle[0];
+        deviceInfo[index].angle_y = angle[1];
         // The z angle is stored as its complement from 90. For example, a raw 85 is stored as 5.
-        this.deviceInfo[index].angle_z = 90.0 - angle[2];
+        deviceInfo[index].angle_z = 90.0 - angle[2];
       }
       // Only device 0's attitude is shown, whatever device is selected in the combo box.
-      this.textBox_Attitude.Text = "(" + this.deviceInfo[0].angle_x.ToString() + "," + this.deviceInfo[0].angle_y.ToString() + "," + this.deviceInfo[0].angle_z.ToString() + ")";
+      this.textBox_Attitude.Text = "(" + deviceInfo[0].angle_x.ToString() + "," + deviceInfo[0].angle_y.ToString() + "," + deviceInfo[0].angle_z.ToString() + ")";
       MessageBox.Show("姿态获取成功\n");
     }
 
@@ -558,7 +555,7 @@ namespace _3D_ToF_Client
       if (MessageBox.Show("将断开所有连接设备，是否继续？", "提示", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
         return; //不升级固件
 
-      if (!this.isStart)
+      if (!isStart)
           return; //设备未启动不进行固件升级
 
       foreach (AbstractDeviceClass dev in this.devList)
@@ -570,10 +567,10 @@ namespace _3D_ToF_Client
       }
       this.devList.Clear();
 
-      this.isStartFlag = false;
+      isStartFlag = false;
       this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
       this.button9.BackColor = Color.Orange;
-      this.isStart = false;
+      isStart = false;
 
       this.comboBox_DeviceID.Items.Clear();
       this.comboBox_DeviceID.Text = "";
@@ -582,60 +579,60 @@ namespace _3D_ToF_Client
       this.textBox6.Text = "0";
 
       //释放缓存内存
-      for (int deviceIndx = 0; deviceIndx < this.deviceInfo.Length; ++deviceIndx)
+      for (int deviceIndx = 0; deviceIndx < deviceInfo.Length; ++deviceIndx)
       {
-        this.deviceInfo[deviceIndx].DistanceBitmap = null;
+        deviceInfo[deviceIndx].DistanceBitmap = null;
 
-        this.deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
-        this.deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+        deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
+        deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
 
-        this.deviceInfo[deviceIndx].MoveXYZ.x = this.deviceInfo[deviceIndx].MoveXYZ.y = this.deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
-        this.deviceInfo[deviceIndx].angle_x = this.deviceInfo[deviceIndx].angle_y = this.deviceInfo[deviceIndx].angle_z = 0.0;
-        this.deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
+        deviceInfo[deviceIndx].MoveXYZ.x = deviceInfo[deviceIndx].MoveXYZ.y = deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
+        deviceInfo[deviceIndx].angle_x = deviceInfo[deviceIndx].angle_y = deviceInfo[deviceIndx].angle_z = 0.0;
+        deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
       }
 
-      this.ConnectNumber = 0;
+      ConnectNumber = 0;
       this.status = 0;
-      this.pointClouds = new float[this.width * 2, this.height * 2, 3];
+      this.pointClouds = new float[width * 2, height * 2, 3];
 
       // The updater is launched only once. It is restarted only after the previous process has
       // exited, so repeated clicks do not open several copies.
-      if (this.UpDateFirmware == null)
+      if (UpDateFirmware == null)
       {
-        this.UpDateFirmware = new Process();
-        this.UpDateFirmware.StartInfo.FileName = "RALTERIX-3D160-Update.exe";
-        this.UpDateFirmware.Start();
+        UpDateFirmware = new Process();
+        UpDateFirmware.StartInfo.FileName = "RALTERIX-3D160-Update.exe";
+        UpDateFirmware.Start();
       }
       else
       {
-        if (this.UpDateFirmware.HasExited)
-          this.UpDateFirmware.Start();
+        if (UpDateFirmware.HasExited)
+          UpDateFirmware.Start();
       }
 
       // This sets WindowStyle after Start, so it only takes effect on a later restart.
-      this.UpDateFirmware.StartInfo.WindowStyle = ProcessWindowStyle.Normal;     
+      UpDateFirmware.StartInfo.WindowStyle = ProcessWindowStyle.Normal;     
     }
 
     private void 设备信息ToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      if (!this.isStart)
+      if (!isStart)
       {
         MessageBox.Show("请先连接设备", "提示", MessageBoxButtons.OKCancel);
       }
       else
       {
-        this.isStartFlag = false;
+        isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
         
         int index1 = 0;
         // Every device is stopped, not only the selected one. If no serial matches the combo text,
         // device 0 is used.
-        for (int index2 = 0; index2 < this.ConnectNumber; ++index2)
+        for (int index2 = 0; index2 < ConnectNumber; ++index2)
         {
           var heDeviceClass = (HE201DeviceClass) this.devList[index2];
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
-          if (this.comboBox_DeviceID.Text == this.deviceInfo[index2].SerialNO)
+          if (this.comboBox_DeviceID.Text == deviceInfo[index2].SerialNO)
               index1 = index2;
         }
 
@@ -647,7 +644,7 @@ namespace _3D_ToF_Client
 
     private void saveToUserProfileToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      if (!this.isStart)
+      if (!isStart)
       {
         MessageBox.Show(this.g_params.getLocalizationString("KEY_MAIN_DONOT_CONNECT"), this.g_params.getLocalizationString("KEY_MAIN_TIP"), MessageBoxButtons.OKCancel);
       }
@@ -655,7 +652,7 @@ namespace _3D_ToF_Client
       {
         if (MessageBox.Show("是否保存到用户配置?", "提示", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
           return;
-        this.isStartFlag = false;
+        isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
         int num = 0;
@@ -667,7 +664,7 @@ namespace _3D_ToF_Client
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
           if (!heDeviceClass.ProfileSaveToCurrent())
           {
-            MessageBox.Show(this.deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
+            MessageBox.Show(deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
             return;
           }
           ++num;
@@ -692,7 +689,7 @@ namespace _3D_ToF_Client
 
     private void retoreFactoryProfileToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      if (!this.isStart)
+      if (!isStart)
       {
         MessageBox.Show(this.g_params.getLocalizationString("KEY_MAIN_DONOT_CONNECT"), this.g_params.getLocalizationString("KEY_MAIN_TIP"), MessageBoxButtons.OKCancel);
       }
@@ -700,7 +697,7 @@ namespace _3D_ToF_Client
       {
         if (MessageBox.Show("是否恢复出厂设置?", "提示", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
           return;
-        this.isStartFlag = false;
+        isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
         int num = 0;
@@ -712,7 +709,7 @@ namespace _3D_ToF_Client
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
           if (!heDeviceClass.ProfileRestoreFactory())
           {
-            MessageBox.Show(this.deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
+            MessageBox.Show(deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
             return;
           }
           ++num;
@@ -728,7 +725,7 @@ namespace _3D_ToF_Client
         }
         this.devList.Clear();
 
-        this.isStartFlag = false;
+        isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
 
@@ -739,22 +736,22 @@ namespace _3D_ToF_Client
         this.textBox6.Text = "0";
 
         //释放缓存内存
-        for (int deviceIndx = 0; deviceIndx < this.deviceInfo.Length; ++deviceIndx)
+        for (int deviceIndx = 0; deviceIndx < deviceInfo.Length; ++deviceIndx)
         {
-          this.deviceInfo[deviceIndx].DistanceBitmap = null;
-          this.deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
-          this.deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+          deviceInfo[deviceIndx].DistanceBitmap = null;
+          deviceInfo[deviceIndx].point_cloud_data = new MainForm.PointCloudDataTypeDef();
+          deviceInfo[deviceIndx].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
 
           //用于偏移参数保存
-          this.deviceInfo[deviceIndx].MoveXYZ.x = this.deviceInfo[deviceIndx].MoveXYZ.y = this.deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
-          this.deviceInfo[deviceIndx].angle_x = this.deviceInfo[deviceIndx].angle_y = this.deviceInfo[deviceIndx].angle_z = 0.0;
-          this.deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
+          deviceInfo[deviceIndx].MoveXYZ.x = deviceInfo[deviceIndx].MoveXYZ.y = deviceInfo[deviceIndx].MoveXYZ.z = 0.0f;
+          deviceInfo[deviceIndx].angle_x = deviceInfo[deviceIndx].angle_y = deviceInfo[deviceIndx].angle_z = 0.0;
+          deviceInfo[deviceIndx].DistanceBuff = new int[SharedObjects.FRAMESIZE];
         }
 
         //释放内存
-        this.ConnectNumber = 0;
+        ConnectNumber = 0;
         this.status = 0;
-        this.pointClouds = new float[this.width * 2, this.height * 2, 3];
+        this.pointClouds = new float[width * 2, height * 2, 3];
         //初始化3D场景
         Scene scene = this.sceneControl1.Scene;
         LookAtCamera camera = this.GetCamera();

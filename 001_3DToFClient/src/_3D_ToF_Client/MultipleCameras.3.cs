@@ -176,7 +176,7 @@ namespace _3D_ToF_Client
                 {
                     return false;
                 }
-                g_params.AdvanceParamBuffer.GpioIn[i].GPFunc = (gpioinconf.function == HE201DeviceClass.GPInFunctionTypeDef.DISABLE ? "DISABLE" : "CAPTURE START");
+                g_params.AdvanceParamBuffer.GpioIn[i].GPFunc = (gpioinconf.function == HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_DISABLE ? "DISABLE" : "CAPTURE START");
                 g_params.AdvanceParamBuffer.GpioIn[i].GPPolarity = (gpioinconf.polarity == HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_HIGH ? true : false);
                 g_params.AdvanceParamBuffer.GpioIn[i].GPIN = gpioinconf.gpio.ToString();
             }

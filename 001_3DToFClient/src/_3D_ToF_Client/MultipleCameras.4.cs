@@ -4,17 +4,12 @@ using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using _3D_ToF_Client.AlgoServer;
-using AdvanceParamSettings;
 using SharpGL;
 using SharpGL.SceneGraph;
 using SharpGL.SceneGraph.Cameras;
 using SharpGL.SceneGraph.Core;
 using SharpGL.SceneGraph.Effects;
-using SharpGL.SceneGraph.Lighting;
 using SharpGL.SceneGraph.Primitives;
-using SharpGL.SceneGraph.Quadrics;
-using SharpGL.SceneGraph.Transformations;
 using Utils;
 using Application = System.Windows.Forms.Application;
 
@@ -89,7 +84,7 @@ namespace _3D_ToF_Client
                     //类型转化
                     HE201_Dev = (HE201DeviceClass)device;
                     //设置观察者模式
-                    HE201_Dev.addObserver(this, ISubjectEvent.EN_SUBJECT_EVENT.ALL);
+                    HE201_Dev.addObserver(this, ISubjectEvent.ISubject_Event_Full_Mask);
                     //设置使能通知
                     HE201_Dev.setEnableNotify(true);
 
@@ -230,7 +225,7 @@ namespace _3D_ToF_Client
                     //类型转化
                     HE201_Dev = (HE201DeviceClass)device;
                     //设置观察者模式
-                    HE201_Dev.addObserver(this, ISubjectEvent.EN_SUBJECT_EVENT.ALL);
+                    HE201_Dev.addObserver(this, ISubjectEvent.ISubject_Event_Full_Mask);
                     //设置使能通知
                     HE201_Dev.setEnableNotify(true);
 
@@ -615,7 +610,7 @@ namespace _3D_ToF_Client
                     MessageBox.Show("姿态自检失败");
                     return;
                 }
-                if(result != HE201DeviceClass.AttitudeSensorErrorTypeDef.NOT_ERROR)
+                if(result != HE201DeviceClass.AttitudeSensorErrorTypeDef.AS_ERROR_NONE)
                 {
                     MessageBox.Show("Error:" + result.ToString());
                     return;

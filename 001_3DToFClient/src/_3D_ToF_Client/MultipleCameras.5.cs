@@ -578,7 +578,7 @@ namespace _3D_ToF_Client
                     }
                 }
 
-                M_RoiBuffer[CurrentROIGroupID, (byte)j].SatCount = (uint)SatCnt;
+                M_RoiBuffer[CurrentROIGroupID, (byte)j].SatCount = (ushort)SatCnt;
                 // Integer average that truncates, so a sum of 3001 over 4 pixels gives 750. With
                 // no valid pixel the average is reported as 0 rather than dividing by zero.
                 M_RoiBuffer[CurrentROIGroupID, (byte)j].DistAvg = (ushort)(NumPix == 0 ? 0 : (DistSum / NumPix)); //加入三目判断，当无符合距离段时，距离值为0

@@ -4,22 +4,118 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using factoryTools;
-using HESL;
-using SharpGL.RenderContextProviders;
-using LibUsbDotNet;
-using LibUsbDotNet.DeviceNotify;
-using LibUsbDotNet.Main;
 using System.Drawing;
 using System.Media;
 using SharpGL.SceneGraph.Core;
 
 using Utils;
 using System.Linq.Expressions;
+using static _3D_ToF_Client.MainForm;
+using static _3D_ToF_Client.ROI;
 
 namespace _3D_ToF_Client
 {
     public partial class MultipleCameras : Form, InterfaceObserver
     {
+        private static bool isStart = false; 
+        public static int MouseClickX = 0;
+        public static int MouseClickY = 0;
+        public static int MouseClickIndx = 0;
+        public static int MouseClickDeviceIndx = 0;
+        private static bool isStartFlag = false;
+        public static int MAX_DEVICE_NUMBER = 20;
+        public static bool isMutileCameras = false; //true:启用多目   false:启用单目
+        public static int ConnectNumber = 0;
+        /// <summary>
+        /// Copied once at type initialization, so later changes to SharedObjects.width/height are
+        /// not picked up here.
+        /// </summary>
+        private static int width = SharedObjects.width;
+        private static int height = SharedObjects.height;
+        private static int w = width;
+        private static int h = height;
+        private static bool isPointCloudConvert = false;
+        private static bool isMovePointCloudXYZ = false;
+        /// <summary>
+        /// Sized by MAX_DEVICE_NUMBER at static initialization; raising MAX_DEVICE_NUMBER later
+        /// does not resize these arrays.
+        /// </summary>
+        private static bool[] isRoiSettingsFlag = new bool[MAX_DEVICE_NUMBER]; //判断是否处于roi设置状态
+        /// <summary>
+        /// Struct array: elements start with null strings, arrays and bitmap, so each slot must be
+        /// filled before its members are used.
+        /// </summary>
+        public static MultiCamerasInfo[] deviceInfo = new MultiCamerasInfo[MAX_DEVICE_NUMBER];
+        /// <summary>
+        /// A byte, so it can only address device slots 0 to 255.
+        /// </summary>
+        private static byte isDeviceIndx = 0;
+        public static bool isConverFlag = false;
+        private static bool isViewStatus = false;
+        private static MultiCamerasInfo[] isViewDeviceInfo = new MultiCamerasInfo[MAX_DEVICE_NUMBER];
+        private static int[] isViewIndx = new int[MAX_DEVICE_NUMBER];
+        private static byte CurrentRoiID = 0;
+        private static bool picMouseDownFlag = false;
+        /// <summary>
+        /// -1 is kept distinct from every valid ROI ID.
+        /// </summary>
+        private static int MouseMoveRoiID = -1;
+        private static byte MouseClickCurrentRoiID = 0;
+        private static byte CurrentROIGroupID = 0;
+        private static bool hysteresis_state = false;
+
+        /// <summary>
+        /// 镜像枚举  请按顺序枚举
+        /// </summary>
+        public enum MirrorTypeDef
+        {
+            /// <summary>
+            /// Values are sequential from zero; NumberOfMirrorTypeDef must stay last so it equals
+            /// the count of real mirror modes (4 here).
+            /// </summary>
+            MIRROR_DISABLE = 0,         //不使用镜像
+            MIRROR_HORIZONTAL,          //使用水平镜像
+            MIRROR_VERTICLA,           //使用垂直镜头
+            MIRROR_HORIZONTAL_VERTICLA, //使用水平&垂直（共用）镜像
+            NumberOfMirrorTypeDef       //镜像的总数
+        }
+
+        /// <summary>
+        /// 多相机设备特性
+        /// </summary>
+        public struct MultiCamerasInfo
+        {
+            public string SerialNO;
+            public string version;
+            public string portName;
+            public int[] DistanceBuff;
+            public PointCloudDataTypeDef point_cloud_data;
+            public MirrorTypeDef mirrorType;
+            public Bitmap DistanceBitmap;
+            public ushort CenterDistance;       //中心点深度值
+            public ushort AmpAvg;               //幅值和平均值
+            public ushort SatCnt;               //饱和像素个数
+            public ushort DistMin;              //最近深度值
+            public ushort DistAvg;              //平均深度值
+            public PerPointCloudDataTypeDef MoveXYZ;
+            public double angle_x;
+            public double angle_y;
+            public double angle_z;
+            
+            /// <summary>
+            /// Two-dimensional, indexed by two separate ROI coordinates.
+            /// </summary>
+            public ROIStructBuff[ , ] RoiBuffer;
+            public ThresholdGpioStruct[] AlarmGpio;
+
+        };
+
+        /// <summary>
+        /// UI更新
+        /// </summary>
+        /// <param name="args"></param>
+        private delegate void updateUIHandler(object[] args);
+
         [DllImport("kernel32.dll", EntryPoint = "GetTickCount")]
         private static extern int GetTickCount();
         [DllImport("User32.dll", EntryPoint = "FindWindow")]
@@ -31,7 +127,14 @@ namespace _3D_ToF_Client
         [DllImport("User32.dll", EntryPoint = "MessageBeep")]
         private static extern bool MessageBeep(uint beepType);
         [DllImport("user32.dll", EntryPoint = "MessageBoxTimeoutA")]
-        public static extern int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
+        private static extern int MessageBoxTimeoutA_Win32(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
+        // user32 is missing under Mono: the timed box is then not shown and 0 (failure) is returned.
+        public static int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time)
+        {
+            try { return MessageBoxTimeoutA_Win32(hWnd, msg, Caps, type, Id, time); }
+            catch (EntryPointNotFoundException) { return 0; }
+            catch (DllNotFoundException) { return 0; }
+        }
 
         private List<AbstractDeviceClass> devList = new List<AbstractDeviceClass>();
         private SharedObjects g_params = null;
@@ -453,39 +556,6 @@ namespace _3D_ToF_Client
                 case "Calibration Zero Offset Done":
                         break;
             }
-        }
-        /// <summary>
-        /// This holds the per-camera state: buffers, statistics, mirror setting, rotation angles in
-        /// degrees and the translation applied to its point cloud.
-        /// </summary>
-        public struct MultiCamerasInfo
-        {
-            public int PanelNo;
-            public string SerialNO;
-            public int Resolve;
-            public int DetectMode;
-            public int Mirror;
-
-            public UInt16[] AmplitudeBuff;
-            public UInt16[] GrayscaleBuff;
-
-            public Int32[] DistanceBuff;
-
-            public Bitmap DistanceBitmap;
-
-            public Bitmap treatDistanceBitmap;
-            public MainForm.MirrorTypeDef mirrorType;
-
-            public UInt16 AmpAvg;
-            public UInt16 SatCnt;
-            public UInt16 DistMin, DistAvg;
-            public UInt16 CenterDistance;
-
-            public float angle_x;
-            public float angle_y;
-            public float angle_z;
-            public MainForm.PointCloudDataTypeDef point_cloud_data;
-            public MainForm.PerPointCloudDataTypeDef MoveXYZ;
         }
 
         public void newEventHandler(ISubjectEventArgs e)

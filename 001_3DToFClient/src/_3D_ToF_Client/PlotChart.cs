@@ -126,7 +126,14 @@ namespace _3D_ToF_Client
         [DllImport("kernel32.dll", EntryPoint = "FreeLibrary")]
         static extern int FreeLibrary(int libHandle);
         [DllImport("User32.dll", EntryPoint = "MessageBeep")]
-        private static extern bool MessageBeep(uint beepType);
+        private static extern bool MessageBeepWin32(uint beepType);
+        // User32 is missing under Mono: no beep then.
+        private static bool MessageBeep(uint beepType)
+        {
+            try { return MessageBeepWin32(beepType); }
+            catch (EntryPointNotFoundException) { return false; }
+            catch (DllNotFoundException) { return false; }
+        }
 
         private void PlotInit()
         {

@@ -3,7 +3,6 @@ using System.Drawing;
 using SharpGL;
 using SharpGL.SceneGraph;
 using SharpGL.SceneGraph.Core;
-using SharpGL.Enumerations;
 using System.Windows.Forms;
 
 namespace _3D_ToF_Client

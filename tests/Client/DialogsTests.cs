@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using _3D_ToF_Client;
+using Utils;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// 对话框：ROI 设置窗口、高级参数、设备信息、关于、密码框与热键，按主窗口打开它们的方式，
+    /// 连到相机替身 (build/CameraStandIn.exe)
+    /// </summary>
+    [Collection("ClientWindows")]
+    public class DialogsTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        readonly SharedObjects g = SharedObjects.getInstance();
+        readonly List<string> messages = new List<string>();
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
+        /// <summary>what the test does with a modal window when it appears; default: record a message box and press OK</summary>
+        Func<Form, bool> onModal = f => false;
+        Process camera;
+        MainForm main;
+
+        public DialogsTests()
+        {
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Visible || onModal(f)) continue;
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                        f.DialogResult = DialogResult.OK;
+                    }
+                }
+            };
+            closer.Start();
+        }
+
+        public void Dispose()
+        {
+            closer.Stop();
+            // 关闭(而非仅释放)，各单例窗口的 FormClosing 标记下次重新创建
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToArray())
+                f.Close();
+            main?.Dispose();
+            if (main != null)
+            {
+                ((HE201DeviceClass)g.deviceObj).removeObserver(main);
+                if (camera != null) g.deviceObj.disconnect();
+            }
+            if (camera != null) { camera.Kill(); camera.WaitForExit(); }
+        }
+
+        static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+        static T Ctl<T>(Form f, string name) { return (T)Field(f, name); }
+        static void Click(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        static bool Pump(Func<bool> done, int ms = 5000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        /// <summary>the main window, connected like its connect dialog does to a fresh camera stand-in</summary>
+        void OpenConnectedMainForm()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string exe = null;
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); exe == null && d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
+                    exe = Path.Combine(d.FullName, "build", "CameraStandIn.exe");
+            camera = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("camera ", camera.StandardOutput.ReadLine());
+
+            OpenMainForm();
+            connect.isConnect = true;
+            AbstractTransportClass t = new SimpleTransportFactoryClass().createTransportObject("Ethernet");
+            ((EthernetTransportClass)t).configServer("127.0.0.1", port);
+            g.ethernet_conf.ip = "127.0.0.1";
+            g.ethernet_conf.port = port;
+            g.deviceObj.setTransportObj(t);
+            Assert.True(g.deviceObj.connect());
+            Assert.True(Pump(() => (bool)Field(main, "isStart")));
+        }
+
+        void OpenMainForm()
+        {
+            main = new MainForm();
+            IntPtr handle = main.Handle;
+        }
+
+        [Fact]
+        public void RoiSetInTheRoiWindowComesBackInRoiFramesWithItsStatisticsAndAlarm()
+        {
+            OpenConnectedMainForm();
+            Click(main, "敏感区域设置ToolStripMenuItem_Click");
+            ROI roi = ROI.getInstance();
+            Assert.True(roi.Visible);
+            Ctl<ComboBox>(roi, "comboBox_RoiID").SelectedIndex = 2;
+            Ctl<CheckBox>(roi, "checkBox_RoiEnable").Checked = true;
+            Ctl<NumericUpDown>(roi, "numericUpDown_StartX").Value = 10;
+            Ctl<NumericUpDown>(roi, "numericUpDown_StartY").Value = 5;
+            Ctl<NumericUpDown>(roi, "numericUpDown_EndX").Value = 29;
+            Ctl<NumericUpDown>(roi, "numericUpDown_EndY").Value = 24;
+            Ctl<CheckBox>(roi, "checkBox_ThrEnable").Checked = true;
+            Ctl<NumericUpDown>(roi, "numericUpDown_Threshold").Value = 60000;
+            Ctl<ComboBox>(roi, "comboBox_Direction").SelectedIndex = 1;     // 反向: 平均距离小于阈值时报警
+            Ctl<ComboBox>(roi, "comboBox_AlarmType").SelectedIndex = 1;
+            Ctl<ComboBox>(roi, "comboBox_GpioFunc").SelectedIndex = 1;
+            Ctl<Button>(roi, "button_Set").PerformClick();
+            Assert.True(Pump(() => messages.Count == 1));
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_SUCCEED"), messages[0]);
+
+            // 读回: 改动的界面值被设备中的设置替换
+            Ctl<NumericUpDown>(roi, "numericUpDown_StartX").Value = 0;
+            Ctl<ComboBox>(roi, "comboBox_GpioFunc").SelectedIndex = 0;
+            Ctl<Button>(roi, "button_Get").PerformClick();
+            Assert.Equal(10, Ctl<NumericUpDown>(roi, "numericUpDown_StartX").Value);
+            Assert.Equal(1, Ctl<ComboBox>(roi, "comboBox_GpioFunc").SelectedIndex);
+            Assert.True(Ctl<CheckBox>(roi, "checkBox_ThrEnable").Checked);
+
+            Click(main, "开始ToolStripMenuItem_Click");
+            TextBox pixels = Ctl<TextBox>(roi, "textBox_PixelNumber");
+            Assert.True(Pump(() => pixels.Text == "400"));                  // 20 × 20 像素的区域
+            Assert.NotEqual("0", Ctl<TextBox>(roi, "textBox_DistAvg").Text);
+            Assert.Equal("0", Ctl<TextBox>(roi, "textBox_Alarm").Text);      // 阈值0报警
+            Assert.True(ROI.ROIAlarmStatus);
+        }
+
+        [Fact]
+        public void RoiHelpOpensTheRoiAbout()
+        {
+            OpenMainForm();
+            ROI roi = ROI.getInstance();
+            roi.Show();
+            Click(roi, "关于ToolStripMenuItem_Click");
+            ROIAbout about = Application.OpenForms.OfType<ROIAbout>().Single();
+            Pump(() => about.Visible);
+            Assert.Contains("16组", Ctl<TextBox>(about, "textBoxDescription").Text);
+        }
+
+        [Fact]
+        public void AdvancedParametersSetThenGetShowsWhatTheCameraKept()
+        {
+            OpenConnectedMainForm();
+            Click(main, "高级参数设定ToolStripMenuItem_Click");
+            AdvanceParamSettings adv = AdvanceParamSettings.getInstance();
+            Ctl<NumericUpDown>(adv, "DistanceOffset").Value = 123;
+            Ctl<TextBox>(adv, "textBox_AmpMin").Text = "55";
+            Ctl<ComboBox>(adv, "FilterType").Text = "AVERAGE";
+            Ctl<TextBox>(adv, "FilterArg").Text = "3";
+            Click(adv, "SetDistOffset_Click");
+            Ctl<ComboBox>(adv, "comboBox_Kalman").Text = "SIMPLE-KALMAN";
+            Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "250";
+            Click(adv, "button_setKalman_Click");
+            Assert.True(Pump(() => messages.Count == 2));
+            Assert.All(messages, m => Assert.Equal(g.getLocalizationString("KEY_MAIN_SUCCEED"), m));
+
+            Ctl<NumericUpDown>(adv, "DistanceOffset").Value = 0;
+            Ctl<TextBox>(adv, "textBox_AmpMin").Text = "0";
+            Ctl<ComboBox>(adv, "FilterType").Text = "DISABLE";
+            Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "0";
+            Click(adv, "GetDistOffset_Click");
+            Click(adv, "button_getKalman_Click");
+            Pump(() => messages.Count >= 3, 1000);
+            Assert.Equal(123, Ctl<NumericUpDown>(adv, "DistanceOffset").Value);
+            Assert.Equal("55", Ctl<TextBox>(adv, "textBox_AmpMin").Text);
+            Assert.Equal("AVERAGE", Ctl<ComboBox>(adv, "FilterType").Text);
+            Assert.Equal("SIMPLE-KALMAN", Ctl<ComboBox>(adv, "comboBox_Kalman").Text);
+            Assert.Equal("250", Ctl<TextBox>(adv, "textBox_KalmanThr").Text);
+        }
+
+        [Fact]
+        public void AdvancedParametersRefuseANonNumericEntryWithTheFormsMessage()
+        {
+            OpenConnectedMainForm();
+            Click(main, "高级参数设定ToolStripMenuItem_Click");
+            AdvanceParamSettings adv = AdvanceParamSettings.getInstance();
+            Ctl<TextBox>(adv, "textBox_AmpMin").Text = "abc";
+            Click(adv, "SetDistOffset_Click");
+            Assert.True(Pump(() => messages.Count == 1));
+            string expected = Assert.Throws<FormatException>(() => Convert.ToUInt16("abc")).Message;
+            Assert.Equal(expected, messages[0]);
+        }
+
+        [Fact]
+        public void DeviceInfoShowsSerialNumberVersionAndHardwareInfo()
+        {
+            OpenConnectedMainForm();
+            Click(main, "设备信息ToolStripMenuItem_Click");
+            HardwareInfo info = HardwareInfo.getInstance();
+            Assert.True(Pump(() => info.Visible));
+            string text = Ctl<TextBox>(info, "textBox_info").Text;
+            Assert.Contains("SN" + g.ethernet_conf.port, text);
+            Assert.Contains("1.2.0", text);
+            Assert.Contains("cpu_id: ", text);
+        }
+
+        [Fact]
+        public void AboutShowsTheClientVersion()
+        {
+            OpenMainForm();
+            string shown = null;
+            onModal = f =>
+            {
+                if (!(f is About)) return false;
+                shown = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                f.Close();
+                return true;
+            };
+            Click(main, "aboutToolStripMenuItem_Click");
+            Assert.Contains("V" + typeof(MainForm).Assembly.GetName().Version, shown);
+        }
+
+        [Fact]
+        public void HiddenHotKeyAsksForAPasswordAndRefusesEveryEntry()
+        {
+            OpenMainForm();
+            Click(main, "MainForm_Activated");          // 注册热键：Mono 下没有 user32，不抛出
+            Assert.False(HotKey.RegisterHotKey(main.Handle, 100, HotKey.KeyModifiers.Shift, Keys.PageUp));
+
+            bool typed = false;
+            onModal = f =>
+            {
+                if (!(f is passwordForm)) return false;
+                if (!typed)
+                {
+                    typed = true;
+                    Ctl<TextBox>(f, "textBox_Password").Text = "admin";
+                    // 在计时器之外按确定：拒绝的提示框是模态的
+                    f.BeginInvoke(new Action(() => ((Button)f.AcceptButton).PerformClick()));
+                }
+                else if (messages.Count > 0)
+                    ((Button)f.CancelButton).PerformClick();
+                return true;
+            };
+            Message m = Message.Create(main.Handle, (int)HotKey.Msgs.WM_HOTKEY, (IntPtr)100, IntPtr.Zero);
+            typeof(MainForm).GetMethod("WndProc", Any).Invoke(main, new object[] { m });
+            Assert.Single(messages);
+            Assert.Empty(Application.OpenForms.OfType<DebugModeSettings>());
+        }
+    }
+}

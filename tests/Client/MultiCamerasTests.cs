@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using _3D_ToF_Client;
+using Utils;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// 多目窗口：按 Program --multi 的方式打开 MultipleCameras，用"连接设备"连到 N 个相机替身
+    /// (build/CameraStandIn.exe)，再像用户一样点菜单和控件
+    /// </summary>
+    [Collection("ClientWindows")]
+    public class MultiCamerasTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        readonly SharedObjects g = SharedObjects.getInstance();
+        readonly List<string> messages = new List<string>();
+        readonly List<Process> cameras = new List<Process>();
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
+        readonly string dir = Path.Combine(Path.GetTempPath(), "multi" + Guid.NewGuid().ToString("N"));
+        readonly string cwd = Directory.GetCurrentDirectory();
+        /// <summary>file name typed into the next file dialog</summary>
+        string fileToPick;
+        string[] connectTo;
+        string build;
+        MultipleCameras form;
+
+        public MultiCamerasTests()
+        {
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);     // AttitudeConfig.* 等写在当前目录
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Visible) continue;
+                    if (f is MultiConnect && connectTo != null)
+                    {
+                        Ctl<RadioButton>(f, "radioButton_Ethernet").Checked = true;
+                        Ctl<TextBox>(f, "textBox_Cameras").Lines = connectTo;
+                        connectTo = null;
+                        ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick();
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        messages.Add((string)Field(f, "msgbox_text"));
+                        f.DialogResult = (MessageBoxButtons)Field(f, "msgbox_buttons") == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
+                    }
+                    else if (f.GetType().Name == "DialogForm" && fileToPick != null && Field(f, "owner") is FileDialog fd)
+                    {
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = fileToPick;
+                        fileToPick = null;
+                        typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(fd, new object[] { null, EventArgs.Empty });
+                    }
+                    else if (f is About)
+                        f.Close();
+                }
+            };
+            closer.Start();
+        }
+
+        public void Dispose()
+        {
+            if (form != null && !form.IsDisposed)
+            {
+                if (MultipleCameras.ConnectNumber > 0)
+                    Click("断开连接ToolStripMenuItem_Click");
+                form.Close();
+            }
+            closer.Stop();
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                f.Dispose();
+            foreach (Process p in cameras) { p.Kill(); p.WaitForExit(); }
+            Directory.SetCurrentDirectory(cwd);
+            Directory.Delete(dir, true);
+        }
+
+        static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+        static T Ctl<T>(object f, string name) { return (T)Field(f, name); }
+        static object Static(string name) { return typeof(MultipleCameras).GetField(name, Any).GetValue(null); }
+        static MultipleCameras.MultiCamerasInfo Info(int i) { return MultipleCameras.deviceInfo[i]; }
+        void Click(string handler, EventArgs e = null)
+        {
+            MethodInfo m = typeof(MultipleCameras).GetMethod(handler, Any);
+            m.Invoke(form, new object[] { null, e ?? (m.GetParameters()[1].ParameterType == typeof(MouseEventArgs) ? null : EventArgs.Empty) });
+        }
+        void Mouse(string handler, int x, int y) { Click(handler, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+        string Text(string control) { return Ctl<Control>(form, control).Text; }
+
+        static bool Pump(Func<bool> done, int ms = 8000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        /// <summary>starts one stand-in per version; returns their TCP ports</summary>
+        int[] StartCameras(params string[] versions)
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); build == null && d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
+                    build = Path.Combine(d.FullName, "build");
+            string exe = Path.Combine(build, "CameraStandIn.exe");
+            return versions.Select(v =>
+            {
+                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                int port = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " --version " + v) { UseShellExecute = false, RedirectStandardOutput = true });
+                cameras.Add(p);
+                Assert.StartsWith("camera ", p.StandardOutput.ReadLine());
+                return port;
+            }).ToArray();
+        }
+
+        /// <summary>the window as Program.Main --multi opens it, then 连接 → 连接设备 to the stand-ins</summary>
+        int[] Connect(params string[] versions)
+        {
+            int[] ports = StartCameras(versions);
+            MultipleCameras.isMutileCameras = true;
+            form = new MultipleCameras();
+            form.Show();
+            // SharpGL 替身只在控件有句柄时(页面显示过)才发 OpenGLInitialized; 真的 SceneControl 在 EndInit 时就发
+            Ctl<TabControl>(form, "tabControl1").SelectedTab = Ctl<TabPage>(form, "DepthDataView");
+            Assert.True(Pump(() => Field(form, "rendingPointCloudObj") != null));
+            Ctl<TabControl>(form, "tabControl1").SelectedTab = Ctl<TabPage>(form, "DistanceView");
+            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            Assert.Null(connectTo);
+            return ports;
+        }
+
+        Bitmap Mosaic { get { return form.M_DistanceBitmap; } }
+
+        [Theory]
+        [InlineData(2)]
+        [InlineData(4)]
+        public void ConnectListsEveryCameraWithItsVersion(int n)
+        {
+            int[] ports = Connect(Enumerable.Repeat("1.2.7", n).ToArray());
+            Assert.Equal(n, MultipleCameras.ConnectNumber);
+            Assert.Equal(ports.Select(p => "SN" + p), Ctl<ComboBox>(form, "comboBox_DeviceID").Items.Cast<string>());
+            Assert.Equal("SN" + ports[0], Text("comboBox_DeviceID"));
+            Assert.EndsWith("V1.2 Rev:7", Text("textBox4"));
+            Assert.Equal("127.0.0.1", Text("textBox5"));
+            Assert.True(Pump(() => Text("textBox6") == n.ToString()));
+            Assert.Equal(n == 4 ? 320 * 120 : 320 * 60, form.M_Distance.Length);
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void ACameraWhoseFirmwareMajorMinorDiffersIsRefused()
+        {
+            int[] ports = Connect("1.2.0", "1.1.0", "1.2.0");
+            Assert.Equal(new[] { "软件版本不匹配，请更新软件后重试!!当前设备版本为:V1.1" }, messages);
+            Assert.Equal(1, MultipleCameras.ConnectNumber);      // 版本不符即停止连接后面的相机
+            Assert.Equal(new[] { "SN" + ports[0] }, Ctl<ComboBox>(form, "comboBox_DeviceID").Items.Cast<string>());
+        }
+
+        [Fact]
+        public void StartStreamsEveryViewAndTheMosaicAndSingleTakesOneRound()
+        {
+            Connect("1.2.0", "1.2.0", "1.2.0", "1.2.0");
+            Click("button_Continues");
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_STOP"), Text("button9"));
+            double fps;
+            Assert.True(Pump(() => double.TryParse(Text("textBox1"), out fps) && fps > 0 && int.Parse(Text("textBox_dist")) > 0));
+            Assert.Equal("0", Text("textBox_Sat"));
+            Assert.True(Pump(() => new[] { "pictureBox1", "pictureBox3", "pictureBox5", "pictureBox7", "pictureBox10" }.All(p => Ctl<PictureBox>(form, p).Image != null)));
+            Assert.Equal(new Size(320, 120), Ctl<PictureBox>(form, "pictureBox10").Image.Size);
+
+            Click("button_Continues");
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_START"), Text("button9"));
+            Pump(() => false, 500);
+            Bitmap last = Mosaic;
+            Assert.False(Pump(() => Mosaic != last, 1500));
+            Click("button_single_Click");
+            Assert.True(Pump(() => Mosaic != last));
+        }
+
+        [Fact]
+        public void MirrorFlipsOneCameraAndTheMosaicCanBeRearrangedAndReset()
+        {
+            int[] ports = Connect("1.2.0", "1.2.0");
+            ComboBox id = Ctl<ComboBox>(form, "comboBox_DeviceID"), mirror = Ctl<ComboBox>(form, "comboBox_Mirror");
+            id.SelectedIndex = 1;
+            mirror.SelectedItem = mirror.Items.Cast<object>().First(o => o.ToString() == "MIRROR_HORIZONTAL");
+            Assert.Equal(MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL, Info(1).mirrorType);
+            Assert.Equal(MultipleCameras.MirrorTypeDef.MIRROR_DISABLE, Info(0).mirrorType);
+            Click("button_single_Click");
+            Assert.True(Pump(() => Mosaic.Size == new Size(320, 60) && Info(0).DistanceBitmap != null && Info(1).DistanceBitmap != null));
+            Pump(() => false, 300);
+            int[] a = Info(0).DistanceBuff, b = Info(1).DistanceBuff;
+            for (int x = 0; x < 160; x++)                  // 两台替身第一帧相同，镜像后左右颠倒
+                Assert.Equal(a[30 * 160 + x], b[30 * 160 + 159 - x]);
+
+            Ctl<ComboBox>(form, "comboBox1").SelectedIndex = 1;
+            Ctl<ComboBox>(form, "comboBox2").SelectedIndex = 0;
+            Click("button2_Click");
+            Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+            Click("button3_Click");
+            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+            Assert.Equal("SN" + ports[1], Text("comboBox2"));
+        }
+
+        [Fact]
+        public void PointCloudTabAndThePixelProbe()
+        {
+            Connect("1.2.0", "1.2.0");
+            TabControl tabs = Ctl<TabControl>(form, "tabControl1");
+            tabs.SelectedTab = Ctl<TabPage>(form, "DepthDataView");
+            Assert.True(Pump(() => Field(form, "rendingPointCloudObj") != null));
+            Click("button4_Click");
+            Assert.True(MultipleCameras.isConverFlag);
+            Assert.Equal("深度图显示", Text("button4"));
+            Mouse("sceneControl1_MouseDown", 10, 10);
+            Mouse("sceneControl1_MouseMove", 40, 30);
+            Mouse("sceneControl1_MouseUp", 40, 30);
+            Click("ClearPointCloud_Click");
+            Click("button4_Click");
+            Assert.False(MultipleCameras.isConverFlag);
+
+            tabs.SelectedTab = Ctl<TabPage>(form, "DistanceView");
+            Click("button_single_Click");
+            Assert.True(Pump(() => Info(1).DistanceBitmap != null));
+            PictureBox box = Ctl<PictureBox>(form, "pictureBox2");
+            Mouse("pictureBox2_MouseClick", box.Width / 2, box.Height / 2);
+            Assert.Equal(1, MultipleCameras.MouseClickDeviceIndx);
+            int x = box.Width / 2 * 160 / box.Width, y = box.Height / 2 * 60 / box.Height, d = Info(1).DistanceBuff[x + y * 160];
+            Assert.True(d > 0);
+            Assert.True(Pump(() => Text("textBox2") == "(" + x + "," + y + "," + d + ")"));
+            Assert.StartsWith("(", Text("textBox_XYZ"));
+            Assert.EndsWith("," + d + ")", Text("textBox_XYZ"));
+        }
+
+        [Fact]
+        public void ROIOnTheMosaicAlarmsClearsAndRoundTripsThroughItsFile()
+        {
+            Connect("1.2.0", "1.2.0");
+            Ctl<TabControl>(form, "tabControl1").SelectedTab = Ctl<TabPage>(form, "tabPage1");
+            PictureBox box = Ctl<PictureBox>(form, "pictureBox9");
+            Click("button_DrawROI_Click");
+            Mouse("pictureBox9_MouseDown", box.Width / 10, box.Height / 10);
+            Mouse("pictureBox9_MouseMove", box.Width * 4 / 10, box.Height * 8 / 10);
+            Mouse("pictureBox9_MouseUp", box.Width * 4 / 10, box.Height * 8 / 10);
+            Mouse("pictureBox9_MouseClick", box.Width / 5, box.Height / 2);
+            ROI.ROIStructBuff[,] rois = (ROI.ROIStructBuff[,])Static("M_RoiBuffer");
+            Assert.True(rois[0, 0].RoiIDEnable);
+            Assert.True(rois[0, 0].PixelNumber > 100);
+
+            Ctl<NumericUpDown>(form, "ROITHR").Value = 3500;         // 替身的平面约 2900mm: 整个ROI都"近"
+            Ctl<NumericUpDown>(form, "PixelNumber").Value = 10;
+            Click("button1_Click");
+            Assert.Equal(3500u, rois[0, 0].threshold[0].Threshold);
+            Click("button_single_Click");
+            Assert.True(Pump(() => Text("ROI1A") != "" && Ctl<Label>(form, "Alarm0").ForeColor == Color.Red));
+            Assert.True(int.Parse(Text("ROI1MI")) <= int.Parse(Text("ROI1A")));
+            Assert.Equal(Color.Lime, Ctl<Label>(form, "Alarm1").ForeColor);
+
+            string file = Path.Combine(dir, "roi.txt");
+            fileToPick = file;
+            Click("保存ROI配置文件ToolStripMenuItem_Click");
+            Assert.Equal(new[] { "是否保存到配置文件", "保存成功" }, messages);
+            ushort x1 = rois[0, 0].endPosition_x;
+            Ctl<ComboBox>(form, "comboBox_ROI_ID").Text = "0";
+            Click("button_ClearROI_Click");
+            Assert.False(rois[0, 0].RoiIDEnable);
+            fileToPick = file;
+            Click("加载ROI配置文件ToolStripMenuItem_Click");
+            Assert.Equal("加载成功", messages.Last());
+            Assert.True(rois[0, 0].RoiIDEnable);
+            Assert.Equal(x1, rois[0, 0].endPosition_x);
+            Assert.Equal(3500u, rois[0, 0].threshold[0].Threshold);
+        }
+
+        [Fact]
+        public void AttitudeIsReadFromEveryCameraAndSaved()
+        {
+            Connect("1.2.0", "1.2.0");
+            Click("获取姿态参数ToolStripMenuItem_Click");
+            Assert.Equal(new[] { "姿态获取时需保证支架水平放置，请确认" }, messages);
+            Assert.Equal("(0,0,90)", Text("textBox_Attitude"));        // 替身水平放置: 角度 0,0,0; z 存为 90 - z
+            Click("保存姿态参数ToolStripMenuItem_Click");
+            string[] csv = File.ReadAllLines(Path.Combine(dir, "AttitudeConfig.CSV"));
+            Assert.Equal(3, csv.Length);
+            Assert.Equal("1,0,0,90,0,0,0", csv[2]);
+            string ini = File.ReadAllText(Path.Combine(dir, "AttitudeConfig.ini"));
+            Assert.Contains("[AttitudeSensorConfig]", ini);
+            Assert.Contains("1:Z=90", ini);
+        }
+
+        [Fact]
+        public void ProfilesAdvancedInfoAboutUpdaterEdgeFilterDisconnectAndClose()
+        {
+            int[] ports = Connect("1.2.0", "1.2.0");
+            List<AbstractDeviceClass> devs = new List<AbstractDeviceClass>((List<AbstractDeviceClass>)Field(form, "devList"));
+
+            Click("saveToUserProfileToolStripMenuItem_Click");
+            Assert.Equal(new[] { "是否保存到用户配置?" }, messages);
+
+            string ini = Path.Combine(dir, "adv.ini");
+            File.WriteAllText(ini, "[Advance Param]\nDistance Offset=12\nHDR Mode=HDR-DISABLE\nAmpMin=30\n");
+            fileToPick = ini;
+            Click("加载配置文件ToolStripMenuItem_Click");
+            Assert.Equal("配置文件加载成功，是否立即生效?", messages.Last());
+            short offset;
+            Assert.True(((HE201DeviceClass)devs[1]).GetDistanceOffset(out offset));
+            Assert.Equal(12, offset);
+
+            Ctl<ComboBox>(form, "comboBox_DeviceID").SelectedIndex = 1;
+            Click("高级ToolStripMenuItem_Click");
+            Assert.Same(devs[1], g.deviceObj);
+            Assert.True(AdvanceParamSettings.getInstance().Visible);
+            AdvanceParamSettings.getInstance().Close();
+            Click("设备信息ToolStripMenuItem_Click");
+            Assert.True(HardwareInfo.getInstance().Visible);
+            HardwareInfo.getInstance().Close();
+            Click("aboutToolStripMenuItem_Click");          // 模态, closer 关闭
+
+            Click("边缘滤波使能ToolStripMenuItem_Click");
+            Assert.True(g.EdgeDetectionEnable && Ctl<ToolStripMenuItem>(form, "边缘滤波使能ToolStripMenuItem").Checked);
+            Click("边缘滤波使能ToolStripMenuItem_Click");
+            Assert.False(g.EdgeDetectionEnable);
+
+            Click("retoreFactoryProfileToolStripMenuItem_Click");   // 恢复出厂后断开所有相机
+            Assert.Equal(0, MultipleCameras.ConnectNumber);
+            Assert.Empty((List<AbstractDeviceClass>)Field(form, "devList"));
+            Assert.True(((HE201DeviceClass)devs[1]).GetDistanceOffset(out offset) == false);
+
+            messages.Clear();
+            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            Assert.Equal(2, MultipleCameras.ConnectNumber);
+            Assert.True(((HE201DeviceClass)((List<AbstractDeviceClass>)Field(form, "devList"))[1]).GetDistanceOffset(out offset));
+            Assert.Equal(0, offset);
+
+            // 固件升级: 断开所有相机并启动同目录下的升级程序
+            Directory.SetCurrentDirectory(build);
+            Click("固件升级ToolStripMenuItem_Click");
+            Process updater = (Process)Static("UpDateFirmware");
+            Assert.False(updater.HasExited);
+            updater.Kill();
+            Assert.Equal(0, MultipleCameras.ConnectNumber);
+            Assert.Equal("0", Text("textBox6"));
+
+            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            Click("断开连接ToolStripMenuItem_Click");
+            Assert.Equal("已断开连接", messages.Last());
+            Assert.Equal(0, MultipleCameras.ConnectNumber);
+            Assert.Empty(Ctl<ComboBox>(form, "comboBox1").Items);
+
+            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            devs = new List<AbstractDeviceClass>((List<AbstractDeviceClass>)Field(form, "devList"));
+            form.Close();                                     // 关闭时停止并断开所有相机
+            Assert.True(form.IsDisposed);
+            Assert.False(((HE201DeviceClass)devs[0]).GetDistanceOffset(out offset));
+        }
+    }
+}
