@@ -16,7 +16,7 @@ namespace CameraStandIn
     partial class Camera
     {
         public const int W = 160, H = 60;
-        const int NROI = 8, NTHR = 3, NGROUP = 4, ROI_CONF_LEN = 55;
+        const int NROI = 8, NTHR = 3, NGROUP = 16, ROI_CONF_LEN = 55;
         const int FRAME_PERIOD_MS = 100;
 
         static readonly byte[] OK = { 1 }, FAIL = { 0 };

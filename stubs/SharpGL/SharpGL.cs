@@ -97,7 +97,7 @@ namespace SharpGL.SceneGraph.Core
         public void AddChild(SceneElement child) { Children.Add(child); }
     }
 
-    /// <summary>The arc-ball the mouse turns; with nothing drawn it only keeps its settings.</summary>
+    /// <summary>The arc-ball the mouse turns; with nothing drawn it only keeps its settings and how far it was turned.</summary>
     public class ArcBall
     {
         private double translateX, translateY, translateZ;
@@ -107,9 +107,19 @@ namespace SharpGL.SceneGraph.Core
 
         public void SetTranslate(double x, double y, double z) { translateX = x; translateY = y; translateZ = z; }
         public void SetBounds(float width, float height) { boundsWidth = width; boundsHeight = height; }
-        public void MouseDown(int x, int y) { }
-        public void MouseMove(int x, int y) { }
-        public void MouseUp(int x, int y) { }
+        private int lastX, lastY;
+        private bool dragging;
+        private double turnX, turnY;   // how far the drags have turned the ball, in pixels of mouse travel
+
+        public void MouseDown(int x, int y) { lastX = x; lastY = y; dragging = true; }
+        public void MouseMove(int x, int y)
+        {
+            if (!dragging) return;
+            turnY += x - lastX;
+            turnX += y - lastY;
+            lastX = x; lastY = y;
+        }
+        public void MouseUp(int x, int y) { MouseMove(x, y); dragging = false; }
     }
 }
 

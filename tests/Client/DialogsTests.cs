@@ -175,21 +175,37 @@ namespace Tests.Client
             Ctl<ComboBox>(adv, "comboBox_Kalman").Text = "SIMPLE-KALMAN";
             Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "250";
             Click(adv, "button_setKalman_Click");
-            Assert.True(Pump(() => messages.Count == 2));
+            Ctl<ComboBox>(adv, "comboBox_AutoHDRMode").Text = "SUPER-HDR";
+            Ctl<TextBox>(adv, "super_hdr_max_integration").Text = "1800";
+            Ctl<TextBox>(adv, "textBox_super_hdr_frame_number").Text = "4";
+            Click(adv, "button_SetAutoHDR_Click");
+            Ctl<ComboBox>(adv, "Enable").Text = "CAPTURE START";
+            Click(adv, "button4_Click");
+            Assert.True(Pump(() => messages.Count == 4));
             Assert.All(messages, m => Assert.Equal(g.getLocalizationString("KEY_MAIN_SUCCEED"), m));
 
             Ctl<NumericUpDown>(adv, "DistanceOffset").Value = 0;
             Ctl<TextBox>(adv, "textBox_AmpMin").Text = "0";
             Ctl<ComboBox>(adv, "FilterType").Text = "DISABLE";
             Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "0";
+            Ctl<ComboBox>(adv, "comboBox_AutoHDRMode").Text = "HDR-DISABLE";
+            Ctl<TextBox>(adv, "super_hdr_max_integration").Text = "0";
+            Ctl<ComboBox>(adv, "Enable").Text = "DISABLE";
             Click(adv, "GetDistOffset_Click");
             Click(adv, "button_getKalman_Click");
-            Pump(() => messages.Count >= 3, 1000);
+            Click(adv, "button_GetAutoHDR_Click");
+            Click(adv, "button3_Click");
+            Pump(() => messages.Count > 4, 1000);
+            Assert.Equal(4, messages.Count);
             Assert.Equal(123, Ctl<NumericUpDown>(adv, "DistanceOffset").Value);
             Assert.Equal("55", Ctl<TextBox>(adv, "textBox_AmpMin").Text);
             Assert.Equal("AVERAGE", Ctl<ComboBox>(adv, "FilterType").Text);
             Assert.Equal("SIMPLE-KALMAN", Ctl<ComboBox>(adv, "comboBox_Kalman").Text);
             Assert.Equal("250", Ctl<TextBox>(adv, "textBox_KalmanThr").Text);
+            Assert.Equal("SUPER-HDR", Ctl<ComboBox>(adv, "comboBox_AutoHDRMode").Text);
+            Assert.Equal("1800", Ctl<TextBox>(adv, "super_hdr_max_integration").Text);
+            Assert.Equal("4", Ctl<TextBox>(adv, "textBox_super_hdr_frame_number").Text);
+            Assert.Equal("CAPTURE START", Ctl<ComboBox>(adv, "Enable").Text);
         }
 
         [Fact]
@@ -216,6 +232,28 @@ namespace Tests.Client
             Assert.Contains("SN" + g.ethernet_conf.port, text);
             Assert.Contains("1.2.0", text);
             Assert.Contains("cpu_id: ", text);
+        }
+
+        [Fact]
+        public void ResetServerIpSendsTheEnteredAddressReconnectsAndSavesIt()
+        {
+            OpenConnectedMainForm();
+            onModal = f =>
+            {
+                if (!(f is EthernetFrom)) return false;
+                onModal = x => false;
+                Ctl<TextBox>(f, "textBox_Netmask").Text = "255.255.255.0";
+                Ctl<TextBox>(f, "textBox_Gateway").Text = "127.0.0.1";
+                f.BeginInvoke(new Action(() => ((Button)f.AcceptButton).PerformClick()));
+                return true;
+            };
+            // 设置成功，是否重新连接？ → OK；保存？ → OK；然后提示记住配置
+            Click(main, "重置波特率ToolStripMenuItem_Click");
+            Assert.True(EthernetFrom.isEthernetSettings);
+            Assert.Equal(3, messages.Count);
+            Assert.Contains("Mask:255.255.255.0", messages[2]);
+            byte addr;
+            Assert.True(((HE201DeviceClass)g.deviceObj).GetDevAddr(out addr));
         }
 
         [Fact]

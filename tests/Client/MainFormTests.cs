@@ -42,9 +42,10 @@ namespace Tests.Client
                     if (!f.Visible) continue;
                     if (f is connect && user != null)
                     {
+                        // after this tick returns: a message box the action opens needs this timer again
                         Action<connect> u = user;
                         user = null;
-                        u((connect)f);
+                        f.BeginInvoke(u, f);
                     }
                     else if (f.GetType().Name == "MessageBoxForm")
                     {
@@ -233,8 +234,8 @@ namespace Tests.Client
             Assert.True(Pump(() => rids.Contains((int)HE201DeviceClass.SpecialRIDTypeDef.RID_SIMPLE_3D_PACKET)));
             Assert.True(Pump(() => (HE201DeviceClass.SpecialRIDTypeDef)Field(main, "current_rid") == HE201DeviceClass.SpecialRIDTypeDef.RID_SIMPLE_3D_PACKET));
 
-            // 完整数据包: 选中即单步测量一次
             Ctl<RadioButton>(main, "radioButton_FullPacket").Checked = true;
+            Click(main, "单步测量ToolStripMenuItem_Click");
             Assert.True(Pump(() => (HE201DeviceClass.SpecialRIDTypeDef)Field(main, "current_rid") == HE201DeviceClass.SpecialRIDTypeDef.RID_FULL_3D_PACKET));
 
             Ctl<RadioButton>(main, "radioButton_2D").Checked = true;

@@ -46,7 +46,7 @@ namespace Tests.Client
                     if (!f.Visible) continue;
                     if (f is MultiConnect && connectTo != null)
                     {
-                        Ctl<RadioButton>(f, "radioButton_Ethernet").Checked = true;
+                        Ctl<RadioButton>(f, connectTo[0].StartsWith("/dev/") ? "radioButton_UART" : "radioButton_Ethernet").Checked = true;
                         Ctl<TextBox>(f, "textBox_Cameras").Lines = connectTo;
                         connectTo = null;
                         ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick();
@@ -121,7 +121,7 @@ namespace Tests.Client
                 free.Start();
                 int port = ((IPEndPoint)free.LocalEndpoint).Port;
                 free.Stop();
-                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " --version " + v) { UseShellExecute = false, RedirectStandardOutput = true });
+                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + (v.StartsWith("--") ? " " : " --version ") + v) { UseShellExecute = false, RedirectStandardOutput = true });
                 cameras.Add(p);
                 Assert.StartsWith("camera ", p.StandardOutput.ReadLine());
                 return port;
@@ -132,6 +132,15 @@ namespace Tests.Client
         int[] Connect(params string[] versions)
         {
             int[] ports = StartCameras(versions);
+            Open();
+            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            Assert.Null(connectTo);
+            return ports;
+        }
+
+        void Open()
+        {
             MultipleCameras.isMutileCameras = true;
             form = new MultipleCameras();
             form.Show();
@@ -139,10 +148,6 @@ namespace Tests.Client
             Ctl<TabControl>(form, "tabControl1").SelectedTab = Ctl<TabPage>(form, "DepthDataView");
             Assert.True(Pump(() => Field(form, "rendingPointCloudObj") != null));
             Ctl<TabControl>(form, "tabControl1").SelectedTab = Ctl<TabPage>(form, "DistanceView");
-            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
-            Click("连接ToolStripMenuItem1_Click");
-            Assert.Null(connectTo);
-            return ports;
         }
 
         Bitmap Mosaic { get { return form.M_DistanceBitmap; } }
@@ -161,6 +166,23 @@ namespace Tests.Client
             Assert.True(Pump(() => Text("textBox6") == n.ToString()));
             Assert.Equal(n == 4 ? 320 * 120 : 320 * 60, form.M_Distance.Length);
             Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void ConnectOverSerialPortsWorksTheSame()
+        {
+            // the host side of the ptys needs the stand-ins' LD_PRELOAD library (stubs/Serial)
+            Assert.Contains("libptyshim.so", Environment.GetEnvironmentVariable("LD_PRELOAD") ?? "");
+            string[] ttys = { "/dev/ttyUSB81", "/dev/ttyUSB82" };
+            StartCameras(ttys.Select(t => "--tty " + t + " --sn TTY" + t.Substring(11)).ToArray());
+            Open();
+            connectTo = ttys;
+            Click("连接ToolStripMenuItem1_Click");
+            Assert.Equal("U", g.M_TransportType);
+            Assert.Equal(new[] { "TTY81", "TTY82" }, Ctl<ComboBox>(form, "comboBox_DeviceID").Items.Cast<string>());
+            Assert.Equal(ttys, new[] { Info(0).portName, Info(1).portName });
+            Click("button_single_Click");
+            Assert.True(Pump(() => Info(1).DistanceBitmap != null));
         }
 
         [Fact]

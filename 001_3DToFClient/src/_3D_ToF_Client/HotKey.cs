@@ -17,11 +17,8 @@ namespace _3D_ToF_Client
         [Flags]
         public enum KeyModifiers
         {
-            None = 0,
-            Alt = 1,
             Ctrl = 2,
             Shift = 4,
-            WindowsKey = 8,
         }
 
         [DllImport("user32.dll", EntryPoint = "RegisterHotKey", SetLastError = true)]

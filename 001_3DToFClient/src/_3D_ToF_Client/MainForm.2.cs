@@ -548,11 +548,8 @@ namespace _3D_ToF_Client
                                         else if (isRecDepthData == false)
                                         {                                            
                                             // Each point cloud frame goes to its own file, named
-                                            // with the base path plus a timestamp to the second.
-                                            // Two frames within the same second open the same
-                                            // name. The 12-hour "hh" format makes morning and
-                                            // afternoon times produce the same name.
-                                            util.wHandle = new StreamWriter(Utils.Util.getInstance().FileNamePath + DateTime.Now.ToString("MMddhhmmss"));                                            
+                                            // with the base path plus a timestamp to the millisecond.
+                                            util.wHandle = new StreamWriter(Utils.Util.getInstance().FileNamePath + DateTime.Now.ToString("MMddHHmmssfff"));                                            
                                             WriteDataToFile(distance, RecordingDataType.POINT_CLOUD_DATA, Distance);
                                             util.wHandle.Close();
                                         }
@@ -635,10 +632,10 @@ namespace _3D_ToF_Client
                                         string filepath = Utils.Util.getInstance().FileNamePath;
 
                                         // The timestamp goes in before the extension. For example,
-                                        // "rec.txt" becomes "rec0312041530.txt". The path must
+                                        // "rec.txt" becomes "rec0312161530250.txt". The path must
                                         // contain a '.', because LastIndexOf returns -1 without
                                         // one and Substring then throws.
-                                        string filepath_timestamp = filepath.Substring(0, filepath.LastIndexOf(".")) + DateTime.Now.ToString("MMddhhmmss") + System.IO.Path.GetExtension(filepath);
+                                        string filepath_timestamp = filepath.Substring(0, filepath.LastIndexOf(".")) + DateTime.Now.ToString("MMddHHmmssfff") + System.IO.Path.GetExtension(filepath);
                                         util.wHandle = new StreamWriter(filepath_timestamp);
                                         WriteDataToFile(distance, RecordingDataType.POINT_CLOUD_DATA, Distance);
                                         util.wHandle.Close();

@@ -566,9 +566,6 @@ namespace _3D_ToF_Client
         // replay click event response
         private void StartReplay_Click(object sender, EventArgs e)
         {
-            isReplayFlag = true;
-            trackBar_fps_set.Enabled = true;
-            button_zt.Enabled = true;
             ReplayZt = false;
             button_zt.Text = g_params.getLocalizationString("KEY_MAIN_STOP_T");
             button_zt.BackColor = Color.Red;
@@ -592,6 +589,7 @@ namespace _3D_ToF_Client
             {
                 HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
                 RecordingName.Text = util.SelectFileRecordingFile(false);
+                util.HeaderProcessed = false;
             }
             else
             {
@@ -603,6 +601,9 @@ namespace _3D_ToF_Client
             // checkBox3_CheckedChanged, but with a smaller object scale.
             if (util.rHandle != null)
             {
+                isReplayFlag = true;
+                trackBar_fps_set.Enabled = true;
+                button_zt.Enabled = true;
                 StartRecording.Enabled = false;
                 StopRecRep.Enabled = true;
                 Scene scene = sceneControl1.Scene;
@@ -711,7 +712,7 @@ namespace _3D_ToF_Client
                                 g_params.CurrentROIGroupID = (byte)MainForm.ReplayDataArgs[0];
                                 HE201DeviceClass.ROIDataTypeDef[] roiDataArray = (HE201DeviceClass.ROIDataTypeDef[])MainForm.ReplayDataArgs[1];
 
-                                pointClouds = util.toXYZ((ushort[])ReplayDataArgs[2], width, height);
+                                pointClouds = util.toXYZ((int[])ReplayDataArgs[2], width, height);
                             }
                             break;
                         case "SimpleRoiData Recording Data":

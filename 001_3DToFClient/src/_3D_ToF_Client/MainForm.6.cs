@@ -248,7 +248,7 @@ namespace _3D_ToF_Client
 					break;
 				case RecordingDataType.POINT_CLOUD_DATA:
 					{
-						MainForm.PointCloudDataTypeDef PointCloudData = new MainForm.PointCloudDataTypeDef();
+						MainForm.PointCloudDataTypeDef PointCloudData = new MainForm.PointCloudDataTypeDef { point_data = new PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE] };
 						MainForm.PointCloudDataTypeDef PointCloudData1 = new MainForm.PointCloudDataTypeDef();
 						string PointCloudInfoStr = "";
 						DistanceToPointCloud(out PointCloudData1, (int[])OtherData);
@@ -366,7 +366,7 @@ namespace _3D_ToF_Client
 							index = 0;
 							// Every line repeats the group id, so args[0] ends up holding the
 							// value from the last line.
-							args[0] = Convert.ToInt32(fullRoiStrAfterSplit[index++]);
+							args[0] = Convert.ToByte(fullRoiStrAfterSplit[index++]);
 							RecoverData2[i].id = Convert.ToByte(fullRoiStrAfterSplit[index++]);
 							RecoverData2[i].left_top_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
 							RecoverData2[i].left_top_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
@@ -398,7 +398,7 @@ namespace _3D_ToF_Client
 							ret = ReadDistDataFromFile(out dist, SharedObjects.width, SharedObjects.height);
 						}
 						args[1] = RecoverData2;
-						args[2] = dist;
+						args[2] = Array.ConvertAll(dist, d => (int)d);
 					}
 					break;
 				case "SimpleRoiData Recording Data":
@@ -820,16 +820,16 @@ namespace _3D_ToF_Client
 			MainForm.ObstacleDataTypedef[] obstacleDatasPointCloud = obstacleDatas;
 			for (int i = 0; i < obstacleDatasPointCloud.Length; i++)
 			{
-				obstacleDatasPointCloud[i].LeftPoint = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].LeftPoint.x + (int)obstacleDatasPointCloud[i].LeftPoint.y * width];
-				obstacleDatasPointCloud[i].RightPoint = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].RightPoint.x + (int)obstacleDatasPointCloud[i].RightPoint.y * width];
-				obstacleDatasPointCloud[i].UpperPoint = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].UpperPoint.x + (int)obstacleDatasPointCloud[i].UpperPoint.y * width];
-				obstacleDatasPointCloud[i].DownPoint = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].DownPoint.x + (int)obstacleDatasPointCloud[i].DownPoint.y * width];
-				obstacleDatasPointCloud[i].MinPoint = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].MinPoint.x + (int)obstacleDatasPointCloud[i].MinPoint.y * width];
+				obstacleDatasPointCloud[i].LeftPoint = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].LeftPoint.x + (int)obstacleDatasPointCloud[i].LeftPoint.y * width)];
+				obstacleDatasPointCloud[i].RightPoint = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].RightPoint.x + (int)obstacleDatasPointCloud[i].RightPoint.y * width)];
+				obstacleDatasPointCloud[i].UpperPoint = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].UpperPoint.x + (int)obstacleDatasPointCloud[i].UpperPoint.y * width)];
+				obstacleDatasPointCloud[i].DownPoint = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].DownPoint.x + (int)obstacleDatasPointCloud[i].DownPoint.y * width)];
+				obstacleDatasPointCloud[i].MinPoint = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].MinPoint.x + (int)obstacleDatasPointCloud[i].MinPoint.y * width)];
 				for (int j = 0; j < SharedObjects.FRAMESIZE; j++)
 				{
 					// Each buffer entry is looked up through its own x and y, so the result
 					// depends on GetObstacleDistance having set them for the whole frame.
-					obstacleDatasPointCloud[i].PixelBuffer[j] = PointCloudData.point_data[(int)obstacleDatasPointCloud[i].PixelBuffer[j].x + (int)obstacleDatasPointCloud[i].PixelBuffer[j].y * width];
+					obstacleDatasPointCloud[i].PixelBuffer[j] = PointCloudData.point_data[SharedObjects.FRAMESIZE - 1 - ((int)obstacleDatasPointCloud[i].PixelBuffer[j].x + (int)obstacleDatasPointCloud[i].PixelBuffer[j].y * width)];
 				}
 			}
 			return obstacleDatasPointCloud;

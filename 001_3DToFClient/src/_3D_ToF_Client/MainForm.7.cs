@@ -345,7 +345,8 @@ namespace _3D_ToF_Client
                 {
                     double mean_Value = 0;
                     int valid_count = 0;
-                    for (int i = row * SharedObjects.width + row_width * col; i < row * SharedObjects.width + row_width * (col + 1); i++)
+                    for (int r = row; r < row + split_line; r++)
+                    for (int i = r * SharedObjects.width + row_width * col; i < r * SharedObjects.width + row_width * (col + 1); i++)
                     {
                         if (i < (SharedObjects.width * SharedObjects.height))
                         {
@@ -362,7 +363,8 @@ namespace _3D_ToF_Client
                     }
                     ushort mean_value = (ushort)(mean_Value / valid_count);
 
-                    for (int i = row * SharedObjects.width + row_width * col; i < row * SharedObjects.width + row_width * (col + 1); i++)
+                    for (int r = row; r < row + split_line; r++)
+                    for (int i = r * SharedObjects.width + row_width * col; i < r * SharedObjects.width + row_width * (col + 1); i++)
                     {
                         if (i < (SharedObjects.width * SharedObjects.height))
                         {

@@ -1,0 +1,276 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using _3D_ToF_Client;
+using SharpGL.SceneGraph.Core;
+using Utils;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// 视图：点云、距离视图、曲线图、障碍物。主窗口照 MainFormTests 的方式打开并连到相机替身，
+    /// 再用单步测量取确定的帧 (替身的盒子每帧右移 3 像素，平面不动)
+    /// </summary>
+    [Collection("ClientWindows")]
+    public class ViewsTests : IDisposable, InterfaceObserver
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        const int W = SharedObjects.width, H = SharedObjects.height;
+        readonly MainFormTests window = new MainFormTests();
+        readonly SharedObjects g = SharedObjects.getInstance();
+        /// <summary>the distances of the last full 3D frame the camera sent</summary>
+        volatile ushort[] frame;
+        int frames;
+
+        MainForm Main { get { return (MainForm)Field(window, "main"); } }
+
+        public ViewsTests()
+        {
+            Helper("StartConnected", window);
+            ((HE201DeviceClass)g.deviceObj).addObserver(this, ISubjectEvent.ISubject_Event_DataRecvd);
+        }
+
+        public void Dispose()
+        {
+            ((HE201DeviceClass)g.deviceObj).removeObserver(this);
+            foreach (string box in new[] { "checkBox1", "checkBox2", "checkBox4", "checkBox_ConvertPointCloud" })
+                Ctl<CheckBox>(Main, box).Checked = false;
+            MultipleCameras.isConverFlag = false;
+            MainForm.MountingAngle = 90;
+            g.EdgeDetectionEnable = false;
+            SharedObjects.DistanceFilterEnbale = false;
+            g.DilatationEnable = g.ErosionEnable = false;
+            window.Dispose();
+        }
+
+        public void newEventHandler(ISubjectEventArgs e)
+        {
+            if (e.RID == (int)HE201DeviceClass.SpecialRIDTypeDef.RID_FULL_3D_PACKET)
+            {
+                frame = (ushort[])((HE201DeviceClass.DepthDataTypeDef)e.data).distance.Clone();
+                frames++;
+            }
+        }
+
+        static object Helper(string name, object on, params object[] args)
+        {
+            return typeof(MainFormTests).GetMethod(name, Any).Invoke(on, args);
+        }
+        static bool Pump(Func<bool> done, int ms = 5000) { return (bool)Helper("Pump", null, done, ms); }
+        static void Click(object form, string handler) { Helper("Click", null, form, handler); }
+        static object Field(object o, string name) { return (o as Type ?? o.GetType()).GetField(name, Any).GetValue(o is Type ? null : o); }
+        static T Ctl<T>(object f, string name) { return (T)Field(f, name); }
+        static void Mouse(object form, string handler, int x, int y, int delta = 0)
+        {
+            form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, x, y, delta) });
+        }
+
+        /// <summary>one single shot; returns its distances once the views have had it</summary>
+        ushort[] Shot()
+        {
+            int before = frames;
+            Click(Main, "单步测量ToolStripMenuItem_Click");
+            Assert.True(Pump(() => frames > before));
+            Pump(() => false, 300);
+            return frame;
+        }
+
+        static ushort At(ushort[] d, int x, int y) { return d[y * W + x]; }
+
+        [Fact]
+        public void PointCloudViewDrawsEachFrameAndTheMouseTurnsAndZoomsIt()
+        {
+            Ctl<CheckBox>(Main, "checkBox3").Checked = true;
+            Control scene = Ctl<Control>(Main, "sceneControl1");
+            object element = Field(Main, "rendingPointCloudObj");
+            Func<SceneElement, bool> holds = null;
+            holds = e => e == element || e.Children.Any(holds);
+            Assert.True(holds(((SharpGL.SceneGraph.Scene)scene.GetType().GetProperty("Scene").GetValue(scene)).SceneContainer));
+
+            ushort[] d = Shot();
+            float[,,] drawn = (float[,,])Field(element, "xyzdata");
+            Assert.Equal(At(d, 5, 50), drawn[5, 50, 2]);
+            Assert.Equal(At(d, 150, 10), drawn[150, 10, 2]);
+            scene.Refresh();        // the stand-in renders the scene's elements
+
+            object ball = Field(Field(Main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
+            Mouse(Main, "sceneControl1_MouseDown", 100, 100);
+            Mouse(Main, "sceneControl1_MouseMove", 130, 90);
+            Mouse(Main, "sceneControl1_MouseUp", 130, 90);
+            Assert.Equal(30.0, (double)Field(ball, "turnY"));
+            Mouse(Main, "sceneControl1_MouseWheel", 0, 0, 120);
+            Assert.Equal(0.048f, (float)ball.GetType().GetProperty("Scale").GetValue(ball), 4);
+
+            Click(Main, "ClearPointCloud_Click");
+            object fresh = Field(Field(Main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
+            Assert.NotSame(ball, fresh);
+            Assert.Equal(0.0, (double)Field(fresh, "turnY"));
+            Assert.Equal(0.06f, (float)fresh.GetType().GetProperty("Scale").GetValue(fresh));
+        }
+
+        [Fact]
+        public void TheMountingAngleAndHeightRotateThePoints()
+        {
+            Click(Main, "button3_Click");       // 点云坐标
+            Ctl<CheckBox>(Main, "checkBox3").Checked = true;
+            object element = Field(Main, "rendingPointCloudObj");
+            Shot();
+            float[,,] drawn = (float[,,])Field(element, "xyzdata");
+            float y = drawn[10, 55, 1] * 15, z = drawn[10, 55, 2];       // a point of the plane, which does not move
+            Assert.True(z > 2000);
+
+            Ctl<TextBox>(Main, "textBox_Angle").Text = "30";
+            Ctl<TextBox>(Main, "textBox_hight").Text = "100";
+            Click(Main, "button1_Click");
+            Ctl<CheckBox>(Main, "checkBox_ConvertPointCloud").Checked = true;
+            Shot();
+            double a = 60 * Math.PI / 180;
+            Assert.Equal(y * Math.Cos(a) - z * Math.Sin(a) - 100, drawn[10, 55, 1] * 15, 0);
+            Assert.Equal(y * Math.Sin(a) + z * Math.Cos(a), drawn[10, 55, 2], 0);
+        }
+
+        [Fact]
+        public void DistanceViewShowsTheDepthImageAndTheClickedPixelAndSavesIt()
+        {
+            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            DistanceView view = DistanceView.getInstance();
+            Assert.True(Pump(() => view.Visible));
+            ushort[] d = Shot();
+            PictureBox image = Ctl<PictureBox>(view, "pictureBox1");
+            Assert.True(Pump(() => image.Image != null && image.Image.Width == W));
+
+            // a click at the image's right quarter, lower half: pixel (120, 45)
+            Mouse(view, "pictureBox_Draw_MouseClick", 120 * image.Width / W + 1, 45 * image.Height / H + 1);
+            Assert.True(Pump(() => Ctl<TextBox>(view, "textBox2").Text == "(120,45," + At(d, 120, 45) + ")"));
+
+            string file = Path.Combine(Path.GetTempPath(), "h9view" + Guid.NewGuid().ToString("N") + ".bmp");
+            Timer dialog = new Timer { Interval = 50 };
+            dialog.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == "DialogForm" && o.Visible);
+                if (f == null) return;
+                dialog.Stop();
+                object fd = Field(f, "owner");
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = file;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd)).PerformClick();
+            };
+            dialog.Start();
+            try
+            {
+                Click(view, "button_save_img_Click");
+                using (Bitmap saved = new Bitmap(file))
+                    Assert.Equal(new Size(W, H), saved.Size);
+            }
+            finally
+            {
+                dialog.Dispose();
+                File.Delete(file);
+                File.Delete(file + "_ROI");
+            }
+        }
+
+        [Fact]
+        public void GrayscaleModeShowsTheGrayImageInTheDistanceView()
+        {
+            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            Ctl<RadioButton>(Main, "radioButton_2D").Checked = true;
+            Click(Main, "单步测量ToolStripMenuItem_Click");
+            Assert.True(Pump(() => Field(DistanceView.getInstance(), "current_rid").Equals(HE201DeviceClass.SpecialRIDTypeDef.RID_GRAYSCALE)));
+            int[] shown = (int[])Field(typeof(DistanceView), "Distance");
+            // the plane's checkers (reflectivity 0.6 / 0.4) show as two gray levels
+            Assert.True(shown[5 * W + 5] > shown[5 * W + 25]);
+            Assert.True(shown[5 * W + 25] > 0);
+        }
+
+        [Fact]
+        public void PlotChartPlotsTheChosenSeriesOverTheWindowAndClearEmptiesIt()
+        {
+            Ctl<CheckBox>(Main, "checkBox1").Checked = true;
+            PlotChart plot = PlotChart.getInstance();
+            Assert.True(Pump(() => plot.Visible));
+            Ctl<NumericUpDown>(plot, "numericUpDown1").Value = 10;
+            Ctl<ComboBox>(plot, "comboBox2").SelectedItem = "Minimum";
+            Shot();
+            Shot();
+            double[] data = Ctl<double[]>(plot, "ChartDataBuffer");
+            Assert.Equal(10, data.Length);
+            Assert.Equal(new[] { 1.2, 1.2 }, data.Skip(8));        // the box, 1.2 m away
+
+            SharedObjects.MouseClickIndx = 5 + 50 * W;
+            Ctl<ComboBox>(plot, "comboBox2").SelectedItem = "PixelValue";
+            ushort[] d = Shot();
+            Assert.Equal(At(d, 5, 50) / 1000.0, Ctl<double[]>(plot, "ChartDataBuffer")[9]);
+            Ctl<ComboBox>(plot, "comboBox2").SelectedItem = "PointCloud_Z";
+            Shot();
+            Assert.True(Ctl<double[]>(plot, "ChartDataBuffer")[9] > 2);
+
+            Chart chart = Ctl<Chart>(plot, "DistanceChart");
+            Assert.True(Pump(() => chart.Series[0].Points.Count == 10 && chart.Series[0].Points[9].YValues[0] > 2));
+            double[] now = Ctl<double[]>(plot, "ChartDataBuffer");
+            Assert.True(Pump(() => Ctl<TextBox>(plot, "textBox_Standard").Text == Util.getInstance().GetStandardDeviation(now).ToString("F3")));
+
+            Ctl<Button>(plot, "ClearPolt").PerformClick();
+            Assert.True(Pump(() => chart.Series[0].Points.All(p => double.IsNaN(p.YValues[0]))));
+        }
+
+        [Fact]
+        public void TheCamerasBoxIsListedAsAnObstacleWithinTheValidRange()
+        {
+            Ctl<CheckBox>(Main, "checkBox4").Checked = true;
+            ObstacleForm obstacles = ObstacleForm.getInstance();
+            Assert.True(Pump(() => obstacles.Visible));
+            Shot();
+            Shot();     // the form lists what the main window found on the frame before
+            Pump(() => Ctl<TextBox>(Main, "textBox_obstale").Text == "1");
+            Assert.Equal("1", Ctl<TextBox>(Main, "textBox_obstale").Text);
+            TextBox avg = Ctl<TextBox>(obstacles, "textBox_avg1");
+            Assert.True(Pump(() => Math.Abs(int.Parse(avg.Text) - 1200) < 30));
+            // its nearest point is a point of the box, about 1.2 m in front of the camera
+            string[] min = Ctl<TextBox>(obstacles, "textBox_min1").Text.Trim('(', ')').Split(',');
+            Assert.InRange(int.Parse(min[2]), 1100, 1250);
+            Assert.NotEqual("(0,0,0)", Ctl<TextBox>(obstacles, "textBox_upper1").Text);
+
+            Ctl<NumericUpDown>(obstacles, "numericUpDown_DistMin").Value = 1300;
+            Shot();
+            Assert.True(Pump(() => avg.Text == "0"));
+
+            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 500;    // the box has 24 × 18 pixels
+            Shot();
+            Shot();
+            Assert.True(Pump(() => Ctl<TextBox>(Main, "textBox_obstale").Text == "0"));
+            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 10;
+            Ctl<NumericUpDown>(obstacles, "numericUpDown_DistMin").Value = 0;
+        }
+
+        [Fact]
+        public void EdgeAndDistanceFiltersChangeTheFramesTheViewsGet()
+        {
+            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            int[] Shown() { return (int[])Field(typeof(DistanceView), "Distance"); }
+            ushort[] d = Shot();
+            Assert.Equal(d.Select(v => (int)v), Shown());
+
+            Click(Main, "边缘滤波使能ToolStripMenuItem_Click");
+            Assert.True(g.EdgeDetectionEnable);
+            d = Shot();
+            int changed = Enumerable.Range(0, W * H).Count(i => Shown()[i] != d[i]);
+            Assert.InRange(changed, 1, 500);        // the box's edges only
+            Click(Main, "边缘滤波使能ToolStripMenuItem_Click");
+
+            // moving average and median over three frames: the box, moving 3 pixels a frame, keeps only what two frames share
+            Click(Main, "距离滤波ToolStripMenuItem_Click");
+            Assert.True(SharedObjects.DistanceFilterEnbale);
+            Shot();
+            Shot();
+            d = Shot();
+            int[] shown = Shown();
+            int near = Enumerable.Range(0, W * H).Count(i => d[i] < 1500);
+            Assert.InRange(Enumerable.Range(0, W * H).Count(i => shown[i] < 1500), 1, near - 1);
+        }
+    }
+}
