@@ -5,6 +5,7 @@
 // Camera to host: F5 5F | len u16 LE | dev_addr | rid | payload | crc16 LE | 5F F5   (len = payload + 6)
 // Both CRCs are CRC-16/CCITT-FALSE, low byte first; the host's covers cmd+args, the camera's
 // dev_addr..payload. An answer carries rid = cmd; data frames carry the client's SpecialRIDTypeDef ids.
+// Each transport-conf save and keep-alive it receives is written to stdout as a line "camera: …".
 // Every setting is kept in the layout its GET answer has, so a GET answers what the last SET gave.
 using System;
 using System.Collections.Generic;
@@ -285,7 +286,7 @@ namespace CameraStandIn
                 case 0xB8: return Gpio(sub, a, gpioIn);
                 case 0xB9: // transport: [01|02|03|05 conf] set, [04] type of this link, [FF] save
                     if (sub == 4) return new byte[] { link.transportType };
-                    if (sub == 0xFF) return OK;
+                    if (sub == 0xFF) { Console.WriteLine("camera: transport conf saved"); return OK; }
                     if (sub >= 1 && sub <= 5) { transportConf[sub] = Slice(a, 2, a.Length - 2); return OK; }
                     break;
                 case 0xBA: // device address: [02] get (sent to FF), [01 new] set
@@ -316,7 +317,7 @@ namespace CameraStandIn
                         case 1: Copy(a, 2, keepAlive, 1, 4); return OK;
                         case 2: Copy(a, 2, keepAlive, 0, 1); return OK;
                         case 3: return keepAlive;
-                        case 4: return OK;
+                        case 4: Console.WriteLine("camera: keep alive"); return OK;
                     }
                     break;
                 case 0xC0: // attitude sensor: [FF] self test, [01] angles × 1000 (pitch = mounting angle)

@@ -10,10 +10,10 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum ChartDashStyle { NotSet, Dash, DashDot, DashDotDot, Dot, Solid }
-    public enum ChartColorPalette { None, Bright, Grayscale, Excel, Light, Pastel, EarthTones, SemiTransparent, Berry, Chocolate, Fire, SeaGreen, BrightPastel }
-    public enum TextAntiAliasingQuality { Normal, High, SystemDefault }
-    public enum SeriesChartType { Point, FastPoint, Bubble, Line, Spline, StepLine, FastLine }
+    public enum ChartDashStyle { NotSet, Solid }
+    public enum ChartColorPalette { None, Pastel }
+    public enum TextAntiAliasingQuality { Normal }
+    public enum SeriesChartType { Line, Spline }
 
     public class Chart : Control, ISupportInitialize
     {

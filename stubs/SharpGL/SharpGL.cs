@@ -27,7 +27,7 @@ namespace SharpGL
     }
 
     /// <summary>A control holding a Scene; raises OpenGLInitialized once it has a handle and renders the scene on paint.</summary>
-    public class SceneControl : Control
+    public class SceneControl : Control, System.ComponentModel.ISupportInitialize
     {
         private readonly OpenGL gl = new OpenGL();
 
@@ -44,6 +44,15 @@ namespace SharpGL
         {
             base.OnHandleCreated(e);
             OpenGLInitialized?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void BeginInit() { }
+
+        // The designer's EndInit gives the control its handle (and so OpenGLInitialized) even on a tab not shown yet.
+        public void EndInit()
+        {
+            if (!IsHandleCreated)
+                CreateHandle();
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -23,7 +23,7 @@ namespace Tests.Client
         readonly Util util = Util.getInstance();
         readonly string dir = Path.Combine(Path.GetTempPath(), "rec-" + Guid.NewGuid().ToString("N"));
         readonly Timer fileDialogUser = new Timer { Interval = 50 };
-        /// <summary>the file names the user types into the next file dialogs; null = Cancel</summary>
+        /// <summary>the file names the user types into the next file dialogs; null (or none queued) = Cancel</summary>
         readonly Queue<string> typed = new Queue<string>();
         MainForm main;
         List<string> messages;
@@ -36,8 +36,8 @@ namespace Tests.Client
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     FileDialog d = f.Visible ? Field(f, "owner") as FileDialog : null;
-                    if (d == null || typed.Count == 0) continue;
-                    string name = typed.Dequeue();
+                    if (d == null) continue;
+                    string name = typed.Count > 0 ? typed.Dequeue() : null;
                     if (name != null)
                         ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(d)).Text = name;
                     typeof(FileDialog).GetMethod(name != null ? "OnClickOpenSaveButton" : "OnClickCancelButton", Any).Invoke(d, new object[] { null, EventArgs.Empty });
@@ -270,6 +270,37 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void ASimpleRoiRecordingReplaysIntoThePlotChart()
+        {
+            StartConnected();
+            Ctl<RadioButton>(main, "radioButton_SimplePacket").Checked = true;
+            Assert.True(Device.SetROIEnable(0, true));
+            string file = Path_("simple-roi.txt");
+            Record(file);
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal("SimpleRoiData Recording Data", lines[0]);
+            // per frame the ROI's line, its 15 fields as the header names them (group, ROI, …), and the NaN line
+            string[][] rows = lines.Skip(2).Where((l, i) => i % 2 == 0).Select(l => l.Split(',')).ToArray();
+            Assert.True(rows.Length >= 3);
+            Assert.All(rows, r => Assert.Equal(new[] { "0", "0" }, r.Take(2)));
+            Assert.All(rows, r => Assert.Equal(lines[1].Split(',').Length, r.Length));
+
+            Ctl<CheckBox>(main, "checkBox1").Checked = true;
+            PlotChart chart = PlotChart.getInstance();
+            typed.Enqueue(file);
+            Click(main, "StartReplay_Click");
+            Ctl<TrackBar>(main, "trackBar_fps_set").Value = 10;
+            Click(main, "trackBar_fps_set_Scroll");
+            int charted = 0;
+            Assert.True(Pump(() =>
+            {
+                if (rows.Any(r => double.Parse(r[4]) == ((double[])Field(chart, "ChartAllData"))[0])) charted++;
+                return messages.Contains(g.getLocalizationString("KEY_MAIN_REPLEY_END"));
+            }));
+            Assert.True(charted > 0);
+        }
+
+        [Fact]
         public void ACancelledReplayFileDialogLeavesTheWindowAsItWas()
         {
             StartConnected();
@@ -288,6 +319,12 @@ namespace Tests.Client
         public void SavePointCloudWritesTheNextFullFrameAsPly()
         {
             StartConnected();
+            typed.Enqueue(null);        // a cancelled dialog arms nothing: the next frame is only shown
+            Click(main, "button2_Click");
+            Click(main, "单步测量ToolStripMenuItem_Click");
+            Assert.True(Pump(() => Text("textBox_dist") != "0"));
+            Assert.False((bool)Field(main, "isRecording"));
+
             string file = Path_("cloud.ply");
             typed.Enqueue(file);
             Click(main, "button2_Click");
@@ -314,7 +351,8 @@ namespace Tests.Client
             Assert.True(dev.SetROIEnable(2, true));
             Assert.True(dev.SetROIThresholdEnable(2, 1, true));
             Assert.True(dev.SetROIThresholdConf(2, 1, 1234, 56, true, 77));
-            Assert.True(dev.SetROIAlarmType(2, 1, HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO));
+            Assert.True(dev.SetROIThresholdEnable(2, 0, true));
+            Assert.True(dev.SetROIAlarmType(2, 0, HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO));
             Assert.True(dev.SelectROIGroup(0));
             Ctl<RadioButton>(main, "radioButton_SimplePacket").Checked = true;
 
@@ -366,7 +404,7 @@ namespace Tests.Client
             Assert.Equal(1234u, conf.hysteresis_conf[1].threshold);
             Assert.Equal(56u, conf.hysteresis_conf[1].hysteresis);
             Assert.Equal((ushort)77, conf.pixel_number_threshold[1]);
-            Assert.Equal(HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO, conf.alarm_type[1]);
+            Assert.Equal(new[] { HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO, HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_DISABLE }, conf.alarm_type.Take(2).ToArray());
         }
 
         [Fact]

@@ -38,13 +38,12 @@ namespace Tests.Client
         public void Dispose()
         {
             ((HE201DeviceClass)g.deviceObj).removeObserver(this);
-            foreach (string box in new[] { "checkBox1", "checkBox2", "checkBox4", "checkBox_ConvertPointCloud" })
+            foreach (string box in new[] { "checkBox1", "checkBox2", "checkBox4", "checkBox6", "checkBox_ConvertPointCloud" })
                 Ctl<CheckBox>(Main, box).Checked = false;
             MultipleCameras.isConverFlag = false;
             MainForm.MountingAngle = 90;
             g.EdgeDetectionEnable = false;
             SharedObjects.DistanceFilterEnbale = false;
-            g.DilatationEnable = g.ErosionEnable = false;
             window.Dispose();
         }
 
@@ -199,7 +198,8 @@ namespace Tests.Client
             Shot();
             double[] data = Ctl<double[]>(plot, "ChartDataBuffer");
             Assert.Equal(10, data.Length);
-            Assert.Equal(new[] { 1.2, 1.2 }, data.Skip(8));        // the box, 1.2 m away
+            Assert.Equal(new[] { 1.2, 1.2 }, data.Where(v => !double.IsNaN(v)));        // the box, 1.2 m away
+            Assert.True(Pump(() => Ctl<TextBox>(plot, "textBox_Standard").Text == "0.000"));
 
             SharedObjects.MouseClickIndx = 5 + 50 * W;
             Ctl<ComboBox>(plot, "comboBox2").SelectedItem = "PixelValue";
@@ -221,30 +221,56 @@ namespace Tests.Client
         [Fact]
         public void TheCamerasBoxIsListedAsAnObstacleWithinTheValidRange()
         {
+            Ctl<CheckBox>(Main, "checkBox6").Checked = true;       // 膨胀腐蚀
+            Assert.True(g.DilatationEnable && g.ErosionEnable);
             Ctl<CheckBox>(Main, "checkBox4").Checked = true;
+            Ctl<CheckBox>(Main, "checkBox2").Checked = true;       // the distance view then shows the obstacles' pixels only
             ObstacleForm obstacles = ObstacleForm.getInstance();
             Assert.True(Pump(() => obstacles.Visible));
+            Func<string> found = () => Ctl<TextBox>(Main, "textBox_obstale").Text;
+            Func<int> shown = () => ((int[])Field(typeof(DistanceView), "Distance")).Count(v => v > 0);
             Shot();
-            Shot();     // the form lists what the main window found on the frame before
-            Pump(() => Ctl<TextBox>(Main, "textBox_obstale").Text == "1");
-            Assert.Equal("1", Ctl<TextBox>(Main, "textBox_obstale").Text);
+            ushort[] d = Shot();     // the form lists what the main window found on the frame before
+            Assert.True(Pump(() => found() == "1"));
+            Assert.Equal(24 * 18, shown());      // the whole box
             TextBox avg = Ctl<TextBox>(obstacles, "textBox_avg1");
-            Assert.True(Pump(() => Math.Abs(int.Parse(avg.Text) - 1200) < 30));
-            // its nearest point is a point of the box, about 1.2 m in front of the camera
+            double box = d.Where(v => v < 1500).Average(v => v);
+            Assert.True(Pump(() => Math.Abs(int.Parse(avg.Text) - box) < 20));
+            // its nearest point is a point of the box, and the box spans many rows
             string[] min = Ctl<TextBox>(obstacles, "textBox_min1").Text.Trim('(', ')').Split(',');
-            Assert.InRange(int.Parse(min[2]), 1100, 1250);
-            Assert.NotEqual("(0,0,0)", Ctl<TextBox>(obstacles, "textBox_upper1").Text);
+            Assert.InRange(int.Parse(min[2]), d.Min() - 20, box);
+            Assert.NotEqual(Ctl<TextBox>(obstacles, "textBox_upper1").Text, Ctl<TextBox>(obstacles, "textBox_under1").Text);
 
             Ctl<NumericUpDown>(obstacles, "numericUpDown_DistMin").Value = 1300;
             Shot();
             Assert.True(Pump(() => avg.Text == "0"));
-
-            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 500;    // the box has 24 × 18 pixels
-            Shot();
-            Shot();
-            Assert.True(Pump(() => Ctl<TextBox>(Main, "textBox_obstale").Text == "0"));
-            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 10;
             Ctl<NumericUpDown>(obstacles, "numericUpDown_DistMin").Value = 0;
+
+            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 500;
+            Shot();
+            Assert.True(Pump(() => found() == "0"));
+            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 10;
+
+            // a threshold offset below the local means keeps only what is far nearer than its surroundings
+            Ctl<NumericUpDown>(Main, "numericUpDown1").Value = -1500;
+            Shot();
+            Assert.InRange(shown(), 0, 24 * 18 - 1);
+            Ctl<NumericUpDown>(Main, "numericUpDown1").Value = 0;
+        }
+
+        [Fact]
+        public void ClosingAViewItselfUnchecksItsBoxAndLeavesNoHiddenViewListening()
+        {
+            Func<int> listening = () => ((System.Collections.IEnumerable)Field((object)g.deviceObj, "observerList")).Cast<object>()
+                .Count(o => Field(o, "observer") is DistanceView || Field(o, "observer") is PlotChart);
+            int before = listening();
+            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            Ctl<CheckBox>(Main, "checkBox1").Checked = true;
+            Assert.Equal(before + 2, listening());
+            DistanceView.getInstance().Close();      // the views' own close buttons
+            PlotChart.getInstance().Close();
+            Assert.True(Pump(() => !Ctl<CheckBox>(Main, "checkBox2").Checked && !Ctl<CheckBox>(Main, "checkBox1").Checked));
+            Assert.Equal(before, listening());
         }
 
         [Fact]

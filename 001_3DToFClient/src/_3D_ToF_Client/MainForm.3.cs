@@ -456,7 +456,7 @@ namespace _3D_ToF_Client
                     if (HE201.SetROIReferenceType(RoiID, Id, refType) == false)
                         return false;
                     HE201DeviceClass.ROIAlarmTypeDef alarmType = HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO;
-                    if (g_params.RoiBuffer[GroupRoiID, RoiID].threshold[Id].AlarmType == "关闭报警")
+                    if (g_params.RoiBuffer[GroupRoiID, RoiID].threshold[Id].AlarmType == "DISABLE")
                         alarmType = HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_DISABLE;
                     if (HE201.SetROIAlarmType(RoiID, Id, alarmType) == false)
                         return false;            

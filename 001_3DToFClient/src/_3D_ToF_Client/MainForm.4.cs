@@ -341,7 +341,7 @@ namespace _3D_ToF_Client
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
             // Singleton
-            PlotChart PlotChartObj = PlotChart.getInstance();
+            PlotChart PlotChartObj = checkBox1.Checked || !PlotChart.isPlotChartClose ? PlotChart.getInstance() : null;
             if (checkBox1.Checked)
             {
                isPlotChartView = true;
@@ -353,7 +353,7 @@ namespace _3D_ToF_Client
                 // from here apart from the user closing it directly.
                 PlotChart.isPlotChartClose = true;
                 isPlotChartView = false;
-                PlotChartObj.Close();
+                PlotChartObj?.Close();
             }
         }
         /// <summary>
@@ -402,7 +402,7 @@ namespace _3D_ToF_Client
             retoreFactoryProfileToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_RESTORE_FACTORY");
             saveClientConfigurationFileToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MIAN_SAVE_CLIENT_PROFILE");
             selectTheClientConfigurationFileToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_LOAD_CLIENT_PROFILE");
-            重置波特率ToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_RESET_BAUD_RATE");
+            重置波特率ToolStripMenuItem.Text = g_params.getLocalizationString(getTransport == HE201DeviceClass.TransportTypeDef.TRANSPORT_ETHERNET ? "KEY_MAIN_RESET_SERVER_IP" : "KEY_MAIN_RESET_BAUD_RATE");
             高级参数设定ToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MIAN_OTHER_ADVANCE_SETTINGS");
             敏感区域设置ToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_ROISETTINGS");
             helpToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_HELP");
@@ -446,6 +446,12 @@ namespace _3D_ToF_Client
             心跳检测toolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_KEEP_ALIVE");
             保存通信配置ToolStripMenuItem1.Text = g_params.getLocalizationString("KEY_SAVE_TRANSPORT_TYPE");
             button3.Text = g_params.getLocalizationString("KEY_POINT_DATA");
+            tabPage1.Text = g_params.getLocalizationString("KEY_MEASURE_DATA");
+            tabPage2.Text = g_params.getLocalizationString("KEY_MAIN_RECORDING_REPLAY");
+            tabPage3.Text = g_params.getLocalizationString("KEY_MAIN_OBSTACLE");
+            radioButton_RecDepthData.Text = g_params.getLocalizationString("KEY_DEPTH_DATA");
+            radioButton_RecPointData.Text = g_params.getLocalizationString("KEY_POINT_DATA");
+            button_CreatServer.Text = g_params.getLocalizationString(serverStartFlag ? "KEY_MAIN_CLOSE_SERVER" : "KEY_MAIN_CREATE_SERVER");
 
         }
         private void chineseToolStripMenuItem_Click(object sender, EventArgs e)

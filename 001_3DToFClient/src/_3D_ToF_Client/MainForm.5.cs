@@ -384,7 +384,8 @@ namespace _3D_ToF_Client
          */
         private void checkBox2_CheckedChanged(object sender, EventArgs e)
         {
-            DistanceView dis = DistanceView.getInstance();
+            // After the user closed the view, unchecking must not build (and register) a new one.
+            DistanceView dis = checkBox2.Checked || !DistanceView.isDistanceViewClose ? DistanceView.getInstance() : null;
             if (checkBox2.Checked)
             {
                 isDistanceView = true;
@@ -396,7 +397,7 @@ namespace _3D_ToF_Client
                 // tell this close apart from other closes.
                 DistanceView.isDistanceViewClose = true;
                 isDistanceView = false;
-                dis.Close();
+                dis?.Close();
             }
         }
 

@@ -162,7 +162,7 @@ namespace _3D_ToF_Client
 						HE201DeviceClass.SimpleROIDataTypeDef[] RecodingData = (HE201DeviceClass.SimpleROIDataTypeDef[])data;
 						for (int i = 0; i < RecodingData.Length; i++)
 						{
-							RecodingInfo = g_params.CurrentROIGroupID + RecodingData[i].id + ","
+							RecodingInfo = g_params.CurrentROIGroupID + "," + RecodingData[i].id + ","
 																	 + (RecodingData[i].amplitude).ToString() + ","
 																	 + (RecodingData[i].valid_amplitude).ToString() + ","
 																	 + (RecodingData[i].distance_average).ToString() + ","
@@ -421,18 +421,18 @@ namespace _3D_ToF_Client
 							index = 0;
 							args[0] = Convert.ToInt32(simpleRoiStrAfterSplit[index++]);
 							RecoverData2[i].id = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].amplitude = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].valid_amplitude = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_average = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_max = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_min = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].saturation_count = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].valid_amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].distance_average = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].distance_max = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].distance_min = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].saturation_count = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
 							RecoverData2[i].threshold_state = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_x = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_y = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_x = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_y = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].frame_cnt = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].dist_max_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].dist_max_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].dist_min_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].dist_min_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData2[i].frame_cnt = Convert.ToUInt32(simpleRoiStrAfterSplit[index++]);
 							i++;
 						}
 						args[1] = RecoverData2;
@@ -552,7 +552,7 @@ namespace _3D_ToF_Client
 			if (UpDateFirmware == null)
 			{
 				UpDateFirmware = new Process();
-				UpDateFirmware.StartInfo.FileName = "RALTERIX-3D160-Update.exe";
+				UpDateFirmware.StartInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RALTERIX-3D160-Update.exe");
 				UpDateFirmware.Start();
 			}
 			else

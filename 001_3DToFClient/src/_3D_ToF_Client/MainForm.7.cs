@@ -690,6 +690,8 @@ namespace _3D_ToF_Client
                 // Recording is armed for both depth and PLY data, and HeaderProcessed is cleared
                 // for the newly chosen file.
                 RecordingName.Text = util.SelectFileRecordingFile(true);
+                if (util.wHandle == null)
+                    return;
                 isRecording = true;
                 isRecordingPlyData = true;
                 util.HeaderProcessed = false;
@@ -798,7 +800,6 @@ namespace _3D_ToF_Client
             }
             else
             {
-                心跳检测toolStripMenuItem.Checked = true;
                 // Capture is stopped before keep-alive is reconfigured.
                 HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
                 isStartFlag = false;
@@ -807,19 +808,19 @@ namespace _3D_ToF_Client
                 开始ToolStripMenuItem.BackColor = System.Drawing.Color.Lime;
 
                 bool en;
-                uint Timerinterval;
+                uint Timerinterval, seconds;
                 HE201.GetKeepAliveConf(out en, out Timerinterval);
-                HE201.SetKeepAliveEn(true);
                 // Shown in seconds and stored in milliseconds. Interaction.InputBox returns "" on
-                // Cancel, which leaves the device keep-alive enabled but the local timer stopped.
+                // Cancel; Cancel or a non-numeric entry changes nothing.
                 string str = Interaction.InputBox("心跳检测时间(s)", "心跳检测",(Timerinterval/1000).ToString(),-1,-1);
                 if(str != null)
                 {
-                    if(str != "")
+                    if(uint.TryParse(str, out seconds))
                     {
-                        // Convert.ToUInt32 throws on non-numeric text. The unchecked multiply
-                        // wraps above 4294967 seconds.
-                        HE201.SetKeepAliveTime(Convert.ToUInt32(str) * 1000);
+                        心跳检测toolStripMenuItem.Checked = true;
+                        HE201.SetKeepAliveEn(true);
+                        // The unchecked multiply wraps above 4294967 seconds.
+                        HE201.SetKeepAliveTime(seconds * 1000);
                         timer_keepAlive.Enabled = true;
                         // The local tick is fixed at 1 s, whatever keep-alive time was sent to the
                         // device.
@@ -902,10 +903,10 @@ namespace _3D_ToF_Client
 
                 tcpServer.Bind(ip_point);//绑定IP地之
                 tcpServer.Listen(10);//设置
-                serverThread = new Thread(serverCallBack);
+                serverThread = new Thread(serverCallBack) { IsBackground = true };
                 serverStartFlag = true;
                 serverThread.Start();
-                button_CreatServer.Text = "关闭服务器";
+                button_CreatServer.Text = g_params.getLocalizationString("KEY_MAIN_CLOSE_SERVER");
 
                 isExitThreadFlag = false;
             }
@@ -918,7 +919,7 @@ namespace _3D_ToF_Client
                 }
                 tcpServer.Close();
                 serverStartFlag = false;
-                button_CreatServer.Text = "建立服务器";
+                button_CreatServer.Text = g_params.getLocalizationString("KEY_MAIN_CREATE_SERVER");
             }
         }
 

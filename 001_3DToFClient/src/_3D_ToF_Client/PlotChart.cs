@@ -150,6 +150,7 @@ namespace _3D_ToF_Client
                 DistanceChart.Series["Series1"].Points.AddXY(i, 5);
             }
 
+            InitDistanceData();
             uint type = 0;
             MessageBeep(type);
         }
@@ -568,8 +569,8 @@ namespace _3D_ToF_Client
             DistanceChart.Series["Series1"].Points.DataBindY(ChartDataBuffer);
             // The replay timer follows MainForm.period, which is read again on every plot tick.
             timer_replay.Interval = MainForm.period;
-            // The standard deviation covers the whole window, including any samples not yet
-            // filled, and is shown to three decimals.
+            // The standard deviation covers the samples in the window (slots not yet filled are
+            // NaN and left out), and is shown to three decimals.
             textBox_Standard.Text = util.GetStandardDeviation(ChartDataBuffer).ToString("F3");
         }
 
@@ -668,11 +669,11 @@ namespace _3D_ToF_Client
             DistanceChart.ChartAreas[0].AxisX.ScaleView.ZoomReset();
             DistanceChart.ChartAreas[0].AxisY.ScaleView.ZoomReset();
             resetChartAxis();
+            ChartDataBuffer = new double[SampleCount];
             InitDistanceData();
             // Clearing ChartAllData keeps the new type from starting with values stored for the
             // previous one.
             ChartAllData = new double[CharTypeNumer];
-            ChartDataBuffer = new double[SampleCount];
 
             // The cases must match the designer's item texts, and any other text falls back to the
             // average. Maximum, amplitude and saturation have no entry here.
