@@ -48,13 +48,19 @@ namespace Tests.Client
 
         public void Dispose()
         {
-            fileDialogUser.Stop();
-            StopRecRepIfRunning();
-            // the views close as the user closes them (FormClosing marks them closed), so the next test gets new ones
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is DistanceView || f is PlotChart).ToArray())
-                f.Close();
-            ui.Dispose();
-            Directory.Delete(dir, true);
+            try
+            {
+                fileDialogUser.Stop();
+                StopRecRepIfRunning();
+                // the views close as the user closes them (FormClosing marks them closed), so the next test gets new ones
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is DistanceView || f is PlotChart).ToArray())
+                    f.Close();
+            }
+            finally
+            {
+                ui.Dispose();
+                Directory.Delete(dir, true);
+            }
         }
 
         void StopRecRepIfRunning()
