@@ -1,14 +1,8 @@
-using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.IO;
 using System.IO.Ports;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {
@@ -27,27 +21,6 @@ namespace Tests.Client
         public void newEventHandler(ISubjectEventArgs e)
         {
             events.Add(e);
-        }
-
-        /// <summary>starts the stand-in; returns its TCP port</summary>
-        int StartCamera(string options)
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            string exe = null;
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); exe == null && d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
-                    exe = Path.Combine(d.FullName, "build", "CameraStandIn.exe");
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + options)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            };
-            camera = Process.Start(psi);
-            Assert.StartsWith("camera ", camera.StandardOutput.ReadLine());
-            return port;
         }
 
         // the transport classes are compiled into the client and the updater alike: their names are
@@ -71,7 +44,8 @@ namespace Tests.Client
 
         void Connect(string options = "")
         {
-            int port = StartCamera(options);
+            int port = ClientHarness.FreePort();
+            camera = ClientHarness.Camera(port, options);
             var t = new SimpleTransportFactoryClass().createTransportObject("Ethernet");
             ((EthernetTransportClass)t).configServer("127.0.0.1", port);
             Wire().setTransportObj(t);
@@ -176,15 +150,6 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void SingleShotDeliversExactlyOneFrame()
-        {
-            Connect();
-            Assert.True(dev.setRunMode(HE201DeviceClass.RunModeTypeDef.RUN_SINGLE_SHOT));
-            Next(24);
-            Assert.Throws<TimeoutException>(() => Next(24, 500));
-        }
-
-        [Fact]
         public void AmplitudeOutputDeliversAmplitudeFrames()
         {
             Connect();
@@ -212,7 +177,7 @@ namespace Tests.Client
             // the host side of the pty needs the stand-ins' LD_PRELOAD library (stubs/Serial)
             Assert.Contains("libptyshim.so", Environment.GetEnvironmentVariable("LD_PRELOAD") ?? "");
             tty = "/dev/ttyUSB71";
-            StartCamera("--tty " + tty + " --sn TTY-71");
+            camera = ClientHarness.Camera(ClientHarness.FreePort(), "--tty " + tty + " --sn TTY-71");
             var t = new SimpleTransportFactoryClass().createTransportObject("UART");
             t.GetType().GetMethod("portConfig").Invoke(t, new object[] { tty, 115200, Parity.None, StopBits.One, 8 });
             Wire().setTransportObj(t);

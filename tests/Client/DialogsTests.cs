@@ -1,120 +1,16 @@
-using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {
     /// <summary>
-    /// 对话框：ROI 设置窗口、高级参数、设备信息、关于、密码框与热键，按主窗口打开它们的方式，
-    /// 连到相机替身 (build/CameraStandIn.exe)
+    /// 对话框：ROI 设置窗口、高级参数、设备信息、关于、密码框与热键，按主窗口打开它们的方式，连到相机替身
     /// </summary>
-    [Collection("ClientWindows")]
-    public class DialogsTests : IDisposable
+    public class DialogsTests : ClientHarness
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        readonly SharedObjects g = SharedObjects.getInstance();
-        readonly List<string> messages = new List<string>();
-        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-        /// <summary>what the test does with a modal window when it appears; default: record a message box and press OK</summary>
-        Func<Form, bool> onModal = f => false;
-        Process camera;
-        MainForm main;
-
-        public DialogsTests()
-        {
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!f.Visible || onModal(f)) continue;
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
-                        f.DialogResult = DialogResult.OK;
-                    }
-                }
-            };
-            closer.Start();
-        }
-
-        public void Dispose()
-        {
-            closer.Stop();
-            // 关闭(而非仅释放)，各单例窗口的 FormClosing 标记下次重新创建
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToArray())
-                f.Close();
-            main?.Dispose();
-            if (main != null)
-            {
-                ((HE201DeviceClass)g.deviceObj).removeObserver(main);
-                if (camera != null) g.deviceObj.disconnect();
-            }
-            if (camera != null) { camera.Kill(); camera.WaitForExit(); }
-        }
-
-        static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-        static T Ctl<T>(Form f, string name) { return (T)Field(f, name); }
-        static void Click(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        static bool Pump(Func<bool> done, int ms = 5000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return done();
-        }
-
-        /// <summary>the main window, connected like its connect dialog does to a fresh camera stand-in</summary>
-        void OpenConnectedMainForm()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            string exe = null;
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); exe == null && d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
-                    exe = Path.Combine(d.FullName, "build", "CameraStandIn.exe");
-            camera = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("camera ", camera.StandardOutput.ReadLine());
-
-            OpenMainForm();
-            connect.isConnect = true;
-            AbstractTransportClass t = new SimpleTransportFactoryClass().createTransportObject("Ethernet");
-            ((EthernetTransportClass)t).configServer("127.0.0.1", port);
-            g.ethernet_conf.ip = "127.0.0.1";
-            g.ethernet_conf.port = port;
-            g.deviceObj.setTransportObj(t);
-            Assert.True(g.deviceObj.connect());
-            Assert.True(Pump(() => (bool)Field(main, "isStart")));
-        }
-
-        void OpenMainForm()
-        {
-            main = new MainForm();
-            IntPtr handle = main.Handle;
-        }
-
         [Fact]
         public void RoiSetInTheRoiWindowComesBackInRoiFramesWithItsStatisticsAndAlarm()
         {
-            OpenConnectedMainForm();
+            StartConnected();
             Click(main, "敏感区域设置ToolStripMenuItem_Click");
             ROI roi = ROI.getInstance();
             Assert.True(roi.Visible);
@@ -164,7 +60,7 @@ namespace Tests.Client
         [Fact]
         public void AdvancedParametersSetThenGetShowsWhatTheCameraKept()
         {
-            OpenConnectedMainForm();
+            StartConnected();
             Click(main, "高级参数设定ToolStripMenuItem_Click");
             AdvanceParamSettings adv = AdvanceParamSettings.getInstance();
             Ctl<NumericUpDown>(adv, "DistanceOffset").Value = 123;
@@ -211,7 +107,7 @@ namespace Tests.Client
         [Fact]
         public void AdvancedParametersRefuseANonNumericEntryWithTheFormsMessage()
         {
-            OpenConnectedMainForm();
+            StartConnected();
             Click(main, "高级参数设定ToolStripMenuItem_Click");
             AdvanceParamSettings adv = AdvanceParamSettings.getInstance();
             Ctl<TextBox>(adv, "textBox_AmpMin").Text = "abc";
@@ -224,7 +120,7 @@ namespace Tests.Client
         [Fact]
         public void DeviceInfoShowsSerialNumberVersionAndHardwareInfo()
         {
-            OpenConnectedMainForm();
+            StartConnected();
             Click(main, "设备信息ToolStripMenuItem_Click");
             HardwareInfo info = HardwareInfo.getInstance();
             Assert.True(Pump(() => info.Visible));
@@ -237,7 +133,7 @@ namespace Tests.Client
         [Fact]
         public void ResetServerIpSendsTheEnteredAddressReconnectsAndSavesIt()
         {
-            OpenConnectedMainForm();
+            StartConnected();
             onModal = f =>
             {
                 if (!(f is EthernetFrom)) return false;
@@ -253,7 +149,7 @@ namespace Tests.Client
             Assert.Equal(3, messages.Count);
             Assert.Contains("Mask:255.255.255.0", messages[2]);
             byte addr;
-            Assert.True(((HE201DeviceClass)g.deviceObj).GetDevAddr(out addr));
+            Assert.True(Device.GetDevAddr(out addr));
         }
 
         [Fact]

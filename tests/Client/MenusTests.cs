@@ -1,140 +1,33 @@
-using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
 using System.Threading;
-using System.Windows.Forms;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {
     /// <summary>
-    /// 主窗口的菜单：保存通信配置、心跳检测、语言、固件升级、报警服务器。主窗口按 MainFormTests 的方式打开
-    /// (Load 弹出连接窗口，用网口连到相机替身 build/CameraStandIn.exe)；替身把收到的保存与心跳写到标准输出
+    /// 主窗口的菜单：保存通信配置、心跳检测、语言、固件升级、报警服务器。主窗口连到相机替身；
+    /// 替身把收到的保存与心跳写到标准输出
     /// </summary>
-    [Collection("ClientWindows")]
-    public class MenusTests : IDisposable
+    public class MenusTests : ClientHarness
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        readonly SharedObjects g = SharedObjects.getInstance();
-        readonly List<string> messages = new List<string>();
-        readonly ConcurrentQueue<string> cameraLines = new ConcurrentQueue<string>();
-        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-        int port;
-        bool dialogAnswered;
-        /// <summary>what the user types into the heartbeat InputBox (null: Cancel)</summary>
-        string answer;
-        Process camera;
-        MainForm main;
-
-        public MenusTests()
+        public override void Dispose()
         {
-            connect.isConnect = connect.isOfflineMode = false;
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!f.Visible) continue;
-                    if (f is connect && !dialogAnswered)
-                    {
-                        dialogAnswered = true;
-                        f.BeginInvoke(new Action(() => Ethernet((connect)f, port)));
-                    }
-                    else if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        messages.Add((string)Field(f, "msgbox_text"));
-                        f.DialogResult = DialogResult.OK;
-                    }
-                    else if (f.GetType() == typeof(Form) && f.Text == "心跳检测")     // Interaction.InputBox
-                    {
-                        if (answer == null)
-                            ((Button)f.CancelButton).PerformClick();
-                        else
-                        {
-                            f.Controls.OfType<TextBox>().Single().Text = answer;
-                            ((Button)f.AcceptButton).PerformClick();
-                        }
-                    }
-                }
-            };
-            closer.Start();
-        }
-
-        public void Dispose()
-        {
-            if (main != null && (bool)Field(main, "serverStartFlag"))
-                Click(main, "button_CreatServer_Click");
-            Process updater = main == null ? null : (Process)Field(main, "UpDateFirmware");
-            if (updater != null && !updater.HasExited) { updater.Kill(); updater.WaitForExit(); }
             SharedObjects.Language = SharedObjects.language_enum_t.ZH_CN;
-            if (main != null && !main.IsDisposed)
+            try
             {
-                main.Close();
-                main.Dispose();
+                if (main != null && (bool)Field(main, "serverStartFlag"))
+                    Click(main, "button_CreatServer_Click");
+                Process updater = main == null ? null : (Process)Field(main, "UpDateFirmware");
+                if (updater != null && !updater.HasExited) { updater.Kill(); updater.WaitForExit(); }
             }
-            closer.Stop();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                f.Close();
-            if (camera != null) { camera.Kill(); camera.WaitForExit(); }
-        }
-
-        static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-        static T Ctl<T>(object f, string name) { return (T)Field(f, name); }
-        static void Click(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        static bool Pump(Func<bool> done, int ms = 5000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms)
+            finally
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
+                base.Dispose();
             }
-            return done();
         }
 
-        static void Ethernet(connect c, int port)
-        {
-            Ctl<RadioButton>(c, "radioButton_Ethernet").Checked = true;
-            Ctl<TextBox>(c, "textBox_IP").Text = "127.0.0.1";
-            Ctl<TextBox>(c, "textBox_NetPort").Text = port.ToString();
-            Ctl<Button>(c, "button_Connect").PerformClick();
-        }
-
-        /// <summary>starts the stand-in (its stdout lines go to cameraLines) and the main window, connected to it</summary>
-        void StartConnected()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            string exe = null;
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); exe == null && d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
-                    exe = Path.Combine(d.FullName, "build", "CameraStandIn.exe");
-            camera = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("camera ", camera.StandardOutput.ReadLine());
-            StreamReader output = camera.StandardOutput;
-            new Thread(() => { string l; while ((l = output.ReadLine()) != null) cameraLines.Enqueue(l); }) { IsBackground = true }.Start();
-            main = new MainForm();
-            main.Show();
-            Assert.True(Pump(() => Status == g.getLocalizationString("KEY_MAIN_CONNECTED")));
-        }
-
-        string Status { get { return Ctl<ToolStripMenuItem>(main, "ConnectStatusToolStripMenuItem").Text; } }
         int Recorded(string line) { return cameraLines.Count(l => l == line); }
-        HE201DeviceClass Device { get { return (HE201DeviceClass)g.deviceObj; } }
         bool KeepAliveOnDevice(out uint ms)
         {
             bool en;
@@ -145,7 +38,7 @@ namespace Tests.Client
         [Fact]
         public void SaveCommunicationConfigAsksThenSavesOnTheCamera()
         {
-            StartConnected();
+            int port = StartConnected();
             Click(main, "保存通信配置ToolStripMenuItem1_Click");
             Assert.Equal(3, messages.Count);        // 是否保存？ → OK；记住配置的提示；成功
             Assert.Equal(g.getLocalizationString("KEY_MAIN_SAVE_BAURATE"), messages[0]);
@@ -263,8 +156,7 @@ namespace Tests.Client
         [Fact]
         public void AlarmServerAnswersTheRoiAlarmStateUntilStopped()
         {
-            main = new MainForm();
-            IntPtr handle = main.Handle;
+            OpenMainForm();
             ROI.ROIStructBuff[,] saved = g.RoiBuffer;
             g.RoiBuffer = new ROI.ROIStructBuff[g.CurrentROIGroupID + 1, 2];
             try

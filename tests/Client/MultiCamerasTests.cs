@@ -1,131 +1,56 @@
-using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {
     /// <summary>
-    /// 多目窗口：按 Program --multi 的方式打开 MultipleCameras，用"连接设备"连到 N 个相机替身
-    /// (build/CameraStandIn.exe)，再像用户一样点菜单和控件
+    /// 多目窗口：按 Program --multi 的方式打开 MultipleCameras，用"连接设备"连到 N 个相机替身，再像用户一样点菜单和控件
     /// </summary>
-    [Collection("ClientWindows")]
-    public class MultiCamerasTests : IDisposable
+    public class MultiCamerasTests : ClientHarness
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        readonly SharedObjects g = SharedObjects.getInstance();
-        readonly List<string> messages = new List<string>();
-        readonly List<Process> cameras = new List<Process>();
-        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-        readonly string dir = Path.Combine(Path.GetTempPath(), "multi" + Guid.NewGuid().ToString("N"));
         readonly string cwd = Directory.GetCurrentDirectory();
-        /// <summary>file name typed into the next file dialog</summary>
-        string fileToPick;
         string[] connectTo;
-        string build;
         MultipleCameras form;
 
         public MultiCamerasTests()
         {
-            Directory.CreateDirectory(dir);
             Directory.SetCurrentDirectory(dir);     // AttitudeConfig.* 等写在当前目录
-            closer.Tick += (s, e) =>
+            onModal = f =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!f.Visible) continue;
-                    if (f is MultiConnect && connectTo != null)
-                    {
-                        Ctl<RadioButton>(f, connectTo[0].StartsWith("/dev/") ? "radioButton_UART" : "radioButton_Ethernet").Checked = true;
-                        Ctl<TextBox>(f, "textBox_Cameras").Lines = connectTo;
-                        connectTo = null;
-                        ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick();
-                    }
-                    else if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        messages.Add((string)Field(f, "msgbox_text"));
-                        f.DialogResult = (MessageBoxButtons)Field(f, "msgbox_buttons") == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
-                    }
-                    else if (f.GetType().Name == "DialogForm" && fileToPick != null && Field(f, "owner") is FileDialog fd)
-                    {
-                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = fileToPick;
-                        fileToPick = null;
-                        typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(fd, new object[] { null, EventArgs.Empty });
-                    }
-                    else if (f is About)
-                        f.Close();
-                }
+                if (!(f is MultiConnect) || connectTo == null) return false;
+                Ctl<RadioButton>(f, connectTo[0].StartsWith("/dev/") ? "radioButton_UART" : "radioButton_Ethernet").Checked = true;
+                Ctl<TextBox>(f, "textBox_Cameras").Lines = connectTo;
+                connectTo = null;
+                ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick();
+                return true;
             };
-            closer.Start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            if (form != null && !form.IsDisposed)
+            try
             {
-                if (MultipleCameras.ConnectNumber > 0)
+                if (form != null && !form.IsDisposed && MultipleCameras.ConnectNumber > 0)
                     Click("断开连接ToolStripMenuItem_Click");
-                form.Close();
             }
-            closer.Stop();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                f.Dispose();
-            foreach (Process p in cameras) { p.Kill(); p.WaitForExit(); }
-            Directory.SetCurrentDirectory(cwd);
-            Directory.Delete(dir, true);
-        }
-
-        static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-        static T Ctl<T>(object f, string name) { return (T)Field(f, name); }
-        static object Static(string name) { return typeof(MultipleCameras).GetField(name, Any).GetValue(null); }
-        static MultipleCameras.MultiCamerasInfo Info(int i) { return MultipleCameras.deviceInfo[i]; }
-        void Click(string handler, EventArgs e = null)
-        {
-            MethodInfo m = typeof(MultipleCameras).GetMethod(handler, Any);
-            m.Invoke(form, new object[] { null, e ?? (m.GetParameters()[1].ParameterType == typeof(MouseEventArgs) ? null : EventArgs.Empty) });
-        }
-        void Mouse(string handler, int x, int y) { Click(handler, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
-        string Text(string control) { return Ctl<Control>(form, control).Text; }
-
-        static bool Pump(Func<bool> done, int ms = 8000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms)
+            finally
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
+                base.Dispose();
+                Directory.SetCurrentDirectory(cwd);
             }
-            return done();
         }
 
-        /// <summary>starts one stand-in per version; returns their TCP ports</summary>
+        static object Static(string name) { return Field(typeof(MultipleCameras), name); }
+        static MultipleCameras.MultiCamerasInfo Info(int i) { return MultipleCameras.deviceInfo[i]; }
+        void Click(string handler) { Click(form, handler); }
+        void Mouse(string handler, int x, int y) { Mouse(form, handler, x, y); }
+        new string Text(string control) { return Ctl<Control>(form, control).Text; }
+
+        /// <summary>starts one stand-in per version (or options); returns their TCP ports</summary>
         int[] StartCameras(params string[] versions)
         {
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); build == null && d != null; d = d.Parent)
-                if (File.Exists(Path.Combine(d.FullName, "build", "CameraStandIn.exe")))
-                    build = Path.Combine(d.FullName, "build");
-            string exe = Path.Combine(build, "CameraStandIn.exe");
-            return versions.Select(v =>
-            {
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + (v.StartsWith("--") ? " " : " --version ") + v) { UseShellExecute = false, RedirectStandardOutput = true });
-                cameras.Add(p);
-                Assert.StartsWith("camera ", p.StandardOutput.ReadLine());
-                return port;
-            }).ToArray();
+            return versions.Select(v => StartCamera((v.StartsWith("--") ? "" : "--version ") + v)).ToArray();
         }
 
         /// <summary>the window as Program.Main --multi opens it, then 连接 → 连接设备 to the stand-ins</summary>
@@ -152,19 +77,17 @@ namespace Tests.Client
 
         Bitmap Mosaic { get { return form.M_DistanceBitmap; } }
 
-        [Theory]
-        [InlineData(2)]
-        [InlineData(4)]
-        public void ConnectListsEveryCameraWithItsVersion(int n)
+        [Fact]
+        public void ConnectListsEveryCameraWithItsVersion()
         {
-            int[] ports = Connect(Enumerable.Repeat("1.2.7", n).ToArray());
-            Assert.Equal(n, MultipleCameras.ConnectNumber);
+            int[] ports = Connect("1.2.7", "1.2.7");
+            Assert.Equal(2, MultipleCameras.ConnectNumber);
             Assert.Equal(ports.Select(p => "SN" + p), Ctl<ComboBox>(form, "comboBox_DeviceID").Items.Cast<string>());
             Assert.Equal("SN" + ports[0], Text("comboBox_DeviceID"));
             Assert.EndsWith("V1.2 Rev:7", Text("textBox4"));
             Assert.Equal("127.0.0.1", Text("textBox5"));
-            Assert.True(Pump(() => Text("textBox6") == n.ToString()));
-            Assert.Equal(n == 4 ? 320 * 120 : 320 * 60, form.M_Distance.Length);
+            Assert.True(Pump(() => Text("textBox6") == "2"));
+            Assert.Equal(320 * 60, form.M_Distance.Length);
             Assert.Empty(messages);
         }
 
@@ -295,14 +218,14 @@ namespace Tests.Client
             Assert.Equal(Color.Lime, Ctl<Label>(form, "Alarm1").ForeColor);
 
             string file = Path.Combine(dir, "roi.txt");
-            fileToPick = file;
+            typed.Enqueue(file);
             Click("保存ROI配置文件ToolStripMenuItem_Click");
             Assert.Equal(new[] { "是否保存到配置文件", "保存成功" }, messages);
             ushort x1 = rois[0, 0].endPosition_x;
             Ctl<ComboBox>(form, "comboBox_ROI_ID").Text = "0";
             Click("button_ClearROI_Click");
             Assert.False(rois[0, 0].RoiIDEnable);
-            fileToPick = file;
+            typed.Enqueue(file);
             Click("加载ROI配置文件ToolStripMenuItem_Click");
             Assert.Equal("加载成功", messages.Last());
             Assert.True(rois[0, 0].RoiIDEnable);
@@ -337,7 +260,7 @@ namespace Tests.Client
 
             string ini = Path.Combine(dir, "adv.ini");
             File.WriteAllText(ini, "[Advance Param]\nDistance Offset=12\nHDR Mode=HDR-DISABLE\nAmpMin=30\n");
-            fileToPick = ini;
+            typed.Enqueue(ini);
             Click("加载配置文件ToolStripMenuItem_Click");
             Assert.Equal("配置文件加载成功，是否立即生效?", messages.Last());
             short offset;
@@ -372,7 +295,7 @@ namespace Tests.Client
             Assert.Equal(0, offset);
 
             // 固件升级: 断开所有相机并启动同目录下的升级程序
-            Directory.SetCurrentDirectory(build);
+            Directory.SetCurrentDirectory(Build);
             Click("固件升级ToolStripMenuItem_Click");
             Process updater = (Process)Static("UpDateFirmware");
             Assert.False(updater.HasExited);

@@ -1,7 +1,4 @@
-using System;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {

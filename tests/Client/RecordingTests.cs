@@ -1,87 +1,26 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using _3D_ToF_Client;
-using Utils;
-using Xunit;
 
 namespace Tests.Client
 {
     /// <summary>
-    /// 录制、回放、点云 PLY、客户端配置 (INI) 与设备档案：主窗口按 MainFormTests 的方式连到相机替身，
-    /// 再点按钮和菜单；文件对话框里由测试像用户一样填文件名按保存/打开 (或取消)，消息框由 MainFormTests 答 OK
+    /// 录制、回放、点云 PLY、客户端配置 (INI) 与设备档案：主窗口连到相机替身，再点按钮和菜单；
+    /// 文件对话框里像用户一样填文件名按保存/打开 (或取消)
     /// </summary>
-    [Collection("ClientWindows")]
-    public class RecordingTests : IDisposable
+    public class RecordingTests : ClientHarness
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        readonly MainFormTests ui = new MainFormTests();
-        readonly SharedObjects g = SharedObjects.getInstance();
         readonly Util util = Util.getInstance();
-        readonly string dir = Path.Combine(Path.GetTempPath(), "rec-" + Guid.NewGuid().ToString("N"));
-        readonly Timer fileDialogUser = new Timer { Interval = 50 };
-        /// <summary>the file names the user types into the next file dialogs; null (or none queued) = Cancel</summary>
-        readonly Queue<string> typed = new Queue<string>();
-        MainForm main;
-        List<string> messages;
 
-        public RecordingTests()
-        {
-            Directory.CreateDirectory(dir);
-            fileDialogUser.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    FileDialog d = f.Visible ? Field(f, "owner") as FileDialog : null;
-                    if (d == null) continue;
-                    string name = typed.Count > 0 ? typed.Dequeue() : null;
-                    if (name != null)
-                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(d)).Text = name;
-                    typeof(FileDialog).GetMethod(name != null ? "OnClickOpenSaveButton" : "OnClickCancelButton", Any).Invoke(d, new object[] { null, EventArgs.Empty });
-                }
-            };
-            fileDialogUser.Start();
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             try
             {
-                fileDialogUser.Stop();
-                StopRecRepIfRunning();
-                // the views close as the user closes them (FormClosing marks them closed), so the next test gets new ones
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is DistanceView || f is PlotChart).ToArray())
-                    f.Close();
+                if (main != null && !main.IsDisposed && Ctl<Button>(main, "StopRecRep").Enabled)
+                    Click(main, "StopRecRep_Click");
             }
             finally
             {
-                ui.Dispose();
-                Directory.Delete(dir, true);
+                base.Dispose();
             }
-        }
-
-        void StopRecRepIfRunning()
-        {
-            if (main != null && !main.IsDisposed && Ctl<Button>(main, "StopRecRep").Enabled)
-                Click(main, "StopRecRep_Click");
-        }
-
-        static object Field(object o, string name) { FieldInfo f = o.GetType().GetField(name, Any); return f == null ? null : f.GetValue(o); }
-        static T Ctl<T>(object o, string name) { return (T)Field(o, name); }
-        static void Click(object form, string handler) { form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty }); }
-        static bool Pump(Func<bool> done, int ms = 5000) { return (bool)typeof(MainFormTests).GetMethod("Pump", Any).Invoke(null, new object[] { done, ms }); }
-        HE201DeviceClass Device { get { return (HE201DeviceClass)g.deviceObj; } }
-        string Text(string control) { return Ctl<Control>(main, control).Text; }
-
-        /// <summary>MainFormTests.StartConnected: the camera stand-in, the main window, connected over Ethernet</summary>
-        void StartConnected()
-        {
-            typeof(MainFormTests).GetMethod("StartConnected", Any).Invoke(ui, null);
-            main = Ctl<MainForm>(ui, "main");
-            messages = Ctl<List<string>>(ui, "messages");
         }
 
         string Path_(string name) { return Path.Combine(dir, name); }

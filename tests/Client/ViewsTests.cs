@@ -1,50 +1,44 @@
-using System;
 using System.Drawing;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using _3D_ToF_Client;
 using SharpGL.SceneGraph.Core;
-using Utils;
-using Xunit;
+using _3D_ToF_Client;
 
 namespace Tests.Client
 {
     /// <summary>
-    /// 视图：点云、距离视图、曲线图、障碍物。主窗口照 MainFormTests 的方式打开并连到相机替身，
+    /// 视图：点云、距离视图、曲线图、障碍物。主窗口连到相机替身，
     /// 再用单步测量取确定的帧 (替身的盒子每帧右移 3 像素，平面不动)
     /// </summary>
-    [Collection("ClientWindows")]
-    public class ViewsTests : IDisposable, InterfaceObserver
+    public class ViewsTests : ClientHarness, InterfaceObserver
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         const int W = SharedObjects.width, H = SharedObjects.height;
-        readonly MainFormTests window = new MainFormTests();
-        readonly SharedObjects g = SharedObjects.getInstance();
         /// <summary>the distances of the last full 3D frame the camera sent</summary>
         volatile ushort[] frame;
         int frames;
 
-        MainForm Main { get { return (MainForm)Field(window, "main"); } }
-
         public ViewsTests()
         {
-            Helper("StartConnected", window);
-            ((HE201DeviceClass)g.deviceObj).addObserver(this, ISubjectEvent.ISubject_Event_DataRecvd);
+            try { StartConnected(); }
+            catch { base.Dispose(); throw; }       // xunit disposes no test it could not build
+            Device.addObserver(this, ISubjectEvent.ISubject_Event_DataRecvd);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            ((HE201DeviceClass)g.deviceObj).removeObserver(this);
-            foreach (string box in new[] { "checkBox1", "checkBox2", "checkBox4", "checkBox6", "checkBox_ConvertPointCloud" })
-                Ctl<CheckBox>(Main, box).Checked = false;
+            Device.removeObserver(this);
             MultipleCameras.isConverFlag = false;
             MainForm.MountingAngle = 90;
             g.EdgeDetectionEnable = false;
             SharedObjects.DistanceFilterEnbale = false;
-            window.Dispose();
+            try
+            {
+                foreach (string box in new[] { "checkBox1", "checkBox2", "checkBox4", "checkBox6", "checkBox_ConvertPointCloud" })
+                    Ctl<CheckBox>(main, box).Checked = false;
+            }
+            finally
+            {
+                base.Dispose();
+            }
         }
 
         public void newEventHandler(ISubjectEventArgs e)
@@ -56,24 +50,11 @@ namespace Tests.Client
             }
         }
 
-        static object Helper(string name, object on, params object[] args)
-        {
-            return typeof(MainFormTests).GetMethod(name, Any).Invoke(on, args);
-        }
-        static bool Pump(Func<bool> done, int ms = 5000) { return (bool)Helper("Pump", null, done, ms); }
-        static void Click(object form, string handler) { Helper("Click", null, form, handler); }
-        static object Field(object o, string name) { return (o as Type ?? o.GetType()).GetField(name, Any).GetValue(o is Type ? null : o); }
-        static T Ctl<T>(object f, string name) { return (T)Field(f, name); }
-        static void Mouse(object form, string handler, int x, int y, int delta = 0)
-        {
-            form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, x, y, delta) });
-        }
-
         /// <summary>one single shot; returns its distances once the views have had it</summary>
         ushort[] Shot()
         {
             int before = frames;
-            Click(Main, "单步测量ToolStripMenuItem_Click");
+            Click(main, "单步测量ToolStripMenuItem_Click");
             Assert.True(Pump(() => frames > before));
             Pump(() => false, 300);
             return frame;
@@ -84,9 +65,9 @@ namespace Tests.Client
         [Fact]
         public void PointCloudViewDrawsEachFrameAndTheMouseTurnsAndZoomsIt()
         {
-            Ctl<CheckBox>(Main, "checkBox3").Checked = true;
-            Control scene = Ctl<Control>(Main, "sceneControl1");
-            object element = Field(Main, "rendingPointCloudObj");
+            Ctl<CheckBox>(main, "checkBox3").Checked = true;
+            Control scene = Ctl<Control>(main, "sceneControl1");
+            object element = Field(main, "rendingPointCloudObj");
             Func<SceneElement, bool> holds = null;
             holds = e => e == element || e.Children.Any(holds);
             Assert.True(holds(((SharpGL.SceneGraph.Scene)scene.GetType().GetProperty("Scene").GetValue(scene)).SceneContainer));
@@ -97,16 +78,16 @@ namespace Tests.Client
             Assert.Equal(At(d, 150, 10), drawn[150, 10, 2]);
             scene.Refresh();        // the stand-in renders the scene's elements
 
-            object ball = Field(Field(Main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
-            Mouse(Main, "sceneControl1_MouseDown", 100, 100);
-            Mouse(Main, "sceneControl1_MouseMove", 130, 90);
-            Mouse(Main, "sceneControl1_MouseUp", 130, 90);
+            object ball = Field(Field(main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
+            Mouse(main, "sceneControl1_MouseDown", 100, 100);
+            Mouse(main, "sceneControl1_MouseMove", 130, 90);
+            Mouse(main, "sceneControl1_MouseUp", 130, 90);
             Assert.Equal(30.0, (double)Field(ball, "turnY"));
-            Mouse(Main, "sceneControl1_MouseWheel", 0, 0, 120);
+            Mouse(main, "sceneControl1_MouseWheel", 0, 0, 120);
             Assert.Equal(0.048f, (float)ball.GetType().GetProperty("Scale").GetValue(ball), 4);
 
-            Click(Main, "ClearPointCloud_Click");
-            object fresh = Field(Field(Main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
+            Click(main, "ClearPointCloud_Click");
+            object fresh = Field(Field(main, "objectArcBallEffect"), "<ArcBall>k__BackingField");
             Assert.NotSame(ball, fresh);
             Assert.Equal(0.0, (double)Field(fresh, "turnY"));
             Assert.Equal(0.06f, (float)fresh.GetType().GetProperty("Scale").GetValue(fresh));
@@ -115,18 +96,18 @@ namespace Tests.Client
         [Fact]
         public void TheMountingAngleAndHeightRotateThePoints()
         {
-            Click(Main, "button3_Click");       // 点云坐标
-            Ctl<CheckBox>(Main, "checkBox3").Checked = true;
-            object element = Field(Main, "rendingPointCloudObj");
+            Click(main, "button3_Click");       // 点云坐标
+            Ctl<CheckBox>(main, "checkBox3").Checked = true;
+            object element = Field(main, "rendingPointCloudObj");
             Shot();
             float[,,] drawn = (float[,,])Field(element, "xyzdata");
             float y = drawn[10, 55, 1] * 15, z = drawn[10, 55, 2];       // a point of the plane, which does not move
             Assert.True(z > 2000);
 
-            Ctl<TextBox>(Main, "textBox_Angle").Text = "30";
-            Ctl<TextBox>(Main, "textBox_hight").Text = "100";
-            Click(Main, "button1_Click");
-            Ctl<CheckBox>(Main, "checkBox_ConvertPointCloud").Checked = true;
+            Ctl<TextBox>(main, "textBox_Angle").Text = "30";
+            Ctl<TextBox>(main, "textBox_hight").Text = "100";
+            Click(main, "button1_Click");
+            Ctl<CheckBox>(main, "checkBox_ConvertPointCloud").Checked = true;
             Shot();
             double a = 60 * Math.PI / 180;
             Assert.Equal(y * Math.Cos(a) - z * Math.Sin(a) - 100, drawn[10, 55, 1] * 15, 0);
@@ -136,7 +117,7 @@ namespace Tests.Client
         [Fact]
         public void DistanceViewShowsTheDepthImageAndTheClickedPixelAndSavesIt()
         {
-            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            Ctl<CheckBox>(main, "checkBox2").Checked = true;
             DistanceView view = DistanceView.getInstance();
             Assert.True(Pump(() => view.Visible));
             ushort[] d = Shot();
@@ -147,38 +128,19 @@ namespace Tests.Client
             Mouse(view, "pictureBox_Draw_MouseClick", 120 * image.Width / W + 1, 45 * image.Height / H + 1);
             Assert.True(Pump(() => Ctl<TextBox>(view, "textBox2").Text == "(120,45," + At(d, 120, 45) + ")"));
 
-            string file = Path.Combine(Path.GetTempPath(), "h9view" + Guid.NewGuid().ToString("N") + ".bmp");
-            Timer dialog = new Timer { Interval = 50 };
-            dialog.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == "DialogForm" && o.Visible);
-                if (f == null) return;
-                dialog.Stop();
-                object fd = Field(f, "owner");
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = file;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd)).PerformClick();
-            };
-            dialog.Start();
-            try
-            {
-                Click(view, "button_save_img_Click");
-                using (Bitmap saved = new Bitmap(file))
-                    Assert.Equal(new Size(W, H), saved.Size);
-            }
-            finally
-            {
-                dialog.Dispose();
-                File.Delete(file);
-                File.Delete(file + "_ROI");
-            }
+            string file = Path.Combine(dir, "view.bmp");
+            typed.Enqueue(file);
+            Click(view, "button_save_img_Click");
+            using (Bitmap saved = new Bitmap(file))
+                Assert.Equal(new Size(W, H), saved.Size);
         }
 
         [Fact]
         public void GrayscaleModeShowsTheGrayImageInTheDistanceView()
         {
-            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
-            Ctl<RadioButton>(Main, "radioButton_2D").Checked = true;
-            Click(Main, "单步测量ToolStripMenuItem_Click");
+            Ctl<CheckBox>(main, "checkBox2").Checked = true;
+            Ctl<RadioButton>(main, "radioButton_2D").Checked = true;
+            Click(main, "单步测量ToolStripMenuItem_Click");
             Assert.True(Pump(() => Field(DistanceView.getInstance(), "current_rid").Equals(HE201DeviceClass.SpecialRIDTypeDef.RID_GRAYSCALE)));
             int[] shown = (int[])Field(typeof(DistanceView), "Distance");
             // the plane's checkers (reflectivity 0.6 / 0.4) show as two gray levels
@@ -189,7 +151,7 @@ namespace Tests.Client
         [Fact]
         public void PlotChartPlotsTheChosenSeriesOverTheWindowAndClearEmptiesIt()
         {
-            Ctl<CheckBox>(Main, "checkBox1").Checked = true;
+            Ctl<CheckBox>(main, "checkBox1").Checked = true;
             PlotChart plot = PlotChart.getInstance();
             Assert.True(Pump(() => plot.Visible));
             Ctl<NumericUpDown>(plot, "numericUpDown1").Value = 10;
@@ -221,13 +183,13 @@ namespace Tests.Client
         [Fact]
         public void TheCamerasBoxIsListedAsAnObstacleWithinTheValidRange()
         {
-            Ctl<CheckBox>(Main, "checkBox6").Checked = true;       // 膨胀腐蚀
+            Ctl<CheckBox>(main, "checkBox6").Checked = true;       // 膨胀腐蚀
             Assert.True(g.DilatationEnable && g.ErosionEnable);
-            Ctl<CheckBox>(Main, "checkBox4").Checked = true;
-            Ctl<CheckBox>(Main, "checkBox2").Checked = true;       // the distance view then shows the obstacles' pixels only
+            Ctl<CheckBox>(main, "checkBox4").Checked = true;
+            Ctl<CheckBox>(main, "checkBox2").Checked = true;       // the distance view then shows the obstacles' pixels only
             ObstacleForm obstacles = ObstacleForm.getInstance();
             Assert.True(Pump(() => obstacles.Visible));
-            Func<string> found = () => Ctl<TextBox>(Main, "textBox_obstale").Text;
+            Func<string> found = () => Ctl<TextBox>(main, "textBox_obstale").Text;
             Func<int> shown = () => ((int[])Field(typeof(DistanceView), "Distance")).Count(v => v > 0);
             Shot();
             ushort[] d = Shot();     // the form lists what the main window found on the frame before
@@ -246,16 +208,16 @@ namespace Tests.Client
             Assert.True(Pump(() => avg.Text == "0"));
             Ctl<NumericUpDown>(obstacles, "numericUpDown_DistMin").Value = 0;
 
-            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 500;
+            Ctl<NumericUpDown>(main, "numericUpDown_connected_pix_num_thre").Value = 500;
             Shot();
             Assert.True(Pump(() => found() == "0"));
-            Ctl<NumericUpDown>(Main, "numericUpDown_connected_pix_num_thre").Value = 10;
+            Ctl<NumericUpDown>(main, "numericUpDown_connected_pix_num_thre").Value = 10;
 
             // a threshold offset below the local means keeps only what is far nearer than its surroundings
-            Ctl<NumericUpDown>(Main, "numericUpDown1").Value = -1500;
+            Ctl<NumericUpDown>(main, "numericUpDown1").Value = -1500;
             Shot();
             Assert.InRange(shown(), 0, 24 * 18 - 1);
-            Ctl<NumericUpDown>(Main, "numericUpDown1").Value = 0;
+            Ctl<NumericUpDown>(main, "numericUpDown1").Value = 0;
         }
 
         [Fact]
@@ -264,32 +226,32 @@ namespace Tests.Client
             Func<int> listening = () => ((System.Collections.IEnumerable)Field((object)g.deviceObj, "observerList")).Cast<object>()
                 .Count(o => Field(o, "observer") is DistanceView || Field(o, "observer") is PlotChart);
             int before = listening();
-            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
-            Ctl<CheckBox>(Main, "checkBox1").Checked = true;
+            Ctl<CheckBox>(main, "checkBox2").Checked = true;
+            Ctl<CheckBox>(main, "checkBox1").Checked = true;
             Assert.Equal(before + 2, listening());
             DistanceView.getInstance().Close();      // the views' own close buttons
             PlotChart.getInstance().Close();
-            Assert.True(Pump(() => !Ctl<CheckBox>(Main, "checkBox2").Checked && !Ctl<CheckBox>(Main, "checkBox1").Checked));
+            Assert.True(Pump(() => !Ctl<CheckBox>(main, "checkBox2").Checked && !Ctl<CheckBox>(main, "checkBox1").Checked));
             Assert.Equal(before, listening());
         }
 
         [Fact]
         public void EdgeAndDistanceFiltersChangeTheFramesTheViewsGet()
         {
-            Ctl<CheckBox>(Main, "checkBox2").Checked = true;
+            Ctl<CheckBox>(main, "checkBox2").Checked = true;
             int[] Shown() { return (int[])Field(typeof(DistanceView), "Distance"); }
             ushort[] d = Shot();
             Assert.Equal(d.Select(v => (int)v), Shown());
 
-            Click(Main, "边缘滤波使能ToolStripMenuItem_Click");
+            Click(main, "边缘滤波使能ToolStripMenuItem_Click");
             Assert.True(g.EdgeDetectionEnable);
             d = Shot();
             int changed = Enumerable.Range(0, W * H).Count(i => Shown()[i] != d[i]);
             Assert.InRange(changed, 1, 500);        // the box's edges only
-            Click(Main, "边缘滤波使能ToolStripMenuItem_Click");
+            Click(main, "边缘滤波使能ToolStripMenuItem_Click");
 
             // moving average and median over three frames: the box, moving 3 pixels a frame, keeps only what two frames share
-            Click(Main, "距离滤波ToolStripMenuItem_Click");
+            Click(main, "距离滤波ToolStripMenuItem_Click");
             Assert.True(SharedObjects.DistanceFilterEnbale);
             Shot();
             Shot();
