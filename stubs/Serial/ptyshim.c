@@ -3,7 +3,7 @@
  * Linux pseudo-terminals refuse the modem-line ioctls (TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC give
  * ENOTTY), and Mono's SerialPort.Open sets DTR through them, so it cannot open a stand-in's pty.
  * On a pty (/dev/pts/N) this makes those calls succeed; every other ioctl goes to libc unchanged.
- * Usage: LD_PRELOAD=/work/main/build/libptyshim.so mono RALTERIX-3D160-Update.exe
+ * Usage, from the repository: LD_PRELOAD=$PWD/build/libptyshim.so mono build/RALTERIX-3D160-Update.exe
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>

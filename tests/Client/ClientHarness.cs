@@ -42,6 +42,8 @@ namespace Tests.Client
         /// <summary>a test's own answer to a window; true when it took the window</summary>
         private protected Func<Form, bool> onModal = f => false;
         private protected MainForm main;
+        /// <summary>a file dialog's answer is on its way</summary>
+        bool answering;
 
         private protected ClientHarness()
         {
@@ -64,12 +66,25 @@ namespace Tests.Client
                         messages.Add((string)Field(f, "msgbox_text"));
                         f.DialogResult = (MessageBoxButtons)Field(f, "msgbox_buttons") == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
                     }
-                    else if (Field(f, "owner") is FileDialog d)
+                    else if (Field(f, "owner") is FileDialog d && !answering)
                     {
+                        // as the user does: in an open dialog, into the file's folder first (it may open in one that is gone),
+                        // then the name; after this tick returns, so that a message box the dialog raises is answered by the next tick
                         string name = typed.Count > 0 ? typed.Dequeue() : null;
-                        if (name != null)
-                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(d)).Text = name;
-                        typeof(FileDialog).GetMethod(name != null ? "OnClickOpenSaveButton" : "OnClickCancelButton", Any).Invoke(d, new object[] { null, EventArgs.Empty });
+                        answering = true;
+                        f.BeginInvoke(new Action(() =>
+                        {
+                            try
+                            {
+                                foreach (string text in name == null ? new string[] { null } : d is OpenFileDialog ? new[] { Path.GetDirectoryName(name), name } : new[] { name })
+                                {
+                                    if (text != null)
+                                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(d)).Text = text;
+                                    typeof(FileDialog).GetMethod(text != null ? "OnClickOpenSaveButton" : "OnClickCancelButton", Any).Invoke(d, new object[] { null, EventArgs.Empty });
+                                }
+                            }
+                            finally { answering = false; }
+                        }));
                     }
                     else if (f.GetType() == typeof(Form) && f.AcceptButton != null)     // Interaction.InputBox
                     {

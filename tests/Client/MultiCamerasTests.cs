@@ -22,7 +22,8 @@ namespace Tests.Client
                 Ctl<RadioButton>(f, connectTo[0].StartsWith("/dev/") ? "radioButton_UART" : "radioButton_Ethernet").Checked = true;
                 Ctl<TextBox>(f, "textBox_Cameras").Lines = connectTo;
                 connectTo = null;
-                ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick();
+                // after the tick: a refused line raises a message box
+                f.BeginInvoke(new Action(() => ((Button)f.Controls.Find("button_OK", true)[0]).PerformClick()));
                 return true;
             };
         }
