@@ -46,6 +46,27 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void TheRoiWindowShowsWhatTheCameraHoldsInTheLanguageChosenSinceItWasRead()
+        {
+            StartConnected();
+            Click(main, "敏感区域设置ToolStripMenuItem_Click");
+            ROI roi = ROI.getInstance();
+            Ctl<ComboBox>(roi, "comboBox_RefType").SelectedIndex = 1;       // 最小距离
+            Ctl<ComboBox>(roi, "comboBox_AlarmType").SelectedIndex = 1;
+            Ctl<ComboBox>(roi, "comboBox_GpioFunc").SelectedIndex = 1;
+            Ctl<Button>(roi, "button_Set").PerformClick();
+            Assert.True(Pump(() => messages.Count == 1));
+            roi.Close();
+
+            Click(main, "englishToolStripMenuItem_Click");
+            Click(main, "敏感区域设置ToolStripMenuItem_Click");
+            roi = ROI.getInstance();
+            Assert.Equal("DistMin", Ctl<ComboBox>(roi, "comboBox_RefType").Text);
+            Assert.Equal("GPIO Alarm", Ctl<ComboBox>(roi, "comboBox_AlarmType").Text);
+            Assert.Equal("Threshold0 Alarm", Ctl<ComboBox>(roi, "comboBox_GpioFunc").Text);
+        }
+
+        [Fact]
         public void RoiHelpOpensTheRoiAbout()
         {
             OpenMainForm();
@@ -75,9 +96,7 @@ namespace Tests.Client
             Ctl<TextBox>(adv, "super_hdr_max_integration").Text = "1800";
             Ctl<TextBox>(adv, "textBox_super_hdr_frame_number").Text = "4";
             Click(adv, "button_SetAutoHDR_Click");
-            Ctl<ComboBox>(adv, "Enable").Text = "CAPTURE START";
-            Click(adv, "button4_Click");
-            Assert.True(Pump(() => messages.Count == 4));
+            Assert.True(Pump(() => messages.Count == 3));
             Assert.All(messages, m => Assert.Equal(g.getLocalizationString("KEY_MAIN_SUCCEED"), m));
 
             Ctl<NumericUpDown>(adv, "DistanceOffset").Value = 0;
@@ -86,13 +105,11 @@ namespace Tests.Client
             Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "0";
             Ctl<ComboBox>(adv, "comboBox_AutoHDRMode").Text = "HDR-DISABLE";
             Ctl<TextBox>(adv, "super_hdr_max_integration").Text = "0";
-            Ctl<ComboBox>(adv, "Enable").Text = "DISABLE";
             Click(adv, "GetDistOffset_Click");
             Click(adv, "button_getKalman_Click");
             Click(adv, "button_GetAutoHDR_Click");
-            Click(adv, "button3_Click");
-            Pump(() => messages.Count > 4, 1000);
-            Assert.Equal(4, messages.Count);
+            Pump(() => messages.Count > 3, 1000);
+            Assert.Equal(3, messages.Count);
             Assert.Equal(123, Ctl<NumericUpDown>(adv, "DistanceOffset").Value);
             Assert.Equal("55", Ctl<TextBox>(adv, "textBox_AmpMin").Text);
             Assert.Equal("AVERAGE", Ctl<ComboBox>(adv, "FilterType").Text);
@@ -101,7 +118,8 @@ namespace Tests.Client
             Assert.Equal("SUPER-HDR", Ctl<ComboBox>(adv, "comboBox_AutoHDRMode").Text);
             Assert.Equal("1800", Ctl<TextBox>(adv, "super_hdr_max_integration").Text);
             Assert.Equal("4", Ctl<TextBox>(adv, "textBox_super_hdr_frame_number").Text);
-            Assert.Equal("CAPTURE START", Ctl<ComboBox>(adv, "Enable").Text);
+            // GPIO 输入: 以太网连接时不可设 (串口时见 MainFormTests)
+            Assert.False(Ctl<ComboBox>(adv, "Enable").Enabled || Ctl<Button>(adv, "button4").Enabled || Ctl<Button>(adv, "button3").Enabled);
         }
 
         [Fact]

@@ -171,6 +171,17 @@ namespace Tests.Client
             Assert.Equal("TTY-73", Ctl<ToolStripMenuItem>(main, "SerialNumberToolStripMenuItem").Text);
             Click(main, "单步测量ToolStripMenuItem_Click");
             Assert.True(Pump(() => Number("textBox_dist") > 0));
+
+            // GPIO 输入只在串口连接时可设
+            Click(main, "高级参数设定ToolStripMenuItem_Click");
+            AdvanceParamSettings adv = AdvanceParamSettings.getInstance();
+            Ctl<ComboBox>(adv, "Enable").Text = "CAPTURE START";
+            Ctl<Button>(adv, "button4").PerformClick();
+            Assert.True(Pump(() => messages.Count == 1));
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_SUCCEED"), messages[0]);
+            Ctl<ComboBox>(adv, "Enable").Text = "DISABLE";
+            Ctl<Button>(adv, "button3").PerformClick();
+            Assert.Equal("CAPTURE START", Ctl<ComboBox>(adv, "Enable").Text);
         }
     }
 }

@@ -79,10 +79,14 @@ namespace Tests.Client
         Bitmap Mosaic { get { return form.M_DistanceBitmap; } }
 
         [Fact]
-        public void ConnectListsEveryCameraWithItsVersion()
+        public void ConnectListsEveryCameraThatAnswersWithItsVersionAndTheyStream()
         {
-            int[] ports = Connect("1.2.7", "1.2.7");
+            int[] ports = StartCameras("1.2.7", "1.2.7");
+            Open();
+            connectTo = new[] { "127.0.0.1:" + ports[0], "127.0.0.1:" + FreePort(), "127.0.0.1:" + ports[1] };     // no camera behind the second
+            Click("连接ToolStripMenuItem1_Click");
             Assert.Equal(2, MultipleCameras.ConnectNumber);
+            Assert.Equal(ports.Select(p => "SN" + p), new[] { Info(0).SerialNO, Info(1).SerialNO });
             Assert.Equal(ports.Select(p => "SN" + p), Ctl<ComboBox>(form, "comboBox_DeviceID").Items.Cast<string>());
             Assert.Equal("SN" + ports[0], Text("comboBox_DeviceID"));
             Assert.EndsWith("V1.2 Rev:7", Text("textBox4"));
@@ -90,6 +94,9 @@ namespace Tests.Client
             Assert.True(Pump(() => Text("textBox6") == "2"));
             Assert.Equal(320 * 60, form.M_Distance.Length);
             Assert.Empty(messages);
+            Bitmap last = Mosaic;
+            Click("button_single_Click");
+            Assert.True(Pump(() => Mosaic != last));
         }
 
         [Fact]
@@ -155,13 +162,30 @@ namespace Tests.Client
             for (int x = 0; x < 160; x++)                  // 两台替身第一帧相同，镜像后左右颠倒
                 Assert.Equal(a[30 * 160 + x], b[30 * 160 + 159 - x]);
 
+            // both views show the second camera; frames since then leave 复位 the connect order
+            Ctl<ComboBox>(form, "comboBox1").SelectedIndex = 1;
+            Click("button2_Click");
+            Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+            Info(0).DistanceBuff[0] = -1;
+            Click("button_single_Click");
+            Assert.True(Pump(() => Info(0).DistanceBuff[0] != -1));
+            Pump(() => false, 300);
+            Click("button3_Click");
+            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+            Assert.Equal("SN" + ports[1], Text("comboBox2"));
+
+            // swapped: the device menus still reach the camera whose serial is chosen
+            List<AbstractDeviceClass> devs = (List<AbstractDeviceClass>)Field(form, "devList");
             Ctl<ComboBox>(form, "comboBox1").SelectedIndex = 1;
             Ctl<ComboBox>(form, "comboBox2").SelectedIndex = 0;
             Click("button2_Click");
             Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
-            Click("button3_Click");
-            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
-            Assert.Equal("SN" + ports[1], Text("comboBox2"));
+            id.SelectedIndex = 0;
+            Click("设备信息ToolStripMenuItem_Click");
+            Assert.Same(devs[0], g.deviceObj);
+            id.SelectedIndex = 1;
+            Click("高级ToolStripMenuItem_Click");
+            Assert.Same(devs[1], g.deviceObj);
         }
 
         [Fact]
@@ -218,6 +242,22 @@ namespace Tests.Client
             Assert.True(int.Parse(Text("ROI1MI")) <= int.Parse(Text("ROI1A")));
             Assert.Equal(Color.Lime, Ctl<Label>(form, "Alarm1").ForeColor);
 
+            // a second ROI of the group, elsewhere on the other camera: its statistics are its own region's
+            Ctl<ComboBox>(form, "comboBox_ROI_ID").Text = "1";
+            Click("button_DrawROI_Click");
+            Mouse("pictureBox9_MouseDown", box.Width * 7 / 10, box.Height * 3 / 10);
+            Mouse("pictureBox9_MouseMove", box.Width * 9 / 10, box.Height * 9 / 10);
+            Mouse("pictureBox9_MouseUp", box.Width * 9 / 10, box.Height * 9 / 10);
+            rois[0, 1].DistAvg = 0;
+            Click("button_single_Click");
+            Assert.True(Pump(() => rois[0, 1].DistAvg != 0));
+            ROI.ROIStructBuff r = rois[0, 1];
+            int[] own = Enumerable.Range(r.startPosition_y, r.endPosition_y - r.startPosition_y + 1)
+                .SelectMany(y => Enumerable.Range(r.startPosition_x, r.endPosition_x - r.startPosition_x + 1).Select(x => form.M_Distance[x + y * 320]))
+                .Where(d => d > 0 && d < SharedObjects.LOW_AMPLITUDE).ToArray();
+            Assert.Equal(own.Sum() / own.Length, r.DistAvg);
+            Assert.Equal(own.Min(), r.DistMin);
+
             string file = Path.Combine(dir, "roi.txt");
             typed.Enqueue(file);
             Click("保存ROI配置文件ToolStripMenuItem_Click");
@@ -239,9 +279,10 @@ namespace Tests.Client
         {
             Connect("1.2.0", "1.2.0");
             Click("获取姿态参数ToolStripMenuItem_Click");
-            Assert.Equal(new[] { "姿态获取时需保证支架水平放置，请确认" }, messages);
+            Assert.Equal(new[] { "姿态获取时需保证支架水平放置，请确认", "姿态获取中请耐心等待，2秒后自动关闭", "姿态获取成功，2秒后自动关闭" }, messages);
             Assert.Equal("(0,0,90)", Text("textBox_Attitude"));        // 替身水平放置: 角度 0,0,0; z 存为 90 - z
             Click("保存姿态参数ToolStripMenuItem_Click");
+            Assert.Equal("保存成功，2秒后自动关闭", messages.Last());
             string[] csv = File.ReadAllLines(Path.Combine(dir, "AttitudeConfig.CSV"));
             Assert.Equal(3, csv.Length);
             Assert.Equal("1,0,0,90,0,0,0", csv[2]);
@@ -257,13 +298,13 @@ namespace Tests.Client
             List<AbstractDeviceClass> devs = new List<AbstractDeviceClass>((List<AbstractDeviceClass>)Field(form, "devList"));
 
             Click("saveToUserProfileToolStripMenuItem_Click");
-            Assert.Equal(new[] { "是否保存到用户配置?" }, messages);
+            Assert.Equal(new[] { "是否保存到用户配置?", "已保存到用户配置，1秒后自动关闭" }, messages);
 
             string ini = Path.Combine(dir, "adv.ini");
             File.WriteAllText(ini, "[Advance Param]\nDistance Offset=12\nHDR Mode=HDR-DISABLE\nAmpMin=30\n");
             typed.Enqueue(ini);
             Click("加载配置文件ToolStripMenuItem_Click");
-            Assert.Equal("配置文件加载成功，是否立即生效?", messages.Last());
+            Assert.Equal(new[] { "配置文件加载成功，是否立即生效?", "配置文件已生效，1秒后自动关闭" }, messages.Skip(2));
             short offset;
             Assert.True(((HE201DeviceClass)devs[1]).GetDistanceOffset(out offset));
             Assert.Equal(12, offset);
@@ -287,6 +328,8 @@ namespace Tests.Client
             Assert.Equal(0, MultipleCameras.ConnectNumber);
             Assert.Empty((List<AbstractDeviceClass>)Field(form, "devList"));
             Assert.True(((HE201DeviceClass)devs[1]).GetDistanceOffset(out offset) == false);
+            Click("设备信息ToolStripMenuItem_Click");         // 断开后与连接前一样
+            Assert.Equal("请先连接设备", messages.Last());
 
             messages.Clear();
             connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
@@ -310,6 +353,8 @@ namespace Tests.Client
             Assert.Equal("已断开连接", messages.Last());
             Assert.Equal(0, MultipleCameras.ConnectNumber);
             Assert.Empty(Ctl<ComboBox>(form, "comboBox1").Items);
+            Click("高级ToolStripMenuItem_Click");
+            Assert.Equal("请先连接设备", messages.Last());
 
             connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
             Click("连接ToolStripMenuItem1_Click");

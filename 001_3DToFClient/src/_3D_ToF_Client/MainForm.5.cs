@@ -310,7 +310,10 @@ namespace _3D_ToF_Client
                     MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"), g_params.getLocalizationString("KEY_MAIN_TIP"), MessageBoxButtons.OK);
                 }
                 else
+                {
+                    roiForm.ShowRoiParam();
                     roiForm.Show();
+                }
             } else
             {
                 

@@ -666,6 +666,7 @@ namespace _3D_ToF_Client
             ConnectStatusToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_CONNECTED");
             HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
             HE201.GetTransportType(out getTransport);
+            SharedObjects.transport = getTransport;
 
             // Serial and USB links show the COM port. Ethernet shows the IP address, and the reset
             // menu item then resets the server IP instead of the baud rate.

@@ -18,8 +18,6 @@ namespace _3D_ToF_Client
     //退出连接
     private void button_DisConnecct_Click(object sender, EventArgs e)
     {
-      // isStart is not cleared here, unlike the firmware-update path. This means handlers that
-      // check it still treat the form as started after a disconnect.
       if (!isStart)
         return;
       // Every device is put into MinOfRunModeType before disconnect so it stops streaming. The
@@ -35,6 +33,7 @@ namespace _3D_ToF_Client
       isStartFlag = false;
       this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
       this.button9.BackColor = Color.Orange;
+      isStart = false;
 
       this.comboBox_DeviceID.Items.Clear();
       this.comboBox_DeviceID.Text = "";
@@ -626,13 +625,13 @@ namespace _3D_ToF_Client
         this.button9.BackColor = Color.Orange;
         
         int index1 = 0;
-        // Every device is stopped, not only the selected one. If no serial matches the combo text,
-        // device 0 is used.
+        // Every device is stopped, not only the selected one. The list holds the serials in
+        // connect order, as devList does. If no serial matches the combo text, device 0 is used.
         for (int index2 = 0; index2 < ConnectNumber; ++index2)
         {
           var heDeviceClass = (HE201DeviceClass) this.devList[index2];
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
-          if (this.comboBox_DeviceID.Text == deviceInfo[index2].SerialNO)
+          if (this.comboBox_DeviceID.Items.IndexOf(this.comboBox_DeviceID.Text) == index2)
               index1 = index2;
         }
 
@@ -728,6 +727,7 @@ namespace _3D_ToF_Client
         isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
+        isStart = false;
 
         this.comboBox_DeviceID.Items.Clear();
         this.comboBox_DeviceID.Text = "";

@@ -550,9 +550,9 @@ namespace _3D_ToF_Client
             {
                 HE201 = (HE201DeviceClass)devList[i];
                 HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);//设置为正常工作模式
-                // If no serial number matches the combo box text, devid stays 0 and the first
-                // camera is used.
-                if (comboBox_DeviceID.Text == deviceInfo[i].SerialNO)
+                // The list holds the serials in connect order, as devList does. If none matches
+                // the combo box text, devid stays 0 and the first camera is used.
+                if (comboBox_DeviceID.Items.IndexOf(comboBox_DeviceID.Text) == i)
                 {
                     devid = i;
                 }

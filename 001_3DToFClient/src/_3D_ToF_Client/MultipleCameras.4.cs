@@ -37,6 +37,7 @@ namespace _3D_ToF_Client
             // The dialog sets a static flag. It is cleared here so the next menu click does not
             // proceed unless the dialog is confirmed again.
             MultiConnect.isMultiConnnect = false;
+            ConnectNumber = 0;      // counts the cameras this connect reaches; each fills the next slot
 
             //下面以UART连接设备为例
             g_params = SharedObjects.getInstance();
@@ -88,7 +89,7 @@ namespace _3D_ToF_Client
                     //设置使能通知
                     HE201_Dev.setEnableNotify(true);
 
-                    deviceInfo[i].portName = g_params.M_UartConfig[i].portName;
+                    deviceInfo[ConnectNumber].portName = g_params.M_UartConfig[i].portName;
    
                     //连接相机
                     if (device.connect() == true)  // 
@@ -143,18 +144,18 @@ namespace _3D_ToF_Client
                             comboBox4.Items.Add(serialNO.Replace("-", "").Replace("\0", ""));
                             devList.Add(device);
 
-                            deviceInfo[i].SerialNO = serialNO.Replace("-", "").Replace("\0", "");
-                            deviceInfo[i].version = version.year + "-" + version.month + "-" + version.day + "  V" + version.major + "." + version.minor + " Rev:" + version.rev;
-                            deviceInfo[i].DistanceBuff = new int[SharedObjects.FRAMESIZE];
-                            deviceInfo[i].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
-                            deviceInfo[i].point_cloud_data.height = (ushort)(SharedObjects.height);
-                            deviceInfo[i].point_cloud_data.width = (ushort)(SharedObjects.width);
-                            deviceInfo[i].point_cloud_data.points = (ushort)(SharedObjects.FRAMESIZE);
-                            deviceInfo[i].mirrorType = MirrorTypeDef.MIRROR_DISABLE;
+                            deviceInfo[ConnectNumber].SerialNO = serialNO.Replace("-", "").Replace("\0", "");
+                            deviceInfo[ConnectNumber].version = version.year + "-" + version.month + "-" + version.day + "  V" + version.major + "." + version.minor + " Rev:" + version.rev;
+                            deviceInfo[ConnectNumber].DistanceBuff = new int[SharedObjects.FRAMESIZE];
+                            deviceInfo[ConnectNumber].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+                            deviceInfo[ConnectNumber].point_cloud_data.height = (ushort)(SharedObjects.height);
+                            deviceInfo[ConnectNumber].point_cloud_data.width = (ushort)(SharedObjects.width);
+                            deviceInfo[ConnectNumber].point_cloud_data.points = (ushort)(SharedObjects.FRAMESIZE);
+                            deviceInfo[ConnectNumber].mirrorType = MirrorTypeDef.MIRROR_DISABLE;
 
                             // Default view mapping: view slot i shows device i until the user
                             // picks another serial number.
-                            isViewIndx[i]= i;
+                            isViewIndx[ConnectNumber] = ConnectNumber;
 
                             // Advance parameters are reloaded into a fresh buffer for every
                             // camera. A load failure stops the remaining connections.
@@ -180,7 +181,7 @@ namespace _3D_ToF_Client
                         // as the number of valid deviceInfo entries.
                         isStart = true;
 
-                        ConnectNumber = i + 1;
+                        ConnectNumber++;
 
                         //重新生成一个搜索设备对象，用于下次继续搜索设备
                         transportFactory = new SimpleTransportFactoryClass();
@@ -279,14 +280,14 @@ namespace _3D_ToF_Client
                             comboBox4.Items.Add(serialNO.Replace("-", "").Replace("\0", ""));
                             devList.Add(device);
 
-                            deviceInfo[i].SerialNO = serialNO.Replace("-", "").Replace("\0", "");
-                            deviceInfo[i].version = version.year + "-" + version.month + "-" + version.day + "  V" + version.major + "." + version.minor + " Rev:" + version.rev;
-                            deviceInfo[i].DistanceBuff = new int[SharedObjects.FRAMESIZE];
+                            deviceInfo[ConnectNumber].SerialNO = serialNO.Replace("-", "").Replace("\0", "");
+                            deviceInfo[ConnectNumber].version = version.year + "-" + version.month + "-" + version.day + "  V" + version.major + "." + version.minor + " Rev:" + version.rev;
+                            deviceInfo[ConnectNumber].DistanceBuff = new int[SharedObjects.FRAMESIZE];
 
-                            deviceInfo[i].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
-                            deviceInfo[i].mirrorType = MirrorTypeDef.MIRROR_DISABLE;
+                            deviceInfo[ConnectNumber].point_cloud_data.point_data = new MainForm.PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+                            deviceInfo[ConnectNumber].mirrorType = MirrorTypeDef.MIRROR_DISABLE;
 
-                            isViewIndx[i] = i;
+                            isViewIndx[ConnectNumber] = ConnectNumber;
 
                             g_params.AdvanceParamBuffer = new AdvanceParamSettings.AdvanceParamStruct();
 
@@ -305,7 +306,7 @@ namespace _3D_ToF_Client
 
                         isStart = true;
 
-                        ConnectNumber = i + 1;
+                        ConnectNumber++;
 
                         //重新生成一个搜索设备对象，用于下次继续搜索设备
                         transportFactory = new SimpleTransportFactoryClass();
@@ -414,7 +415,7 @@ namespace _3D_ToF_Client
             devList.Clear();
 
             isStartFlag = false;
-            
+            isStart = false;
             button9.Text = g_params.getLocalizationString("KEY_MAIN_START");
             button9.BackColor = Color.Orange;
 

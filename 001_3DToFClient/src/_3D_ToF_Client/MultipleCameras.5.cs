@@ -544,6 +544,7 @@ namespace _3D_ToF_Client
                 if (!M_RoiBuffer[CurrentROIGroupID, (byte)j].RoiIDEnable)
                     continue;
                 bRetSet = true;
+                DistMin = 65355; DistSum = 0; NumPix = 0; SatCnt = 0;
 
 
 

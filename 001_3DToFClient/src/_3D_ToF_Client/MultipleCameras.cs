@@ -128,12 +128,12 @@ namespace _3D_ToF_Client
         private static extern bool MessageBeep(uint beepType);
         [DllImport("user32.dll", EntryPoint = "MessageBoxTimeoutA")]
         private static extern int MessageBoxTimeoutA_Win32(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
-        // user32 is missing under Mono: the timed box is then not shown and 0 (failure) is returned.
+        // user32 is missing under Mono: the same text and caption are then shown in a plain message box.
         public static int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time)
         {
             try { return MessageBoxTimeoutA_Win32(hWnd, msg, Caps, type, Id, time); }
-            catch (EntryPointNotFoundException) { return 0; }
-            catch (DllNotFoundException) { return 0; }
+            catch (EntryPointNotFoundException) { return (int)MessageBox.Show(msg, Caps); }
+            catch (DllNotFoundException) { return (int)MessageBox.Show(msg, Caps); }
         }
 
         private List<AbstractDeviceClass> devList = new List<AbstractDeviceClass>();
@@ -632,12 +632,6 @@ namespace _3D_ToF_Client
                             // and the combined image follow the mirror setting.
                             DistanceMirror(deviceInfo[index].DistanceBuff, deviceInfo[index].mirrorType);
                             DistanceToPointCloud(index);
-                            // These are struct copies of the deviceInfo entries chosen by
-                            // isViewIndx. The array fields inside still refer to the same buffers.
-                            for (int i = 0; i < 4; i++)
-                            {
-                                isViewDeviceInfo[i] = deviceInfo[isViewIndx[i]];
-                            }
                             // Rotation and shift change this camera's point_cloud_data in place.
                             // When it is enabled, the combined depth below uses the rotated z
                             // instead of the raw distance.

@@ -144,7 +144,7 @@ namespace _3D_ToF_Client
         byte ThresholdID { get { return (byte)comboBox_ThresholdID.SelectedIndex; } }
 
         /// <summary>显示缓存中所选组、区域和阈值的配置（shows the buffered settings of the selection）</summary>
-        private void ShowRoiParam()
+        internal void ShowRoiParam()
         {
             if (comboBox_GroupID.SelectedIndex < 0 || comboBox_RoiID.SelectedIndex < 0 || comboBox_ThresholdID.SelectedIndex < 0)
                 return;
