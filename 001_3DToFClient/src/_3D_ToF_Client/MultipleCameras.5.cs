@@ -532,10 +532,6 @@ namespace _3D_ToF_Client
             }
             #endregion
             #region ROI相关
-            int DistMin = 65355;
-            int DistSum = 0;
-            int NumPix = 0;
-            int SatCnt = 0;
             bool bRetSet = false;  //创建报警标志位
             #endregion
 
@@ -544,7 +540,10 @@ namespace _3D_ToF_Client
                 if (!M_RoiBuffer[CurrentROIGroupID, (byte)j].RoiIDEnable)
                     continue;
                 bRetSet = true;
-                DistMin = 65355; DistSum = 0; NumPix = 0; SatCnt = 0;
+                int DistMin = 65355;
+                int DistSum = 0;
+                int NumPix = 0;
+                int SatCnt = 0;
 
 
 
