@@ -151,6 +151,8 @@ namespace Tests.Client
         {
             int[] ports = Connect("1.2.0", "1.2.0");
             ComboBox id = Ctl<ComboBox>(form, "comboBox_DeviceID"), mirror = Ctl<ComboBox>(form, "comboBox_Mirror");
+            Click("button3_Click");         // 复位 before any 应用排列 keeps the connect order
+            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[1], "SN" + ports[0], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO, Text("comboBox1"), Text("comboBox2") });
             id.SelectedIndex = 1;
             mirror.SelectedItem = mirror.Items.Cast<object>().First(o => o.ToString() == "MIRROR_HORIZONTAL");
             Assert.Equal(MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL, Info(1).mirrorType);
@@ -186,6 +188,21 @@ namespace Tests.Client
             id.SelectedIndex = 1;
             Click("高级ToolStripMenuItem_Click");
             Assert.Same(devs[1], g.deviceObj);
+
+            // a second arrangement starts from the connect order too
+            Ctl<ComboBox>(form, "comboBox1").SelectedIndex = 0;
+            Ctl<ComboBox>(form, "comboBox2").SelectedIndex = 1;
+            Click("button2_Click");
+            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[1] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+
+            // connected again the other way round: arranging and 复位 keep this connection's order
+            Click("断开连接ToolStripMenuItem_Click");
+            connectTo = ports.Reverse().Select(p => "127.0.0.1:" + p).ToArray();
+            Click("连接ToolStripMenuItem1_Click");
+            Click("button2_Click");
+            Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+            Click("button3_Click");
+            Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace _3D_ToF_Client
             // proceed unless the dialog is confirmed again.
             MultiConnect.isMultiConnnect = false;
             ConnectNumber = 0;      // counts the cameras this connect reaches; each fills the next slot
+            isViewStatus = false;   // the first 应用排列 of this connection takes its own snapshot
 
             //下面以UART连接设备为例
             g_params = SharedObjects.getInstance();
@@ -524,8 +525,9 @@ namespace _3D_ToF_Client
 
         private void button3_Click(object sender, EventArgs e)
         {
-            // Undoes the view remapping by copying the snapshot back in the original order.
-            for (int i = 0; i < ConnectNumber; i++)
+            // Undoes the view remapping by copying the snapshot back in the original order. Before
+            // the first 应用排列 there is no snapshot, and the views are already in that order.
+            for (int i = 0; isViewStatus && i < ConnectNumber; i++)
             {
                 deviceInfo[i].portName = isViewDeviceInfo[i].portName;
                 deviceInfo[i].SerialNO = isViewDeviceInfo[i].SerialNO;
@@ -542,9 +544,9 @@ namespace _3D_ToF_Client
         {
             for (int i = 0; i < ConnectNumber; i++)
             {
-                // Matches on the cleaned serial number. When no device matches, the mapping for
-                // this slot stays unchanged.
-                if (comboBox1.Text == deviceInfo[i].SerialNO)
+                // Finds the chosen serial by its index in the box's items, which are added in
+                // connect order, as the snapshot is. When none matches, the slot stays unchanged.
+                if (comboBox1.Items.IndexOf(comboBox1.Text) == i)
                 {
                     isViewIndx[0] = i;
                     return;
@@ -556,7 +558,7 @@ namespace _3D_ToF_Client
         {
             for (int i = 0; i < ConnectNumber; i++)
             {
-                if (comboBox2.Text == deviceInfo[i].SerialNO)
+                if (comboBox2.Items.IndexOf(comboBox2.Text) == i)
                 {
                     isViewIndx[1] = i;
                     return;
@@ -568,7 +570,7 @@ namespace _3D_ToF_Client
         {
             for (int i = 0; i < ConnectNumber; i++)
             {
-                if (comboBox3.Text == deviceInfo[i].SerialNO)
+                if (comboBox3.Items.IndexOf(comboBox3.Text) == i)
                 {
                     isViewIndx[2] = i;
                     return;
@@ -580,7 +582,7 @@ namespace _3D_ToF_Client
         {
             for (int i = 0; i < ConnectNumber; i++)
             {
-                if (comboBox4.Text == deviceInfo[i].SerialNO)
+                if (comboBox4.Items.IndexOf(comboBox4.Text) == i)
                 {
                     isViewIndx[3] = i;
                     return;
