@@ -274,6 +274,7 @@ namespace UpdateFW
                 if (boot_args.Length == 0)
                 {
                     MessageBox.Show("getBootArgs failed!");
+                    bootloader.disconnect();
                     return;
                 }
                 // 执行bootloader擦除操作
@@ -285,6 +286,7 @@ namespace UpdateFW
                 if (!bootloader.bl_Ext_Erase_Memory())
                 {
                     MessageBox.Show("Erasure failure！Please try again", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    bootloader.disconnect();
                     return;
                 }
                 // Erase has succeeded by this point; the chosen image is the one for the area not
@@ -359,6 +361,7 @@ namespace UpdateFW
                 if (!bootloader.changeBootArgs())
                 {
                     MessageBox.Show("change boot args failed!");
+                    bootloader.disconnect();
                     return;
                 }
                 bootloader.Go();
@@ -419,6 +422,10 @@ namespace UpdateFW
                     bootloader.Go();
                     bootloader.disconnect();
                     Thread.Sleep(500);
+                }
+                else
+                {
+                    bootloader.disconnect();
                 }
             }
         }
