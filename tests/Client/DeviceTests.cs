@@ -86,10 +86,13 @@ namespace Tests.Client
             string id;
             Assert.True(dev.getDeviceID(out id));
             Assert.Equal("TOF-0042", id.TrimEnd('\0'));
+            // setting an output level keeps the device's address
+            Assert.True(dev.SetGPOUT1_Val(1));
 
             dev.disconnect();
             while (events.TryTake(out e, 1000) && e.e_type != ISubjectEvent.ISubject_Event_DevDisconnect) { }
             Assert.Equal(ISubjectEvent.ISubject_Event_DevDisconnect, e.e_type);
+            Assert.Equal(3, e.dev_addr);
             dev = null;
         }
 

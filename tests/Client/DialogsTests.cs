@@ -133,6 +133,11 @@ namespace Tests.Client
             Assert.True(Pump(() => messages.Count == 1));
             string expected = Assert.Throws<FormatException>(() => Convert.ToUInt16("abc")).Message;
             Assert.Equal(expected, messages[0]);
+            // the Kalman threshold too: the error is shown, the window stays
+            Ctl<TextBox>(adv, "textBox_KalmanThr").Text = "abc";
+            Click(adv, "button_setKalman_Click");
+            Assert.True(Pump(() => messages.Count == 2));
+            Assert.Equal(expected, messages[1]);
         }
 
         [Fact]

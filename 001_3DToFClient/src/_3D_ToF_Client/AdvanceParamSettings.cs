@@ -302,12 +302,20 @@ namespace _3D_ToF_Client
                 bool AMREn = (comboBox_AMREN.Text == "Enable") ? true : false;
 
                 //set ampliude noise rate enable
-                HE201.SetAMRDetectEn(AMREn);
+                if (!HE201.SetAMRDetectEn(AMREn))
+                {
+                    MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
+                    return;
+                }
                 //set ampliude noise rate threshold
                 byte AMRThreshold = Convert.ToByte(textBox_AMRThreshold.Text);
                 // The threshold above must be 0..255. Anything else throws here, after the enable
                 // flag has already been sent.
-                HE201.SetAMRThreshold(AMRThreshold);
+                if (!HE201.SetAMRThreshold(AMRThreshold))
+                {
+                    MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
+                    return;
+                }
                 g_params.AdvanceParamBuffer.AmrEnable = AMREn;
                 g_params.AdvanceParamBuffer.AmrThreshold = AMRThreshold;
                 
@@ -431,7 +439,11 @@ namespace _3D_ToF_Client
             try
             {
                 //先拿到其余参数，让其他参数保持不变
-                HE201.GetHDRConfig(out HdrConfParams);
+                if (!HE201.GetHDRConfig(out HdrConfParams))
+                {
+                    MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
+                    return;
+                }
 
 
                 uint integration_TimeH = 0;
@@ -603,9 +615,10 @@ namespace _3D_ToF_Client
         //当此窗口关闭时
         private void AdvanceParamSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Only marks the window as closed. getInstance builds the replacement on its next
-            // call.
+            // Marks the window as closed and stops its device events. getInstance builds the
+            // replacement, which registers anew, on its next call.
             isAdvanceSettingFromClose = true;
+            HE201.removeObserver(this);
         }
         //当窗体大小变化时控制控件的大小
         private void AdvanceParamSettings_SizeChanged(object sender, EventArgs e)
@@ -900,18 +913,26 @@ namespace _3D_ToF_Client
                 return;
             }
             HE201DeviceClass.DistanceFilterConfTypeDef simple_kalman = new HE201DeviceClass.DistanceFilterConfTypeDef();
-            simple_kalman.kalman_K = (float)Convert.ToDouble(textBox_KalmanK.Text);
-            // A K above 1 is clamped and the box updated, so 1.7 is sent as 1. Lower values pass
-            // unchanged.
-            if (simple_kalman.kalman_K > 1.0f)
+            try
             {
-                simple_kalman.kalman_K = 1.0f;
-                textBox_KalmanK.Text = "1";
+                simple_kalman.kalman_K = (float)Convert.ToDouble(textBox_KalmanK.Text);
+                // A K above 1 is clamped and the box updated, so 1.7 is sent as 1. Lower values pass
+                // unchanged.
+                if (simple_kalman.kalman_K > 1.0f)
+                {
+                    simple_kalman.kalman_K = 1.0f;
+                    textBox_KalmanK.Text = "1";
+                }
+                // The threshold must fit a uint and the check count a ushort (0..65535). A non-number
+                // or a value out of range shows the error and nothing more is sent.
+                simple_kalman.kalman_threshold = Convert.ToUInt32(textBox_KalmanThr.Text);
+                simple_kalman.num_check = Convert.ToUInt16(textBox_gNumCheck.Text);
             }
-            // The threshold must fit a uint and the check count a ushort (0..65535). A non-number
-            // throws out of this handler.
-            simple_kalman.kalman_threshold = Convert.ToUInt32(textBox_KalmanThr.Text);
-            simple_kalman.num_check = Convert.ToUInt16(textBox_gNumCheck.Text);
+            catch (Exception err)
+            {
+                MessageBox.Show(err.Message);
+                return;
+            }
             if (!HE201.SetSimpleKalman(simple_kalman))
             {
                 System.Windows.Forms.MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"), g_params.getLocalizationString("KEY_MAIN_TIP"), System.Windows.Forms.MessageBoxButtons.OK);

@@ -3422,7 +3422,6 @@ namespace _3D_ToF_Client
         public bool SetGPOUT1_Val(byte value)
         {
             byte[] args = new byte[3];
-            dev_addr = 0;
             args[0] = dev_addr;
             args[1] = 3;
             args[2] = value;
@@ -3447,7 +3446,6 @@ namespace _3D_ToF_Client
         public bool SetGPOUT2_Val(byte value)
         {
             byte[] args = new byte[3];
-            dev_addr = 0;
             args[0] = dev_addr;
             args[1] = 4;
             args[2] = value;
@@ -3470,7 +3468,6 @@ namespace _3D_ToF_Client
         public bool SetGPOUT3_Val(byte value)
         {
             byte[] args = new byte[3];
-            dev_addr = 0;
             args[0] = dev_addr;
             args[1] = 5;
             args[2] = value;
