@@ -218,6 +218,20 @@ namespace Tests.Client
             Mouse("sceneControl1_MouseDown", 10, 10);
             Mouse("sceneControl1_MouseMove", 40, 30);
             Mouse("sceneControl1_MouseUp", 40, 30);
+
+            // rotated and moved: a pixel with no distance is the origin moved, not last frame's point turned again
+            MultipleCameras.deviceInfo[1].angle_z = 90;
+            MultipleCameras.deviceInfo[1].MoveXYZ.x = 100;
+            ((HE201DeviceClass)((List<AbstractDeviceClass>)Field(form, "devList"))[1]).SetDistanceOffset(-2700);     // the nearest rows read 0
+            for (int shot = 0; shot < 2; shot++)
+            {
+                Bitmap last = Mosaic;
+                Click("button_single_Click");
+                Assert.True(Pump(() => Mosaic != last));
+            }
+            int[] none = Enumerable.Range(0, 160 * 60).Where(i => Info(1).DistanceBuff[i] == 0).ToArray();
+            Assert.NotEmpty(none);
+            Assert.All(none, i => Assert.Equal(new[] { 100.0, 0, 0 }, new[] { Info(1).point_cloud_data.point_data[i].x, Info(1).point_cloud_data.point_data[i].y, Info(1).point_cloud_data.point_data[i].z }));
             Click("ClearPointCloud_Click");
             Click("button4_Click");
             Assert.False(MultipleCameras.isConverFlag);

@@ -750,7 +750,7 @@ namespace _3D_ToF_Client
         }
         /// <summary>
         /// This projects each distance pixel to x, y, z with a pinhole model. Pixels with distance
-        /// 0 or less are skipped, so they keep whatever values the point buffer already held.
+        /// 0 or less are set to the point (0, 0, 0).
         /// </summary>
         private static void DistanceToPointCloud(int indx)
         {
@@ -785,6 +785,11 @@ namespace _3D_ToF_Client
                             deviceInfo[indx].point_cloud_data.point_data[x + y * SharedObjects.width].x = x;
                             deviceInfo[indx].point_cloud_data.point_data[x + y * SharedObjects.width].y = y;
                         }
+                    }
+                    else
+                    {
+                        // 无距离的点置为原点，不保留上一帧已旋转平移过的坐标
+                        deviceInfo[indx].point_cloud_data.point_data[x + y * SharedObjects.width] = new MainForm.PerPointCloudDataTypeDef();
                     }
                 }
             }
