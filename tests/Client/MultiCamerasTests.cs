@@ -276,13 +276,14 @@ namespace Tests.Client
             // a second ROI of the group, elsewhere on the other camera: its statistics are its own region's
             Ctl<ComboBox>(form, "comboBox_ROI_ID").Text = "1";
             Click("button_DrawROI_Click");
-            Mouse("pictureBox9_MouseDown", box.Width * 7 / 10, box.Height * 3 / 10);
-            Mouse("pictureBox9_MouseMove", box.Width * 9 / 10, box.Height * 9 / 10);
-            Mouse("pictureBox9_MouseUp", box.Width * 9 / 10, box.Height * 9 / 10);
+            Mouse("pictureBox9_MouseDown", box.Width * 9 / 10, box.Height * 9 / 10);       // dragged up and to the left
+            Mouse("pictureBox9_MouseMove", box.Width * 7 / 10, box.Height * 3 / 10);
+            Mouse("pictureBox9_MouseUp", box.Width * 7 / 10, box.Height * 3 / 10);
             rois[0, 1].DistAvg = 0;
             Click("button_single_Click");
             Assert.True(Pump(() => rois[0, 1].DistAvg != 0));
             ROI.ROIStructBuff r = rois[0, 1];
+            Assert.True(r.startPosition_x < r.endPosition_x && r.startPosition_y < r.endPosition_y);
             int[] own = Enumerable.Range(r.startPosition_y, r.endPosition_y - r.startPosition_y + 1)
                 .SelectMany(y => Enumerable.Range(r.startPosition_x, r.endPosition_x - r.startPosition_x + 1).Select(x => form.M_Distance[x + y * 320]))
                 .Where(d => d > 0 && d < SharedObjects.LOW_AMPLITUDE).ToArray();

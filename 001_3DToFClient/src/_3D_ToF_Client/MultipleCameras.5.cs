@@ -52,13 +52,22 @@ namespace _3D_ToF_Client
             Point[] pTest2 = new Point[4];
             if (picMouseDownFlag && DrawEnable)
             {
-                start_x = pic_start_x;
-                start_y = pic_start_y;
-                end_x = e.X;
-                end_y = e.Y;
+                // 向左或向上拖动时起点与终点互换，保证起点始终在左上角
+                start_x = Math.Min(pic_start_x, e.X);
+                start_y = Math.Min(pic_start_y, e.Y);
+                end_x = Math.Max(pic_start_x, e.X);
+                end_y = Math.Max(pic_start_y, e.Y);
 
-                // The end point is clamped to the last pixel of the box only on the right and
-                // bottom edges.
+                // The start point is clamped to the first pixel of the box, the end point to the
+                // last pixel.
+                if (start_x < 0)
+                {
+                    start_x = 0;
+                }
+                if (start_y < 0)
+                {
+                    start_y = 0;
+                }
                 if (end_x >= (pictureBox9.Width - 1))
                 {
                     end_x = pictureBox9.Width - 1;
