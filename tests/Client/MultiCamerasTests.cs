@@ -290,6 +290,13 @@ namespace Tests.Client
             Assert.Equal(own.Sum() / own.Length, r.DistAvg);
             Assert.Equal(own.Min(), r.DistMin);
 
+            // each tick draws the regions anew and frees the image it replaces
+            Image shown = box.Image;
+            Assert.True(Pump(() => box.Image != shown));
+            shown = box.Image;
+            Assert.True(Pump(() => box.Image != shown));
+            Assert.Throws<ArgumentException>(() => shown.Width);
+
             string file = Path.Combine(dir, "roi.txt");
             typed.Enqueue(file);
             Click("保存ROI配置文件ToolStripMenuItem_Click");

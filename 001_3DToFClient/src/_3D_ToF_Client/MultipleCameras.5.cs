@@ -155,6 +155,8 @@ namespace _3D_ToF_Client
                     rect.Height = (int)rectHeigh;
 
                     g.DrawRectangle(p, rect);
+                    p.Dispose();
+                    g.Dispose();
                     // The region is flagged enabled while still being dragged, before its
                     // coordinates are stored on MouseUp.
                     M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].RoiIDEnable = true;
@@ -250,6 +252,8 @@ namespace _3D_ToF_Client
 
                     Graphics g = Graphics.FromImage(pictureDrawBitmap);
                     g.DrawRectangle(p, rect);
+                    p.Dispose();
+                    g.Dispose();
                     this.pictureBox9.Image = pictureDrawBitmap;
 
                     setRoiStartPosition(CurrentRoiID, (int)start_x, (int)start_y);
@@ -319,7 +323,8 @@ namespace _3D_ToF_Client
                     screen.Y = 1;
                     screen.Width = (int)(pictureBox9.Width - 1);
                     screen.Height = (int)(pictureBox9.Height - 1);
-                    g_buff.DrawRectangle(new Pen(Color.Red, 5), screen);
+                    g_buff.DrawRectangle(p, screen);
+                    p.Dispose();
 
                 }
                 else
@@ -339,10 +344,18 @@ namespace _3D_ToF_Client
 
                         g_buff.DrawRectangle(p, rect);
                     }
+                    p.Dispose();
 
                 }
             }
+            g_buff.Dispose();
+            // 被替换的上一帧图像随即释放；鼠标画出的 pictureDrawBitmap 还要继续使用，不释放
+            Image old_image = pictureBox9.Image;
             pictureBox9.Image = buffer_bitmap;
+            if (old_image != null && old_image != pictureDrawBitmap)
+            {
+                old_image.Dispose();
+            }
         }
 
         private void showAlarmLight(byte RoiID)
