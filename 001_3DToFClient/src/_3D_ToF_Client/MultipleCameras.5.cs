@@ -842,6 +842,7 @@ namespace _3D_ToF_Client
                     // loaded.
                     if (util.rHandle == null || s == null)
                     {
+                        util.CloseFile(strFileName);
                         return false;
                     }
                     arrayTemp = s.Split(splitStr.ToCharArray()); //splitStr分隔符为",",按,提取关键词
