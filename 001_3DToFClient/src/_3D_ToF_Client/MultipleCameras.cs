@@ -708,6 +708,7 @@ namespace _3D_ToF_Client
                                 rendingPointCloudObj.updatePointClouds(pointClouds, M_Width, M_Height);
 
                                 RoiOutputData = ROIProcessFunc(M_Distance, M_Width, M_Height);
+                                bitmap.Dispose();
                                 bitmap = util.ToBMPmap(RoiOutputData, M_Width, M_Height);
 
 
@@ -721,6 +722,7 @@ namespace _3D_ToF_Client
                                 // A null bitmap tells updateUI to keep the previous combined
                                 // image, so the display changes only when a full round is
                                 // complete.
+                                bitmap.Dispose();
                                 bitmap = null;
                             }
 
