@@ -218,6 +218,20 @@ namespace Tests.Client
             Mouse("sceneControl1_MouseDown", 10, 10);
             Mouse("sceneControl1_MouseMove", 40, 30);
             Mouse("sceneControl1_MouseUp", 40, 30);
+
+            // rotated and moved: a pixel with no distance is the origin moved, not last frame's point turned again
+            MultipleCameras.deviceInfo[1].angle_z = 90;
+            MultipleCameras.deviceInfo[1].MoveXYZ.x = 100;
+            ((HE201DeviceClass)((List<AbstractDeviceClass>)Field(form, "devList"))[1]).SetDistanceOffset(-2700);     // the nearest rows read 0
+            for (int shot = 0; shot < 2; shot++)
+            {
+                Bitmap last = Mosaic;
+                Click("button_single_Click");
+                Assert.True(Pump(() => Mosaic != last));
+            }
+            int[] none = Enumerable.Range(0, 160 * 60).Where(i => Info(1).DistanceBuff[i] == 0).ToArray();
+            Assert.NotEmpty(none);
+            Assert.All(none, i => Assert.Equal(new[] { 100.0, 0, 0 }, new[] { Info(1).point_cloud_data.point_data[i].x, Info(1).point_cloud_data.point_data[i].y, Info(1).point_cloud_data.point_data[i].z }));
             Click("ClearPointCloud_Click");
             Click("button4_Click");
             Assert.False(MultipleCameras.isConverFlag);
@@ -262,18 +276,26 @@ namespace Tests.Client
             // a second ROI of the group, elsewhere on the other camera: its statistics are its own region's
             Ctl<ComboBox>(form, "comboBox_ROI_ID").Text = "1";
             Click("button_DrawROI_Click");
-            Mouse("pictureBox9_MouseDown", box.Width * 7 / 10, box.Height * 3 / 10);
-            Mouse("pictureBox9_MouseMove", box.Width * 9 / 10, box.Height * 9 / 10);
-            Mouse("pictureBox9_MouseUp", box.Width * 9 / 10, box.Height * 9 / 10);
+            Mouse("pictureBox9_MouseDown", box.Width * 9 / 10, box.Height * 9 / 10);       // dragged up and to the left
+            Mouse("pictureBox9_MouseMove", box.Width * 7 / 10, box.Height * 3 / 10);
+            Mouse("pictureBox9_MouseUp", box.Width * 7 / 10, box.Height * 3 / 10);
             rois[0, 1].DistAvg = 0;
             Click("button_single_Click");
             Assert.True(Pump(() => rois[0, 1].DistAvg != 0));
             ROI.ROIStructBuff r = rois[0, 1];
+            Assert.True(r.startPosition_x < r.endPosition_x && r.startPosition_y < r.endPosition_y);
             int[] own = Enumerable.Range(r.startPosition_y, r.endPosition_y - r.startPosition_y + 1)
                 .SelectMany(y => Enumerable.Range(r.startPosition_x, r.endPosition_x - r.startPosition_x + 1).Select(x => form.M_Distance[x + y * 320]))
                 .Where(d => d > 0 && d < SharedObjects.LOW_AMPLITUDE).ToArray();
             Assert.Equal(own.Sum() / own.Length, r.DistAvg);
             Assert.Equal(own.Min(), r.DistMin);
+
+            // each tick draws the regions anew and frees the image it replaces
+            Image shown = box.Image;
+            Assert.True(Pump(() => box.Image != shown));
+            shown = box.Image;
+            Assert.True(Pump(() => box.Image != shown));
+            Assert.Throws<ArgumentException>(() => shown.Width);
 
             string file = Path.Combine(dir, "roi.txt");
             typed.Enqueue(file);

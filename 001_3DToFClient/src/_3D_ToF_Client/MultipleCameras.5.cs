@@ -52,13 +52,22 @@ namespace _3D_ToF_Client
             Point[] pTest2 = new Point[4];
             if (picMouseDownFlag && DrawEnable)
             {
-                start_x = pic_start_x;
-                start_y = pic_start_y;
-                end_x = e.X;
-                end_y = e.Y;
+                // 向左或向上拖动时起点与终点互换，保证起点始终在左上角
+                start_x = Math.Min(pic_start_x, e.X);
+                start_y = Math.Min(pic_start_y, e.Y);
+                end_x = Math.Max(pic_start_x, e.X);
+                end_y = Math.Max(pic_start_y, e.Y);
 
-                // The end point is clamped to the last pixel of the box only on the right and
-                // bottom edges.
+                // The start point is clamped to the first pixel of the box, the end point to the
+                // last pixel.
+                if (start_x < 0)
+                {
+                    start_x = 0;
+                }
+                if (start_y < 0)
+                {
+                    start_y = 0;
+                }
                 if (end_x >= (pictureBox9.Width - 1))
                 {
                     end_x = pictureBox9.Width - 1;
@@ -146,6 +155,8 @@ namespace _3D_ToF_Client
                     rect.Height = (int)rectHeigh;
 
                     g.DrawRectangle(p, rect);
+                    p.Dispose();
+                    g.Dispose();
                     // The region is flagged enabled while still being dragged, before its
                     // coordinates are stored on MouseUp.
                     M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].RoiIDEnable = true;
@@ -241,6 +252,8 @@ namespace _3D_ToF_Client
 
                     Graphics g = Graphics.FromImage(pictureDrawBitmap);
                     g.DrawRectangle(p, rect);
+                    p.Dispose();
+                    g.Dispose();
                     this.pictureBox9.Image = pictureDrawBitmap;
 
                     setRoiStartPosition(CurrentRoiID, (int)start_x, (int)start_y);
@@ -310,7 +323,8 @@ namespace _3D_ToF_Client
                     screen.Y = 1;
                     screen.Width = (int)(pictureBox9.Width - 1);
                     screen.Height = (int)(pictureBox9.Height - 1);
-                    g_buff.DrawRectangle(new Pen(Color.Red, 5), screen);
+                    g_buff.DrawRectangle(p, screen);
+                    p.Dispose();
 
                 }
                 else
@@ -330,10 +344,18 @@ namespace _3D_ToF_Client
 
                         g_buff.DrawRectangle(p, rect);
                     }
+                    p.Dispose();
 
                 }
             }
+            g_buff.Dispose();
+            // 被替换的上一帧图像随即释放；鼠标画出的 pictureDrawBitmap 还要继续使用，不释放
+            Image old_image = pictureBox9.Image;
             pictureBox9.Image = buffer_bitmap;
+            if (old_image != null && old_image != pictureDrawBitmap)
+            {
+                old_image.Dispose();
+            }
         }
 
         private void showAlarmLight(byte RoiID)
@@ -820,6 +842,7 @@ namespace _3D_ToF_Client
                     // loaded.
                     if (util.rHandle == null || s == null)
                     {
+                        util.CloseFile(strFileName);
                         return false;
                     }
                     arrayTemp = s.Split(splitStr.ToCharArray()); //splitStr分隔符为",",按,提取关键词
