@@ -173,10 +173,23 @@ namespace Tests.Client
                     g.RoiBuffer[g.CurrentROIGroupID, 1].AlarmStat = 2;
                     Assert.Equal("1", ask());
 
+                    Thread server = (Thread)Field(main, "serverThread");
                     Click(main, "button_CreatServer_Click");
                     Assert.Equal(g.getLocalizationString("KEY_MAIN_CREATE_SERVER"), Ctl<Button>(main, "button_CreatServer").Text);
                     Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 6666));
+                    Assert.Equal(0, s.Read(new byte[1], 0, 1));        // the client is let go
+                    Assert.True(server.Join(3000));
                 }
+
+                Click(main, "button_CreatServer_Click");                // again: a client that leaves ends the thread
+                Thread again = (Thread)Field(main, "serverThread");
+                new TcpClient("127.0.0.1", 6666).Close();
+                Assert.True(again.Join(3000));
+                Click(main, "button_CreatServer_Click");
+                Click(main, "button_CreatServer_Click");                // started and stopped with no client
+                Thread idle = (Thread)Field(main, "serverThread");
+                Click(main, "button_CreatServer_Click");
+                Assert.True(idle.Join(3000));
             }
             finally
             {

@@ -912,10 +912,10 @@ namespace _3D_ToF_Client
             }
             else
             {
-                // The thread is suspended only if it has not already left through an exception.
-                if (isExitThreadFlag == false)
+                // Closing the sockets ends the thread, whether it waits in Accept or in Receive.
+                if (clientSocket != null)
                 {
-                    serverThread.Suspend();
+                    clientSocket.Close();
                 }
                 tcpServer.Close();
                 serverStartFlag = false;
@@ -928,7 +928,16 @@ namespace _3D_ToF_Client
             byte[] recvBytes = new byte[1024];
             // Only one client is accepted, and it is accepted on the worker thread so the UI is
             // not blocked.
-            clientSocket = tcpServer.Accept();
+            try
+            {
+                clientSocket = tcpServer.Accept();
+            }
+            catch (Exception)
+            {
+                // 停止服务时关闭监听套接字，Accept 随之抛出
+                isExitThreadFlag = true;
+                return;
+            }
 
             while (true)
             {
@@ -950,11 +959,17 @@ namespace _3D_ToF_Client
                                 clientSocket.Send(System.Text.Encoding.UTF8.GetBytes("0"));
                             }
                         }
+                        else
+                        {
+                            // 客户端已断开：Receive 返回 0，线程结束
+                            clientSocket.Close();
+                            isExitThreadFlag = true;
+                            return;
+                        }
                     }
                     catch(Exception)
                     {
-                        // Tells the stop handler that the thread has already ended, so it is not
-                        // suspended.
+                        // Records that the thread has already ended.
                         isExitThreadFlag = true;
                         return;
                     }
