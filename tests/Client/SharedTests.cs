@@ -211,10 +211,34 @@ namespace Tests.Client
                     d[y * W + x] = 1000;
                     d[y * W + x + 90] = 1200;
                 }
+            d[24 * W + 10] = d[25 * W + 10] = 1000;                 // a foot below the first box's left column
+            d[22 * W + 15] = 990; d[23 * W + 15] = 980;             // nearer in one column, below each other
+            d[22 * W + 16] = 1010; d[23 * W + 17] = 1020;           // (the mean stays 1000)
             SharedObjects.getInstance();    // the main window has set up the shared state
             MainForm.ObstacleDataTypedef[] obstacles;
             MainForm.GetObstacleDistance(d, out obstacles);
             Assert.Equal(new ushort[] { 1000, 1200 }, obstacles.Select(o => o.DistanceAverage).OrderBy(v => v));
+            MainForm.ObstacleDataTypedef first = obstacles.Single(o => o.DistanceAverage == 1000);
+            Assert.Equal(new double[] { 10, 25, 1000 }, new[] { first.DownPoint.x, first.DownPoint.y, first.DownPoint.z });
+            Assert.Equal(new double[] { 15, 23, 980 }, new[] { first.MinPoint.x, first.MinPoint.y, first.MinPoint.z });
+        }
+
+        [Fact]
+        public void GlobalSplitScalesTheGivenFrameByItsOwnMean()
+        {
+            int[] d = Enumerable.Range(0, W * H).Select(i => i % 2 == 0 ? 500 : 1500).ToArray();     // mean 1000
+            int[] shared = (int[])MainForm.Distance.Clone();
+            Array.Copy(Enumerable.Repeat(2000, W * H).ToArray(), MainForm.Distance, W * H);     // another frame
+            try
+            {
+                byte[] split = MainForm.DistanceImageBackgroundSplitByGlobalThreshold(d, W, H, 0);
+                Assert.Equal(255 - 500 * 255 / 1000, split[0]);
+                Assert.Equal(0, split[1]);
+            }
+            finally
+            {
+                Array.Copy(shared, MainForm.Distance, W * H);
+            }
         }
 
         [Fact]

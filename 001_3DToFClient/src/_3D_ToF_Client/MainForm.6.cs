@@ -720,9 +720,8 @@ namespace _3D_ToF_Client
 								deep_sum = deep_sum + (UInt32)obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z;
 								deep_sum2++;
 
-								// This is an else-if chain, so one pixel can update at most one of
-								// left, right, upper and down in a step. A pixel that sets a new
-								// leftmost column is not also tested as rightmost, upper or lower.
+								// Left, right, upper and down are tested each on its own, so one
+								// pixel can update several of them in a step.
 								if (obstacleDatas[i].LeftPoint.x > n)  //最左点
 								{
 									obstacleDatas[i].LeftPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
@@ -736,7 +735,7 @@ namespace _3D_ToF_Client
 										obstacleDatas[i].LeftPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 									}
 								}
-								else if (obstacleDatas[i].RightPoint.x < n) //最右点
+								if (obstacleDatas[i].RightPoint.x < n) //最右点
 								{
 									obstacleDatas[i].RightPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 								}
@@ -747,7 +746,7 @@ namespace _3D_ToF_Client
 										obstacleDatas[i].RightPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 									}
 								}
-								else if (obstacleDatas[i].UpperPoint.y > m) //最上点
+								if (obstacleDatas[i].UpperPoint.y > m) //最上点
 								{
 									obstacleDatas[i].UpperPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 								}
@@ -758,7 +757,7 @@ namespace _3D_ToF_Client
 										obstacleDatas[i].UpperPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 									}
 								}
-								else if (obstacleDatas[i].DownPoint.y < m)  //最下点
+								if (obstacleDatas[i].DownPoint.y < m)  //最下点
 								{
 									obstacleDatas[i].DownPoint = (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width]);
 								}
@@ -771,13 +770,13 @@ namespace _3D_ToF_Client
 								}
 								// A pixel with z equal to or below the current minimum in another
 								// column replaces MinPoint, so ties go to the later pixel in scan
-								// order. In the same column, the ternary keeps the old point,
-								// because its z is already no larger.
+								// order. In the same column, the ternary takes only a strictly
+								// nearer pixel, so a tie keeps the old point.
 								if (obstacleDatas[i].MinPoint.z >= obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z)///距离最近点
 								{///中心
 									if (obstacleDatas[i].MinPoint.x == n)
 									{
-										obstacleDatas[i].MinPoint = (obstacleDatas[i].MinPoint.z < obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z) ? obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width] : obstacleDatas[i].MinPoint;
+										obstacleDatas[i].MinPoint = (obstacleDatas[i].MinPoint.z > obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z) ? obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width] : obstacleDatas[i].MinPoint;
 									}
 									else
 									{

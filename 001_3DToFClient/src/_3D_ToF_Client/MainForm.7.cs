@@ -227,7 +227,7 @@ namespace _3D_ToF_Client
             {
                 if (data[i] < 65300)
                 {
-                    mean_data += Distance[i];
+                    mean_data += data[i];
                     valid_pix_count++;
                 }
             }
