@@ -123,6 +123,10 @@ namespace Tests.Client
             ushort[] d = Shot();
             PictureBox image = Ctl<PictureBox>(view, "pictureBox1");
             Assert.True(Pump(() => image.Image != null && image.Image.Width == W));
+            PictureBox overlay = Ctl<PictureBox>(view, "pictureBox_Draw");
+            Image drawn = overlay.Image;
+            Assert.True(Pump(() => overlay.Image != drawn));
+            Assert.Throws<ArgumentException>(() => drawn.Width);       // the overlay it replaced is released
 
             // a click at the image's right quarter, lower half: pixel (120, 45)
             Mouse(view, "pictureBox_Draw_MouseClick", 120 * image.Width / W + 1, 45 * image.Height / H + 1);

@@ -520,9 +520,8 @@ namespace _3D_ToF_Client
                         {
                             args[0] = "AmplitudeData";
                             ushort[] amplitude_Parame = new ushort[3];//Amplitude 0为平均值value   1为最大值   2为最小值
-                            // Starting min at 2000 means the reported minimum is never above 2000,
-                            // even when every pixel is brighter.
-                            int min = 2000, max = 0;
+                            // min starts above any ushort amplitude, so the first pixel sets it.
+                            int min = ushort.MaxValue, max = 0;
                             int avg = 0;
                             HE201DeviceClass.AmplitudeDataTypeDef amplitude_data = (HE201DeviceClass.AmplitudeDataTypeDef)e.data;
                             for (int i = 0; i < SharedObjects.FRAMESIZE; i++)
@@ -558,7 +557,7 @@ namespace _3D_ToF_Client
                                 // Distance and gray_img.
                                 grayData = (ushort)((Gray_data[i * 2 + 1] << 8) + Gray_data[i * 2]);
                                 
-                                Distance[i] = (ushort)(grayData / 16.0 - 2048);
+                                Distance[i] = (int)(grayData / 16.0 - 2048);
                                 // For example, raw bytes 0x00 and 0x90 give 36864. 36864 / 16 -
                                 // 2048 = 256 goes to Distance, and |256.5| / 8 gives 32 in the
                                 // grayscale image.
@@ -763,6 +762,7 @@ namespace _3D_ToF_Client
                     pictureBox_Draw.Image.Save(strFilePath + "_ROI", imgformat);
                 }
             }
+            saveFileDialog.Dispose();
         }
 
         /// <summary>
@@ -842,6 +842,7 @@ namespace _3D_ToF_Client
                         level_rect.Width = br - level_rect.X;
                         level_rect.Height = bb - level_rect.Y;
                         graph_info.DrawRectangle(p1, level_rect);
+                        p1.Dispose();
 
                         Rectangle border = new Rectangle();
                         border.X = 1;
@@ -851,7 +852,10 @@ namespace _3D_ToF_Client
                         border.Height = pictureBox1.Height - 1;
                         // Any alarmed ROI also draws a thick red frame around the whole image, so
                         // an alarm shows even when its box is small.
-                        graph_info.DrawRectangle(new Pen(Color.Red, 10), border);
+                        using (Pen border_pen = new Pen(Color.Red, 10))
+                        {
+                            graph_info.DrawRectangle(border_pen, border);
+                        }
 
                     }
                     else
@@ -872,10 +876,18 @@ namespace _3D_ToF_Client
 
                             graph_info.DrawRectangle(p1, level_rect);
                         }
+                        p1.Dispose();
 
                     }
             }
+            graph_info.Dispose();
+            // 释放被替换的旧图层
+            Image old_image = pictureBox_Draw.Image;
             pictureBox_Draw.Image = bit_map_info;
+            if (old_image != null)
+            {
+                old_image.Dispose();
+            }
         }
 
         private void timer1_Tick(object sender, EventArgs e)

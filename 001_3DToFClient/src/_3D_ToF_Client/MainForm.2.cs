@@ -686,9 +686,8 @@ namespace _3D_ToF_Client
                             args[0] = "AmplitudeData";
                             ushort[] data = new ushort[3];
                             int AmpMax = 0;
-                            // AmpMin starts at 2000, so amplitudes above 2000 never become the
-                            // minimum. When every pixel is above 2000, 2000 is reported.
-                            int AmpMin = 2000;
+                            // AmpMin starts above any ushort amplitude, so the first pixel sets it.
+                            int AmpMin = ushort.MaxValue;
                             int AmpAverage = 0;
                             HE201DeviceClass.AmplitudeDataTypeDef AmplitudeData = (HE201DeviceClass.AmplitudeDataTypeDef)e.data;
                             FrameRateCnt++;

@@ -99,6 +99,8 @@ namespace _3D_ToF_Client
             // is resized.
             objectArcBallEffect.ArcBall.SetBounds(sceneControl1.Width, sceneControl1.Height);
             objectArcBallEffect.ArcBall.MouseDown(e.X, e.Y);
+            axisArcBallEffect.ArcBall.SetBounds(sceneControl1.Width, sceneControl1.Height);
+            axisArcBallEffect.ArcBall.MouseDown(e.X, e.Y);
         }
         private void sceneControl1_MouseMove(object sender, MouseEventArgs e)
         {

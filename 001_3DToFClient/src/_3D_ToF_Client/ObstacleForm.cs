@@ -458,6 +458,8 @@ namespace _3D_ToF_Client
             // test off, matching its unchecked box.
             MainForm.isObstacle = false;
             isObstacleFromClose = true;
+            // Unregistering stops newEventHandler from being called for a closed form.
+            HE201.removeObserver(this);
 
             obstacle_avoidance_flag = false;
 
