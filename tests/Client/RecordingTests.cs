@@ -310,6 +310,21 @@ namespace Tests.Client
             ROI.ThrsholdStruct savedThreshold = saved.threshold[1];
             AdvanceParamSettings.AdvanceParamStruct savedAdvance = g.AdvanceParamBuffer;
 
+            // a cancelled open dialog keeps the client's ROI configuration
+            typed.Enqueue(null);
+            Click(main, "selectTheClientConfigurationFileToolStripMenuItem_Click");
+            Assert.True(g.RoiBuffer[9, 2].RoiIDEnable);
+            // the profile of a camera with two GPIO inputs; loaded while streaming and not applied: the camera stops
+            File.WriteAllLines(ini, File.ReadAllLines(ini).SelectMany(l => l == "Gpio number=1" ? new[] { "Gpio number=2", "Gpio In1=GPIN_2", "Gpio Polarity1=True", "Gpio Func1=DISABLE" } : new[] { l }));
+            Click(main, "开始ToolStripMenuItem_Click");
+            Assert.True(Pump(() => double.Parse(Text("textBox1")) > 0));
+            onModal = f => f.GetType().Name == "MessageBoxForm" && (string)Field(f, "msgbox_text") == g.getLocalizationString("KEY_MAIN_EFFECT") && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel;
+            typed.Enqueue(ini);
+            Click(main, "selectTheClientConfigurationFileToolStripMenuItem_Click");
+            onModal = f => false;
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_START"), Ctl<ToolStripMenuItem>(main, "开始ToolStripMenuItem").Text);
+            Assert.True(Pump(() => double.Parse(Text("textBox1")) == 0, 3000));
+
             // the device forgets everything; the client's packet type changes
             Assert.True(dev.ProfileRestoreFactory());
             SharedObjects.FullPacketType = true;

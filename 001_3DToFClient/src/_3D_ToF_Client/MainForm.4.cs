@@ -32,14 +32,6 @@ namespace _3D_ToF_Client
             ProfilesOPClass profileOP = new ProfilesOPClass();
             Dictionary<string, object> dic = new Dictionary<string, object>();
 
-            // The ROI and alarm-GPIO buffers are reset before loading, so ROI entries from an
-            // earlier profile cannot carry over into one that defines fewer groups.
-            if (g_params.RoiBuffer != null)
-            {
-                /* erase the last loading profile ROI */
-                InitRoiStructBuff(out g_params.RoiBuffer, out g_params.AlarmGpio);
-            }
-
             string filename = profileOP.SelectProfile(false, "ini files (*.ini)|*.ini|All files(*.*)|*.*", "ini");
 
             // Filter the user not choose the file
@@ -48,8 +40,18 @@ namespace _3D_ToF_Client
                 return;
             }
 
-            // Acquisition is shown as stopped, so the Start button matches the device state while
-            // the profile is being applied.
+            // Once a file is chosen, the ROI and alarm-GPIO buffers are reset before loading, so
+            // ROI entries from an earlier profile cannot carry over into one that defines fewer
+            // groups.
+            if (g_params.RoiBuffer != null)
+            {
+                /* erase the last loading profile ROI */
+                InitRoiStructBuff(out g_params.RoiBuffer, out g_params.AlarmGpio);
+            }
+
+            // Acquisition is stopped and shown as stopped, so no frames stream while the profile
+            // is being applied and the Start button matches the device state.
+            HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
             isStartFlag = false;
             this.开始ToolStripMenuItem.Text = g_params.getLocalizationString("KEY_MAIN_START");
             this.开始ToolStripMenuItem.BackColor = Color.FromArgb(0, 255, 0);
@@ -592,8 +594,8 @@ namespace _3D_ToF_Client
             {
                 gpio_num = gpio_pin = 1;
             }
-            dic.Add("Gpio number", gpio_pin);
-            for (int i = 0; i < gpio_pin; i++)
+            dic.Add("Gpio number", gpio_num);
+            for (int i = 0; i < gpio_num; i++)
             {
                 // Keys are numbered by appending the index, giving "Gpio In0", "Gpio In1", and so
                 // on; a loader must use the same names.

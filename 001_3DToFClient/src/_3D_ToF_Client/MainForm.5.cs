@@ -59,7 +59,7 @@ namespace _3D_ToF_Client
             int gpio_irq_test = 1, gpio_irq_max = 1;
             // If the device can't report its GPIO count, a single input is assumed so at least
             // "Gpio In0" and its siblings exist.
-            if (false == HE201.GetNumberOfGPIO(out gpio_irq_test, out gpio_irq_max))
+            if (false == HE201.GetNumberOfGPIO(out gpio_irq_max, out gpio_irq_test))
             {
                 gpio_irq_test = gpio_irq_max = 1;
             }
@@ -91,10 +91,10 @@ namespace _3D_ToF_Client
             g_params.AdvanceParamBuffer.HdrParam.qualtity_weak = (double)dic["Qualtity weak"];
             g_params.AdvanceParamBuffer.HdrParam.qualtity_weak_serious = (double)dic["Qualtity weak serious"];
 
-            // The loop bound comes from the profile's "Gpio number", not from the device count
-            // above. Every index below it must have "Gpio In"/"Gpio Polarity"/"Gpio Func" entries
-            // in dic, or the lookup throws.
-            gpio_irq_max = (int)dic["Gpio number"];
+            // The loop bound comes from the profile's "Gpio number", at most the device count
+            // above, so every index below it has "Gpio In"/"Gpio Polarity"/"Gpio Func" entries
+            // in dic.
+            gpio_irq_max = Math.Min((int)dic["Gpio number"], gpio_irq_max);
             for (int i = 0; i < gpio_irq_max; i++)
             {
                 g_params.AdvanceParamBuffer.GpioIn[i].GPIN = (string)dic["Gpio In" + i];
