@@ -614,7 +614,7 @@ namespace _3D_ToF_Client
                     inputCount = outputCount = 1;
                 }                    
                 // set gpio in context
-                for (int i = 0; i < outputCount; i++)
+                for (int i = 0; i < inputCount; i++)
                 {
                     HE201DeviceClass.GPIOInConfTypeDef GPIOInConfig = new HE201DeviceClass.GPIOInConfTypeDef();
                     GPIOInConfig.gpio = StringToGPIOTypeDef(g_params.AdvanceParamBuffer.GpioIn[i].GPIN,false);
@@ -628,9 +628,10 @@ namespace _3D_ToF_Client
             }
             catch (Exception e)
             {                
-                // An exception is only shown in a message box. Settings sent before the exception
-                // remain on the device.
+                // An exception is shown in a message box and the call fails. Settings sent before
+                // the exception remain on the device.
                 MessageBox.Show(e.Message);
+                result = false;
             }                      
             return result;
         }

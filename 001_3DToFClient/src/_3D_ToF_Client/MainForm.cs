@@ -597,7 +597,7 @@ namespace _3D_ToF_Client
 
             for (int gpio_num = 0; gpio_num < num_gpio_in; gpio_num++)
             {
-                GpioIn.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1;
+                GpioIn.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1 + gpio_num;
                 if (!HE201.GetGPIOInConf(GpioIn.gpio, out GpioIn)) return false;
                 g_params.AdvanceParamBuffer.GpioIn[gpio_num].GPFunc = (GpioIn.function == HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_DISABLE) ? "DISABLE" : "CAPTURE START";
                 g_params.AdvanceParamBuffer.GpioIn[gpio_num].GPPolarity = (GpioIn.polarity == HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_HIGH ? true : false);
