@@ -171,6 +171,7 @@ namespace Tests.Client
             StartConnected();
             Assert.True(Device.SelectROIGroup(3));
             Assert.True(Device.SetROIEnable(0, true));
+            Assert.True(Device.SetROIEnable(1, true));
             g.CurrentROIGroupID = 3;
             string file = Path_("roi.txt");
             Record(file);
@@ -179,14 +180,18 @@ namespace Tests.Client
             // per frame: a line per ROI (group first), the NaN line, 60 rows of distances, a blank line
             List<string[]> rois = new List<string[]>();
             List<int[]> matrices = new List<int[]>();
-            for (int i = 2; i < lines.Length; i += 2 + SharedObjects.height + 1)
+            for (int i = 2; i < lines.Length; i += 3 + SharedObjects.height + 1)
             {
                 rois.Add(lines[i].Split(','));
-                Assert.StartsWith("NaN,", lines[i + 1]);
-                matrices.Add(lines.Skip(i + 2).Take(SharedObjects.height).SelectMany(l => l.Split(',').Select(int.Parse)).ToArray());
+                Assert.StartsWith("3,1,", lines[i + 1]);
+                Assert.StartsWith("NaN,", lines[i + 2]);
+                matrices.Add(lines.Skip(i + 3).Take(SharedObjects.height).SelectMany(l => l.Split(',').Select(int.Parse)).ToArray());
             }
             Assert.True(rois.Count >= 3);
             Assert.All(rois, r => Assert.Equal(new[] { "3", "0" }, r.Take(2)));
+            // replayed with simple packets chosen, beside a camera that has a single ROI per group
+            Ctl<RadioButton>(main, "radioButton_SimplePacket").Checked = true;
+            g.ROInumber = 1;
 
             Ctl<CheckBox>(main, "checkBox2").Checked = true;
             Ctl<CheckBox>(main, "checkBox1").Checked = true;
@@ -212,6 +217,7 @@ namespace Tests.Client
             Assert.True(shown > 0 && charted > 0, shown + " shown, " + charted + " charted");
             Assert.Equal(3, g.CurrentROIGroupID);
             DistanceView.MouseMoveRoiID = -1;
+            g.ROInumber = 8;
         }
 
         [Fact]

@@ -559,6 +559,7 @@ namespace _3D_ToF_Client
                 StartRecording.Enabled = true;
                 StartReplay.Enabled = true;
                 StopRecRep.Enabled = false;
+                button_zt.Enabled = false;
                 RecordingName.BackColor = Color.White;
 
                 button_zt.Text = g_params.getLocalizationString("KEY_MAIN_STOP_T");
@@ -733,6 +734,7 @@ namespace _3D_ToF_Client
                 }
                 else
                 {
+                    util.rHandle.Close();
                     util.rHandle = null;
                     timer_replay.Stop();
                     timer_replay.Enabled = false;

@@ -204,6 +204,9 @@ namespace _3D_ToF_Client
 						string PointCloudInfoStr = "";
 						for (int i = 0; i < SharedObjects.FRAMESIZE; i++)
 						{
+							r = 0;
+							g = 0;
+							b = 0;
 							// A zero in the primary cloud is replaced by the fallback point when
 							// that point lies in (0, 65300) and is marked white. Values of 65300
 							// and above are treated as invalid and written as 0 0 0. Valid primary
@@ -316,10 +319,9 @@ namespace _3D_ToF_Client
 					// Skips the fps column so the temperature is read from the next field.
 					index++;
 					DepthData.temperature = Convert.ToInt16(depthDataStrAfterSplit[index++]);
-					if (SharedObjects.FullPacketType)
-					{
-						ret = ReadDistDataFromFile(out DepthData.distance, SharedObjects.width, SharedObjects.height);
-					}
+					// Every frame of this file type carries its distance rows, whatever packet
+					// type is chosen now.
+					ret = ReadDistDataFromFile(out DepthData.distance, SharedObjects.width, SharedObjects.height);
 					args[0] = DepthData;
 					break;
 				case "Simple DepthData Recording Data":
@@ -342,8 +344,8 @@ namespace _3D_ToF_Client
 					break;
 				case "FullRoiData Recording Data":
 					{
-						// The array holds g_params.ROInumber entries. A frame with more ROI lines
-						// before the terminator overruns it.
+						// The array holds g_params.ROInumber entries and grows for a frame with
+						// more ROI lines before the terminator.
 						HE201DeviceClass.ROIDataTypeDef[] RecoverData2 = new HE201DeviceClass.ROIDataTypeDef[g_params.ROInumber];
 						UInt16[] dist = new UInt16[SharedObjects.FRAMESIZE];
 						int i = 0;
@@ -352,8 +354,8 @@ namespace _3D_ToF_Client
 							readCache = Util.getInstance().rHandle.ReadLine();
 							if (readCache == "NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN,NaN")//(19 NaN)
 							{
-								// Reaching the terminator sets 0. When FullPacketType is set, the
-								// result of reading the distance frame replaces it.
+								// Reaching the terminator sets 0. The result of reading the
+								// distance frame that follows replaces it.
 								ret = 0;
 								break;
 							}
@@ -364,6 +366,7 @@ namespace _3D_ToF_Client
 							}
 							string[] fullRoiStrAfterSplit = readCache.Split(split_token.ToCharArray());
 							index = 0;
+							if (i == RecoverData2.Length) Array.Resize(ref RecoverData2, i + 1);
 							// Every line repeats the group id, so args[0] ends up holding the
 							// value from the last line.
 							args[0] = Convert.ToByte(fullRoiStrAfterSplit[index++]);
@@ -393,10 +396,9 @@ namespace _3D_ToF_Client
 							RecoverData2[i].dist_min_count = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
 							i++;
 						}
-						if (SharedObjects.FullPacketType)
-						{
-							ret = ReadDistDataFromFile(out dist, SharedObjects.width, SharedObjects.height);
-						}
+						// Every frame of this file type carries its distance rows, whatever packet
+						// type is chosen now.
+						ret = ReadDistDataFromFile(out dist, SharedObjects.width, SharedObjects.height);
 						args[1] = RecoverData2;
 						args[2] = Array.ConvertAll(dist, d => (int)d);
 					}
@@ -419,6 +421,7 @@ namespace _3D_ToF_Client
 							}
 							string[] simpleRoiStrAfterSplit = readCache.Split(split_token.ToCharArray());
 							index = 0;
+							if (i == RecoverData2.Length) Array.Resize(ref RecoverData2, i + 1);
 							args[0] = Convert.ToInt32(simpleRoiStrAfterSplit[index++]);
 							RecoverData2[i].id = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
 							RecoverData2[i].amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
