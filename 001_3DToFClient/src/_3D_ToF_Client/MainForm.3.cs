@@ -303,16 +303,22 @@ namespace _3D_ToF_Client
             SaveAdvanceParamConfigProfile(profilesOPClass,AppSetting);
             HE201DeviceClass.ROIConfTypeDef roiConf = new HE201DeviceClass.ROIConfTypeDef();
             // Each group has to be selected on the device before its ROIs can be read. A failed
-            // read returns without a message, after the earlier sections have already been
+            // read shows the failure and returns, after the earlier sections have already been
             // written.
             for (int i = 0; i < g_params.ROIGroupNumber; i++)
             {
                 if (HE201.SelectROIGroup((byte)i) == false)
+                {
+                    MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"), g_params.getLocalizationString("KEY_MAIN_TIP"), MessageBoxButtons.OK);
                     return;
+                }
                 for (int j = 0; j < g_params.ROInumber; j++)
                 {
                     if (HE201.GetROIConfById(j,out roiConf) == false)
+                    {
+                        MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"), g_params.getLocalizationString("KEY_MAIN_TIP"), MessageBoxButtons.OK);
                         return;
+                    }
                     g_params.RoiBuffer[i,j].RoiId = roiConf.id;
                     g_params.RoiBuffer[i, j].RoiIDEnable = roiConf.enable;
                     g_params.RoiBuffer[i, j].startPosition_x = roiConf.left_top_x;
