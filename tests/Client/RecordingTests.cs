@@ -77,6 +77,15 @@ namespace Tests.Client
             }
             Assert.True(Ctl<Button>(main, "StartRecording").Enabled);
             Assert.False(Ctl<Button>(main, "StopRecRep").Enabled);
+
+            // the window closed while recording: the frames taken are in the file
+            string closed = Path_("closed.txt");
+            typed.Enqueue(closed);
+            Click(main, "StartRecording_Click");
+            Click(main, "单步测量ToolStripMenuItem_Click");
+            Assert.True(Pump(() => util.HeaderProcessed));
+            main.Close();
+            Assert.Single(DepthFrames(File.ReadAllLines(closed)));
         }
 
         [Fact]

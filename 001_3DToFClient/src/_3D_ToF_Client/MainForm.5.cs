@@ -380,6 +380,12 @@ namespace _3D_ToF_Client
             g_params.CurrentROIGroupID = 0;
             // This form stops receiving device notifications once it is closing.
             HE201.removeObserver(this);
+            // A recording still open is closed, so the frames buffered for it reach the file.
+            if (util.wHandle != null)
+            {
+                util.wHandle.Close();
+                util.wHandle = null;
+            }
         }
 
         /*
