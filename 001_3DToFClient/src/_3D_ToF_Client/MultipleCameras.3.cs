@@ -169,9 +169,8 @@ namespace _3D_ToF_Client
             HE201DeviceClass.GPIOInConfTypeDef gpioinconf = new HE201DeviceClass.GPIOInConfTypeDef();
             for (int i = 0; i < GPInNums; i++)
             {
-                // The query always asks for GPIN_1, so every slot in GpioIn is filled from that
-                // pin.
-                gpioinconf.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1;
+                // Each slot in GpioIn is filled from its own pin, GPIN_1 onwards.
+                gpioinconf.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1 + i;
                 if (!HE201.GetGPIOInConf(gpioinconf.gpio, out gpioinconf))
                 {
                     return false;
