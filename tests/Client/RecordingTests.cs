@@ -77,6 +77,15 @@ namespace Tests.Client
             }
             Assert.True(Ctl<Button>(main, "StartRecording").Enabled);
             Assert.False(Ctl<Button>(main, "StopRecRep").Enabled);
+
+            // the window closed while recording: the frames taken are in the file
+            string closed = Path_("closed.txt");
+            typed.Enqueue(closed);
+            Click(main, "StartRecording_Click");
+            Click(main, "单步测量ToolStripMenuItem_Click");
+            Assert.True(Pump(() => util.HeaderProcessed));
+            main.Close();
+            Assert.Single(DepthFrames(File.ReadAllLines(closed)));
         }
 
         [Fact]
@@ -171,6 +180,7 @@ namespace Tests.Client
             StartConnected();
             Assert.True(Device.SelectROIGroup(3));
             Assert.True(Device.SetROIEnable(0, true));
+            Assert.True(Device.SetROIEnable(1, true));
             g.CurrentROIGroupID = 3;
             string file = Path_("roi.txt");
             Record(file);
@@ -179,14 +189,18 @@ namespace Tests.Client
             // per frame: a line per ROI (group first), the NaN line, 60 rows of distances, a blank line
             List<string[]> rois = new List<string[]>();
             List<int[]> matrices = new List<int[]>();
-            for (int i = 2; i < lines.Length; i += 2 + SharedObjects.height + 1)
+            for (int i = 2; i < lines.Length; i += 3 + SharedObjects.height + 1)
             {
                 rois.Add(lines[i].Split(','));
-                Assert.StartsWith("NaN,", lines[i + 1]);
-                matrices.Add(lines.Skip(i + 2).Take(SharedObjects.height).SelectMany(l => l.Split(',').Select(int.Parse)).ToArray());
+                Assert.StartsWith("3,1,", lines[i + 1]);
+                Assert.StartsWith("NaN,", lines[i + 2]);
+                matrices.Add(lines.Skip(i + 3).Take(SharedObjects.height).SelectMany(l => l.Split(',').Select(int.Parse)).ToArray());
             }
             Assert.True(rois.Count >= 3);
             Assert.All(rois, r => Assert.Equal(new[] { "3", "0" }, r.Take(2)));
+            // replayed with simple packets chosen, beside a camera that has a single ROI per group
+            Ctl<RadioButton>(main, "radioButton_SimplePacket").Checked = true;
+            g.ROInumber = 1;
 
             Ctl<CheckBox>(main, "checkBox2").Checked = true;
             Ctl<CheckBox>(main, "checkBox1").Checked = true;
@@ -212,6 +226,7 @@ namespace Tests.Client
             Assert.True(shown > 0 && charted > 0, shown + " shown, " + charted + " charted");
             Assert.Equal(3, g.CurrentROIGroupID);
             DistanceView.MouseMoveRoiID = -1;
+            g.ROInumber = 8;
         }
 
         [Fact]
@@ -309,6 +324,21 @@ namespace Tests.Client
             ROI.ROIStructBuff saved = g.RoiBuffer[9, 2];
             ROI.ThrsholdStruct savedThreshold = saved.threshold[1];
             AdvanceParamSettings.AdvanceParamStruct savedAdvance = g.AdvanceParamBuffer;
+
+            // a cancelled open dialog keeps the client's ROI configuration
+            typed.Enqueue(null);
+            Click(main, "selectTheClientConfigurationFileToolStripMenuItem_Click");
+            Assert.True(g.RoiBuffer[9, 2].RoiIDEnable);
+            // the profile of a camera with two GPIO inputs; loaded while streaming and not applied: the camera stops
+            File.WriteAllLines(ini, File.ReadAllLines(ini).SelectMany(l => l == "Gpio number=1" ? new[] { "Gpio number=2", "Gpio In1=GPIN_2", "Gpio Polarity1=True", "Gpio Func1=DISABLE" } : new[] { l }));
+            Click(main, "开始ToolStripMenuItem_Click");
+            Assert.True(Pump(() => double.Parse(Text("textBox1")) > 0));
+            onModal = f => f.GetType().Name == "MessageBoxForm" && (string)Field(f, "msgbox_text") == g.getLocalizationString("KEY_MAIN_EFFECT") && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel;
+            typed.Enqueue(ini);
+            Click(main, "selectTheClientConfigurationFileToolStripMenuItem_Click");
+            onModal = f => false;
+            Assert.Equal(g.getLocalizationString("KEY_MAIN_START"), Ctl<ToolStripMenuItem>(main, "开始ToolStripMenuItem").Text);
+            Assert.True(Pump(() => double.Parse(Text("textBox1")) == 0, 3000));
 
             // the device forgets everything; the client's packet type changes
             Assert.True(dev.ProfileRestoreFactory());
