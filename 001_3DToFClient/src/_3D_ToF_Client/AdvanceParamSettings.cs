@@ -856,7 +856,7 @@ namespace _3D_ToF_Client
             int gpioout = 1, gpioin = 1;
             // If the count cannot be read, one input is assumed. With 3 inputs the list becomes
             // GPIN_1, GPIN_2, GPIN_3.
-            if (!HE201.GetNumberOfGPIO(out gpioout, out gpioin))
+            if (!HE201.GetNumberOfGPIO(out gpioin, out gpioout))
             {
                 gpioout = gpioin = 1;
             }
