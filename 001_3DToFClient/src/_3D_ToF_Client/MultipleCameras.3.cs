@@ -169,9 +169,8 @@ namespace _3D_ToF_Client
             HE201DeviceClass.GPIOInConfTypeDef gpioinconf = new HE201DeviceClass.GPIOInConfTypeDef();
             for (int i = 0; i < GPInNums; i++)
             {
-                // The query always asks for GPIN_1, so every slot in GpioIn is filled from that
-                // pin.
-                gpioinconf.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1;
+                // Slot i is filled from input pin i + 1 (GPIN_1, GPIN_2, ...).
+                gpioinconf.gpio = HE201DeviceClass.GPIOTypeDef.GPIN_1 + i;
                 if (!HE201.GetGPIOInConf(gpioinconf.gpio, out gpioinconf))
                 {
                     return false;
@@ -241,8 +240,8 @@ namespace _3D_ToF_Client
 
         /// <summary>
         /// Writes the shared buffer to one camera. It returns false at the first failed write, so
-        /// earlier writes stay applied. If an exception is thrown, it is shown and the method still
-        /// returns true.
+        /// earlier writes stay applied. If an exception is thrown, it is shown and the method also
+        /// returns false.
         /// </summary>
         private bool SetAdvanceParam(HE201DeviceClass HE201)
         {
@@ -314,6 +313,11 @@ namespace _3D_ToF_Client
                         {
                             return false;
                         }
+                        // 关闭HDR时积分时间为手动设置值
+                        if (!HE201.setIntegrationTime((UInt32)g_params.AdvanceParamBuffer.IntegrationTime))
+                        {
+                            return false;
+                        }
                         break;
                     case "AUTO-HDR":
                         hdrconf.hdr_mode = HE201DeviceClass.HDRModeTypeDef.AUTO_HDR;
@@ -360,6 +364,37 @@ namespace _3D_ToF_Client
                         break;
                 }
 
+                //smooth filter
+                HE201DeviceClass.SmoothFilterConfTypeDef smoothFilterConf = new HE201DeviceClass.SmoothFilterConfTypeDef();
+                switch (g_params.AdvanceParamBuffer.FilterType)
+                {
+                    case "AVERAGE":
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_AVERAGE;
+                        break;
+                    case "GAUSS":
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_GAUSS;
+                        break;
+                    default:
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_DISABLE;
+                        break;
+                }
+                smoothFilterConf.arg1 = Convert.ToUInt32(g_params.AdvanceParamBuffer.FilterArg);
+                if (!HE201.SetSmoothFilter(smoothFilterConf))
+                {
+                    return false;
+                }
+
+                //kalman filter: the type first, then its parameters
+                HE201DeviceClass.DistanceFilterConfTypeDef distanceFilterConf = new HE201DeviceClass.DistanceFilterConfTypeDef();
+                distanceFilterConf.filter_type = (g_params.AdvanceParamBuffer.KalmanParam.Filter_Mode == "SIMPLE-KALMAN" ? HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_SIMPLE_KALMAN : HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_DISABLE);
+                distanceFilterConf.kalman_K = g_params.AdvanceParamBuffer.KalmanParam.kalman_K;
+                distanceFilterConf.kalman_threshold = g_params.AdvanceParamBuffer.KalmanParam.kalman_threshold;
+                distanceFilterConf.num_check = g_params.AdvanceParamBuffer.KalmanParam.num_check;
+                if (!HE201.SetDistanceFilterType(distanceFilterConf.filter_type) || !HE201.SetSimpleKalman(distanceFilterConf))
+                {
+                    return false;
+                }
+
                 //next is gpio
                 int GPInNums = 1, GPOutNums = 1;
                 // The loop reads GpioIn[i] for each input pin the camera reports, so the buffer
@@ -388,6 +423,7 @@ namespace _3D_ToF_Client
             catch (Exception exception)
             {
                 MessageBox.Show(exception.Message);
+                res = false;
             }
 
             return res;
@@ -448,10 +484,9 @@ namespace _3D_ToF_Client
             profileConf.Add("MultiCameraID", "0");
             profileConf.Add("AmpMin", (ushort)0);
 
-            // Only one set of GPIO-in defaults (index 0) is seeded here, so a file whose "Gpio
-            // number" is above 1 asks for keys such as "Gpio In1" that were never added and the
-            // lookup below throws KeyNotFoundException.
-            int loopLEN = 1, GPInNums = 1;
+            // One set of GPIO-in defaults is seeded for each input the buffer holds (the camera's
+            // GPIO-in count, as LoadAdvanceParam sized it); the file's "Gpio number" reads no more.
+            int loopLEN = g_params.AdvanceParamBuffer.GpioIn.Length, GPInNums = 1;
             for (int i = 0; i < loopLEN; i++)
             {
 
@@ -481,9 +516,9 @@ namespace _3D_ToF_Client
             g_params.AdvanceParamBuffer.HdrParam.qualtity_weak_serious = (double)profileConf["Qualtity weak serious"];
             GPInNums = (int)profileConf["Gpio number"];
 
-            // GpioIn is indexed up to the file's "Gpio number", so the array must already hold at
-            // least that many entries; LoadAdvanceParam sizes it from the camera's GPIO-in count.
-            for (int i = 0; i < GPInNums; i++)
+            // GpioIn is indexed up to the file's "Gpio number", but never past the entries seeded
+            // above; LoadAdvanceParam sizes it from the camera's GPIO-in count.
+            for (int i = 0; i < GPInNums && i < loopLEN; i++)
             {
                 g_params.AdvanceParamBuffer.GpioIn[i].GPIN = (string)profileConf["Gpio In" + i];
                 g_params.AdvanceParamBuffer.GpioIn[i].GPPolarity = (bool)profileConf["Gpio Polarity" + i];
