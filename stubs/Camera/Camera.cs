@@ -27,6 +27,7 @@ namespace CameraStandIn
         public byte[] version = new byte[6];      // yy mm dd major minor rev
         public byte[] factoryInfo = new byte[0];  // ASCII serial number, 0-terminated
         public int badCrcFrame;                   // the data frame (1-based) sent with a spoiled CRC, 0 = none
+        public byte gpioIns = 1;                  // GPIO input pins it reports
 
         // 设置，各按其 GET 应答的格式保存
         byte outputType, opMode, packetType, runMode, roiGroup;
@@ -450,7 +451,7 @@ namespace CameraStandIn
                 case 0xB0: return new byte[] { debugFlags[2] };
                 case 0xB1: Copy(a, 2, preheat, 0, 6); return OK;
                 case 0xB2: return preheat;
-                case 0xB3: return new byte[] { 1, 1 };                 // GPIO in / out count
+                case 0xB3: return new byte[] { gpioIns, 1 };           // GPIO in / out count
                 case 0xB4: Copy(a, 2, ampMax, 0, 2); return OK;
                 case 0xB5: return ampMax;
             }

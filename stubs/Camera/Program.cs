@@ -4,7 +4,7 @@
 // with LD_PRELOAD=build/libptyshim.so).
 //
 //   mono CameraStandIn.exe [<port>] [--tty /dev/ttyUSB<N>] [--version 1.2.0] [--sn SERIAL] [--addr N]
-//                          [--date yyyy-MM-dd] [--bad-crc N]
+//                          [--date yyyy-MM-dd] [--bad-crc N] [--gpio-in N]
 //
 // --version  firmware version it reports (major.minor.rev); the multi-camera connect wants the
 //            client's Major.Minor
@@ -13,6 +13,7 @@
 // --addr     device address, default 1
 // --date     firmware build date it reports, default today
 // --bad-crc  send the Nth data frame with a wrong CRC (for the client's "wrong CRC is refused" test)
+// --gpio-in  number of GPIO input pins it reports, default 1
 using System;
 using System.Globalization;
 using System.Net;
@@ -42,10 +43,11 @@ namespace CameraStandIn
                     case "--addr": cam.addr = byte.Parse(v); i++; break;
                     case "--date": date = DateTime.ParseExact(v, "yyyy-MM-dd", CultureInfo.InvariantCulture); i++; break;
                     case "--bad-crc": cam.badCrcFrame = int.Parse(v); i++; break;
+                    case "--gpio-in": cam.gpioIns = byte.Parse(v); i++; break;
                     default:
                         if (!int.TryParse(args[i], out port))
                         {
-                            Console.Error.WriteLine("usage: CameraStandIn [<port>] [--tty /dev/ttyUSB<N>] [--version 1.2.0] [--sn SERIAL] [--addr N] [--date yyyy-MM-dd] [--bad-crc N]");
+                            Console.Error.WriteLine("usage: CameraStandIn [<port>] [--tty /dev/ttyUSB<N>] [--version 1.2.0] [--sn SERIAL] [--addr N] [--date yyyy-MM-dd] [--bad-crc N] [--gpio-in N]");
                             return 2;
                         }
                         break;

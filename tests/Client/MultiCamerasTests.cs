@@ -203,6 +203,39 @@ namespace Tests.Client
             Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
             Click("button3_Click");
             Assert.Equal(new[] { "SN" + ports[1], "SN" + ports[0] }, new[] { Info(0).SerialNO, Info(1).SerialNO });
+
+            // arranged, then the address of the camera chosen in the ID box is reset: that camera is
+            // reconfigured and disconnected, and it leaves every list
+            HE201DeviceClass[] now = devs.Cast<HE201DeviceClass>().ToArray();
+            Ctl<ComboBox>(form, "comboBox1").SelectedIndex = 1;
+            Ctl<ComboBox>(form, "comboBox2").SelectedIndex = 0;
+            Click("button2_Click");
+            id.SelectedIndex = 1;
+            Click("设备信息ToolStripMenuItem_Click");
+            HardwareInfo.getInstance().Close();
+            id.SelectedIndex = 0;
+            onModal = f =>
+            {
+                if (!(f is EthernetFrom)) return false;
+                onModal = x => false;
+                Ctl<TextBox>(f, "textBox_IP").Text = "192.168.1.20";
+                Ctl<TextBox>(f, "textBox_Netmask").Text = "255.255.255.0";
+                Ctl<TextBox>(f, "textBox_Gateway").Text = "192.168.1.1";
+                Ctl<TextBox>(f, "textBox_Port").Text = "5000";
+                f.BeginInvoke(new Action(() => ((Button)f.AcceptButton).PerformClick()));
+                return true;
+            };
+            Click("重置服务器IPToolStripMenuItem_Click");
+            short offset;
+            Assert.False(now[0].GetDistanceOffset(out offset));
+            Assert.True(now[1].GetDistanceOffset(out offset));
+            Assert.Equal(new[] { now[1] }, devs);
+            Assert.Equal(1, MultipleCameras.ConnectNumber);
+            Assert.Equal(new[] { "SN" + ports[0], "SN" + ports[0] }, new[] { Info(0).SerialNO, (string)id.Items.Cast<string>().Single() });
+            Click("button2_Click");
+            Assert.Equal("SN" + ports[0], Info(0).SerialNO);
+            Click("设备信息ToolStripMenuItem_Click");
+            Assert.Same(now[1], g.deviceObj);
         }
 
         [Fact]
@@ -318,13 +351,21 @@ namespace Tests.Client
             Assert.Equal(new[] { "是否保存到用户配置?", "已保存到用户配置，1秒后自动关闭" }, messages);
 
             string ini = Path.Combine(dir, "adv.ini");
-            File.WriteAllText(ini, "[Advance Param]\nDistance Offset=12\nHDR Mode=HDR-DISABLE\nAmpMin=30\n");
+            File.WriteAllText(ini, "[Advance Param]\nDistance Offset=12\nHDR Mode=HDR-DISABLE\nAmpMin=30\nIntegration Time=1500\nFilter Type=GAUSS\nFilter Arg=5\n"
+                + "Kalman Filter Mode=SIMPLE-KALMAN\nKalman K=0.6\nGpio number=2\nGpio In1=GPIN_2\n");
             typed.Enqueue(ini);
             Click("加载配置文件ToolStripMenuItem_Click");
             Assert.Equal(new[] { "配置文件加载成功，是否立即生效?", "配置文件已生效，1秒后自动关闭" }, messages.Skip(2));
             short offset;
             Assert.True(((HE201DeviceClass)devs[1]).GetDistanceOffset(out offset));
             Assert.Equal(12, offset);
+            int integ;
+            HE201DeviceClass.SmoothFilterConfTypeDef smooth;
+            HE201DeviceClass.DistanceFilterConfTypeDef kalman;
+            HE201DeviceClass dev1 = (HE201DeviceClass)devs[1];
+            Assert.Equal(new[] { true, true, true }, new[] { dev1.getIntegTime(out integ), dev1.GetSmoothFilterConf(out smooth), dev1.GetDistanceFilterConf(out kalman) });
+            Assert.Equal(new object[] { 1500, HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_GAUSS, 5u, HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_SIMPLE_KALMAN, 0.6f },
+                new object[] { integ, smooth.type, smooth.arg1, kalman.filter_type, kalman.kalman_K });
 
             Ctl<ComboBox>(form, "comboBox_DeviceID").SelectedIndex = 1;
             Click("高级ToolStripMenuItem_Click");
@@ -354,6 +395,7 @@ namespace Tests.Client
             Assert.Equal(2, MultipleCameras.ConnectNumber);
             Assert.True(((HE201DeviceClass)((List<AbstractDeviceClass>)Field(form, "devList"))[1]).GetDistanceOffset(out offset));
             Assert.Equal(0, offset);
+            Assert.Equal(ports.Select(p => "SN" + p), Ctl<ComboBox>(form, "comboBox1").Items.Cast<string>());     // this connection's cameras only
 
             // 固件升级: 断开所有相机并启动同目录下的升级程序
             Directory.SetCurrentDirectory(Build);
@@ -372,9 +414,16 @@ namespace Tests.Client
             Assert.Empty(Ctl<ComboBox>(form, "comboBox1").Items);
             Click("高级ToolStripMenuItem_Click");
             Assert.Equal("请先连接设备", messages.Last());
+            Click("重置服务器IPToolStripMenuItem_Click");
+            Assert.Equal("请先连接设备", messages.Last());
 
-            connectTo = ports.Select(p => "127.0.0.1:" + p).ToArray();
+            // a camera with more GPIO inputs than the shared buffer (read from the last camera) holds: its failure is told
+            int two = StartCamera("--version 1.2.0 --gpio-in 2");
+            connectTo = new[] { "127.0.0.1:" + two, "127.0.0.1:" + ports[0] };
             Click("连接ToolStripMenuItem1_Click");
+            typed.Enqueue(ini);
+            Click("加载配置文件ToolStripMenuItem_Click");
+            Assert.Equal("SN" + two + "设置失败,请重试", messages.Last());
             devs = new List<AbstractDeviceClass>((List<AbstractDeviceClass>)Field(form, "devList"));
             form.Close();                                     // 关闭时停止并断开所有相机
             Assert.True(form.IsDisposed);

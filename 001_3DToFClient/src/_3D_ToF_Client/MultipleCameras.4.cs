@@ -39,6 +39,12 @@ namespace _3D_ToF_Client
             MultiConnect.isMultiConnnect = false;
             ConnectNumber = 0;      // counts the cameras this connect reaches; each fills the next slot
             isViewStatus = false;   // the first 应用排列 of this connection takes its own snapshot
+            // The slot lists, like the ID list, hold this connection's cameras only, in connect order
+            // (恢复出厂设置 and 固件升级 disconnect without clearing them).
+            comboBox1.Items.Clear();
+            comboBox2.Items.Clear();
+            comboBox3.Items.Clear();
+            comboBox4.Items.Clear();
 
             //下面以UART连接设备为例
             g_params = SharedObjects.getInstance();
@@ -111,13 +117,17 @@ namespace _3D_ToF_Client
                         {
                             HE201DeviceClass.OpticalParamConfTypeDef optical_param = new HE201DeviceClass.OpticalParamConfTypeDef();
                             if (!HE201_Dev.GetOpticalParamConf(out optical_param))
+                            {
+                                device.disconnect();
                                 return;
+                            }
                             SharedObjects.ViewAngleHorizontal = optical_param.viewing_angle_horiz;
                             SharedObjects.ViewAngleVertical = optical_param.viewing_angle_vertical;
 
                             HE201DeviceClass.FactoryMISCParam factory_param = new HE201DeviceClass.FactoryMISCParam();
                             if (!HE201_Dev.GetFactoryMISCParam(out factory_param))
                             {
+                                device.disconnect();
                                 MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
                                 return;
                             }
@@ -131,6 +141,7 @@ namespace _3D_ToF_Client
 
                             if (!HE201_Dev.SetFactoryMISCParam(factory_param))
                             {
+                                device.disconnect();
                                 MessageBox.Show("多机编码设置失败");
                                 return;
                             }
@@ -250,13 +261,17 @@ namespace _3D_ToF_Client
                         {
                             HE201DeviceClass.OpticalParamConfTypeDef optical_param = new HE201DeviceClass.OpticalParamConfTypeDef();
                             if (HE201_Dev.GetOpticalParamConf(out optical_param) == false)
+                            {
+                                device.disconnect();
                                 return;
+                            }
                             SharedObjects.ViewAngleHorizontal = optical_param.viewing_angle_horiz;
                             SharedObjects.ViewAngleVertical = optical_param.viewing_angle_vertical;
 
                             HE201DeviceClass.FactoryMISCParam factory_param = new HE201DeviceClass.FactoryMISCParam();
                             if (HE201_Dev.GetFactoryMISCParam(out factory_param) == false)
                             {
+                                device.disconnect();
                                 MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
                                 return;
                             }
@@ -270,6 +285,7 @@ namespace _3D_ToF_Client
 
                             if (HE201_Dev.SetFactoryMISCParam(factory_param) == false)
                             {
+                                device.disconnect();
                                 MessageBox.Show("多机编码设置失败");
                                 return;
                             }
@@ -773,12 +789,13 @@ namespace _3D_ToF_Client
                 HE201_Dev.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
             }
 
-            // Targets the device whose serial number is shown in the ID box. If none matches,
-            // index stays 0 and device 0 is used.
+            // Targets the device whose serial number is shown in the ID box. The list holds the
+            // serials in connect order, as devList does. If none matches, index stays 0 and
+            // device 0 is used.
             int index = 0;
             for (int i = 0; i < ConnectNumber; i++)
             {
-                if (comboBox_DeviceID.Text == deviceInfo[i].SerialNO)
+                if (comboBox_DeviceID.Items.IndexOf(comboBox_DeviceID.Text) == i)
                 {
                     index = i;
                 }
@@ -823,22 +840,26 @@ namespace _3D_ToF_Client
                 return;
             }
 
-            g_params.deviceObj.disconnect();
+            HE201_Dev1.disconnect();
 
             MessageBoxTimeoutA((IntPtr)0, "ip修改成功，已断开连接，2秒后自动关闭", "消息框", 0, 0, 2000);
-            // The reconfigured camera is removed from the lists by its serial number, and later
-            // deviceInfo entries shift down one place to close the gap.
-            comboBox_DeviceID.Items.Remove(deviceInfo[index].SerialNO);
-            comboBox1.Items.Remove(deviceInfo[index].SerialNO);
-            comboBox2.Items.Remove(deviceInfo[index].SerialNO);
-            comboBox3.Items.Remove(deviceInfo[index].SerialNO);
-            comboBox4.Items.Remove(deviceInfo[index].SerialNO);
+            // The views go back to the connect order first, so deviceInfo is in step with devList.
+            // The reconfigured camera is then removed from the lists at its index, and later
+            // deviceInfo and devList entries shift down one place to close the gap.
+            button3_Click(sender, e);
+            comboBox_DeviceID.Items.RemoveAt(index);
+            comboBox1.Items.RemoveAt(index);
+            comboBox2.Items.RemoveAt(index);
+            comboBox3.Items.RemoveAt(index);
+            comboBox4.Items.RemoveAt(index);
 
             for (int i = index; i < ConnectNumber - 1; i++)
             {
                 deviceInfo[i] = deviceInfo[i + 1];
             }
+            devList.RemoveAt(index);
             ConnectNumber--;
+            isViewStatus = false;   // the next 应用排列 takes its snapshot of the cameras left
         }
 
         /**************************************  ROI设置  ***************************************/
