@@ -137,7 +137,9 @@ namespace Tests.Client
         [Fact]
         public void DisconnectRefusesStartAndTheMenuConnectsAgain()
         {
-            StartConnected();
+            StartConnected("--gpio-in 2");
+            // the second input pin is set apart from the first; the next connect reads each pin's own settings
+            Assert.True(Device.SetGPIOIn(HE201DeviceClass.GPIOTypeDef.GPIN_2, HE201DeviceClass.GPInFunctionTypeDef.GPIN_FUNC_CAPTURE, HE201DeviceClass.GPIOPolarityTypeDef.GPIO_POLARITY_HIGH));
             Click(main, "断开连接ToolStripMenuItem_Click");
             Assert.True(Pump(() => Status == g.getLocalizationString("KEY_MAIN_DISCONNECT")));
             Click(main, "开始ToolStripMenuItem_Click");
@@ -150,6 +152,8 @@ namespace Tests.Client
             Click(main, "连接ToolStripMenuItem1_Click");
             Assert.Equal("127.0.0.1", ip);
             Assert.True(Pump(() => Status == g.getLocalizationString("KEY_MAIN_CONNECTED")));
+            Assert.Equal(new[] { "DISABLE", "CAPTURE START" }, g.AdvanceParamBuffer.GpioIn.Select(i => i.GPFunc));
+            Assert.Equal(new[] { false, true }, g.AdvanceParamBuffer.GpioIn.Select(i => i.GPPolarity));
         }
 
         [Fact]
