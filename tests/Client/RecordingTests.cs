@@ -315,6 +315,14 @@ namespace Tests.Client
             Assert.True(dev.SetROIAlarmType(2, 0, HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO));
             Assert.True(dev.SelectROIGroup(0));
             Ctl<RadioButton>(main, "radioButton_SimplePacket").Checked = true;
+            // HDR off with integration time 1500, a Gauss filter of 5, the simple Kalman filter; the client reads them back
+            HE201DeviceClass.HDRConfTypeDef hdr;
+            Assert.True(dev.GetHDRConfig(out hdr));
+            hdr.hdr_mode = HE201DeviceClass.HDRModeTypeDef.HDR_DISABLE;
+            HE201DeviceClass.DistanceFilterConfTypeDef kalman = new HE201DeviceClass.DistanceFilterConfTypeDef { kalman_K = 0.6f, num_check = 4, kalman_threshold = 150 };
+            Assert.True(dev.SetHDRMode(hdr) && dev.setIntegrationTime(1500) && dev.SetDistanceFilterType(HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_SIMPLE_KALMAN) && dev.SetSimpleKalman(kalman)
+                && dev.SetSmoothFilter(new HE201DeviceClass.SmoothFilterConfTypeDef { type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_GAUSS, arg1 = 5 }));
+            Assert.True((bool)typeof(MainForm).GetMethod("LoadAdvanceParam", Any).Invoke(main, null));
 
             string ini = Path_("client.ini");
             typed.Enqueue(ini);
@@ -380,6 +388,11 @@ namespace Tests.Client
             Assert.Equal(56u, conf.hysteresis_conf[1].hysteresis);
             Assert.Equal((ushort)77, conf.pixel_number_threshold[1]);
             Assert.Equal(new[] { HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_GPIO, HE201DeviceClass.ROIAlarmTypeDef.ROI_ALARM_DISABLE }, conf.alarm_type.Take(2).ToArray());
+            int integ;
+            HE201DeviceClass.SmoothFilterConfTypeDef smooth;
+            Assert.Equal(new[] { true, true, true }, new[] { dev.getIntegTime(out integ), dev.GetSmoothFilterConf(out smooth), dev.GetDistanceFilterConf(out kalman) });
+            Assert.Equal(new object[] { 1500, HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_GAUSS, 5u, HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_SIMPLE_KALMAN, 0.6f, 4u, 150u },
+                new object[] { integ, smooth.type, smooth.arg1, kalman.filter_type, kalman.kalman_K, kalman.num_check, kalman.kalman_threshold });
         }
 
         [Fact]

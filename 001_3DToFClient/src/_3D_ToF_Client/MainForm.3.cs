@@ -583,6 +583,9 @@ namespace _3D_ToF_Client
                         HdrConfing.hdr_mode = HE201DeviceClass.HDRModeTypeDef.HDR_DISABLE;
                         if (HE201.SetHDRMode(HdrConfing) == false)
                             return false;
+                        // 关闭HDR时积分时间为手动设置值
+                        if (HE201.setIntegrationTime((UInt32)g_params.AdvanceParamBuffer.IntegrationTime) == false)
+                            return false;
                         break;
                     case "AUTO-HDR":                        
                         HdrConfing.hdr_mode = HE201DeviceClass.HDRModeTypeDef.AUTO_HDR;
@@ -614,6 +617,31 @@ namespace _3D_ToF_Client
                             return false;
                         break;
                 }
+                // smooth filter
+                HE201DeviceClass.SmoothFilterConfTypeDef smoothFilterConf = new HE201DeviceClass.SmoothFilterConfTypeDef();
+                switch (g_params.AdvanceParamBuffer.FilterType)
+                {
+                    case "AVERAGE":
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_AVERAGE;
+                        break;
+                    case "GAUSS":
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_GAUSS;
+                        break;
+                    default:
+                        smoothFilterConf.type = HE201DeviceClass.SmoothFilterTypeDef.SMOOTH_FILTER_DISABLE;
+                        break;
+                }
+                smoothFilterConf.arg1 = Convert.ToUInt32(g_params.AdvanceParamBuffer.FilterArg);
+                if (HE201.SetSmoothFilter(smoothFilterConf) == false)
+                    return false;
+                // kalman filter: the type first, then its parameters
+                HE201DeviceClass.DistanceFilterConfTypeDef distanceFilterConf = new HE201DeviceClass.DistanceFilterConfTypeDef();
+                distanceFilterConf.filter_type = g_params.AdvanceParamBuffer.KalmanParam.Filter_Mode == "SIMPLE-KALMAN" ? HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_SIMPLE_KALMAN : HE201DeviceClass.DistanceFilterTypeDef.DISTANCE_FILTER_DISABLE;
+                distanceFilterConf.kalman_K = g_params.AdvanceParamBuffer.KalmanParam.kalman_K;
+                distanceFilterConf.kalman_threshold = g_params.AdvanceParamBuffer.KalmanParam.kalman_threshold;
+                distanceFilterConf.num_check = g_params.AdvanceParamBuffer.KalmanParam.num_check;
+                if (HE201.SetDistanceFilterType(distanceFilterConf.filter_type) == false || HE201.SetSimpleKalman(distanceFilterConf) == false)
+                    return false;
                 int inputCount = 1;
                 int outputCount = 1;
                 // If the GPIO count query fails, both counts fall back to 1.
