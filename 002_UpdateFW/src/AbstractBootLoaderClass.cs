@@ -14,14 +14,14 @@ namespace UpdateFW
         abstract public Boolean bl_Erase_Memory();
 
         /// <summary>
-        /// Form1 reconfigures this object and writes raw frames through it, then calls connect on
-        /// the bootloader, so both must use the same transport.
+        /// UpdateFirmwareTool reconfigures this object and writes raw frames through it, then calls
+        /// connect on the bootloader, so both must use the same transport.
         /// </summary>
         abstract public AbstractTransportClass getTransportObj();
 
         /// <summary>
-        /// Form1 passes a buffer longer than length; only the first length bytes belong to the
-        /// frame at address. A false result makes Form1 retry the frame.
+        /// UpdateFirmwareTool passes a buffer longer than length; only the first length bytes belong
+        /// to the frame at address. A false result makes UpdateFirmwareTool retry the frame.
         /// </summary>
         abstract public Boolean bl_Write_Memory(uint address, byte[] buffer, uint length);
 
@@ -44,7 +44,7 @@ namespace UpdateFW
         abstract public bool jumpToBootLoader();
 
         /// <summary>
-        /// Form1 compares only element 0, against the XOR of the whole written image.
+        /// UpdateFirmwareTool compares only element 0, against the XOR of the whole written image.
         /// </summary>
         abstract public byte[] bl_Get_App_CheckSum();
 

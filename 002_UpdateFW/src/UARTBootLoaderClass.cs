@@ -4,7 +4,7 @@ using Utils;
 namespace UpdateFW
 {
     /// <summary>
-    /// 串口 bootloader。协议（原厂协议未知，以下由本项目定义；BL_ACK、BL_NACK、EXEC_SUCCEED、EXEC_FAIL 用升级窗口 UpdateFirmwareTool 的常量）：
+    /// 串口 bootloader。协议（以下由本项目定义；BL_ACK、BL_NACK、EXEC_SUCCEED、EXEC_FAIL 用升级窗口 UpdateFirmwareTool 的常量）：
     /// <code>
     /// 同步：   主机发 0x7F，设备在 bootloader 中回 BL_ACK（可重复）；应用程序不回。
     /// 命令：   主机发 [cmd, cmd^0xFF]，设备回 BL_ACK，不认识或不能执行回 BL_NACK。

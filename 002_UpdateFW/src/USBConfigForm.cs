@@ -39,8 +39,8 @@ namespace UpdateFW
                 uartpara.parity = Parity.None;
                 uartpara.stopBit = StopBits.One;
                 uartpara.portName = cb_portName.Text;
-                // The same settings fill both the bootloader and the application slots, so Form1's
-                // switches between the two use identical port settings.
+                // The same settings fill both the bootloader and the application slots, so
+                // UpdateFirmwareTool's switches between the two use identical port settings.
                 global.bootloaderTraspPara = uartpara;
                 global.APPTraspPara = uartpara;
                 global.portConfigForm = this;

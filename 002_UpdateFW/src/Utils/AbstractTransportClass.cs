@@ -159,9 +159,9 @@ namespace Utils
         abstract public int read(byte[] buffer, int offset, int length, int timeOut);
 
         /// <summary>
-        /// Takes an untyped object; every caller shown passes a serial_port_conf_t. Form1 calls it
-        /// before connect to switch between the application and bootloader settings kept in
-        /// SharedObjects.
+        /// Takes an untyped object; every caller shown passes a serial_port_conf_t.
+        /// UpdateFirmwareTool calls it before connect to switch between the application and
+        /// bootloader settings kept in SharedObjects.
         /// </summary>
         abstract public int setTransportPara(object para);
     }

@@ -4,7 +4,7 @@ using System.IO;
 namespace UpdateFW.Utils
 {
     /// <summary>
-    /// 升级文件 .hyp 的格式（小端；此格式由本项目定义，原厂文件格式未知）：
+    /// 升级文件 .hyp 的格式（小端；此格式由本项目定义）：
     /// <code>
     /// 偏移  长度  内容
     ///  0     4    "HYP1"
