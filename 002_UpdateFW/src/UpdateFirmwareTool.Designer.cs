@@ -280,7 +280,7 @@ namespace UpdateFW
             this.btn_start_prog.Text = "执行程序";
             this.btn_start_prog.UseVisualStyleBackColor = true;
             this.btn_start_prog.Visible = false;
-            this.btn_start_prog.Click += new System.EventHandler(this.button3_Click);
+            this.btn_start_prog.Click += new System.EventHandler(this.btn_start_prog_Click);
             // 
             // button3
             // 
@@ -291,7 +291,7 @@ namespace UpdateFW
             this.button3.Text = "3";
             this.button3.UseVisualStyleBackColor = true;
             this.button3.Visible = false;
-            this.button3.Click += new System.EventHandler(this.button3_Click_1);
+            this.button3.Click += new System.EventHandler(this.button3_Click);
             // 
             // timer1
             // 

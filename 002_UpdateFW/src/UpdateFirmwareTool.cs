@@ -246,16 +246,16 @@ namespace UpdateFW
             // command is skipped.
             if (!bootloader.connect())
             {
-                AbstractTransportClass abstractTransportClass = bootloader.getTransportObj();
+                AbstractTransportClass transport = bootloader.getTransportObj();
                 Thread.Sleep(500);
                 // The command must go out with the application's port settings; the bootloader
                 // settings are restored afterwards for the connect below.
-                abstractTransportClass.setTransportPara(global.APPTraspPara);
-                abstractTransportClass.connect();
-                abstractTransportClass.write(COMMAND_APP_ENTER_BL, 0, COMMAND_APP_ENTER_BL.Length);
+                transport.setTransportPara(global.APPTraspPara);
+                transport.connect();
+                transport.write(COMMAND_APP_ENTER_BL, 0, COMMAND_APP_ENTER_BL.Length);
                 Thread.Sleep(100);
-                abstractTransportClass.disconnect();
-                abstractTransportClass.setTransportPara(global.bootloaderTraspPara);
+                transport.disconnect();
+                transport.setTransportPara(global.bootloaderTraspPara);
             }
             // The wait applies on both paths, and the final connect is the only check that the
             // switch worked.
@@ -326,7 +326,7 @@ namespace UpdateFW
                         bootloader.disconnect();
                         return;
                     }
-                    address += (uint)firmwareFile.fileHeader.frameSize;
+                    address += firmwareFile.fileHeader.frameSize;
                     // Uses i before it advances, so the bar tops out at 99 inside the loop; for
                     // example frame 399 of 400 gives 99.75, truncated to 99.
                     setProcessBarVal((int)(i / (float)firmwareFile.fileHeader.frameCount * 100.0));
@@ -404,8 +404,7 @@ namespace UpdateFW
         {
             // Uses the bootloader settings; if connect fails nothing is sent and the form just
             // closes.
-            AbstractTransportClass abstractTransportClass = bootloader.getTransportObj();
-            abstractTransportClass.setTransportPara(global.bootloaderTraspPara);
+            bootloader.getTransportObj().setTransportPara(global.bootloaderTraspPara);
             if (bootloader.connect())
             {
                 // A non-empty ID means the bootloader answered, and only then is Go sent.
@@ -437,10 +436,9 @@ namespace UpdateFW
         private void button2_Click(object sender, EventArgs e)
         {
         }
-        private void button3_Click(object sender, EventArgs e)
+        private void btn_start_prog_Click(object sender, EventArgs e)
         {
-            AbstractTransportClass abstractTransportClass = bootloader.getTransportObj();
-            abstractTransportClass.setTransportPara(global.bootloaderTraspPara);
+            bootloader.getTransportObj().setTransportPara(global.bootloaderTraspPara);
             // Same sequence as closing the form, but reports success to the user.
             if (bootloader.connect())
             {
@@ -461,10 +459,10 @@ namespace UpdateFW
                 }
             }
         }
-        private void button3_Click_1(object sender, EventArgs e)
+        private void button3_Click(object sender, EventArgs e)
         {
-            byte[] boot_ver = bootloader.getBootArgs();
-            if (boot_ver.Length == 0)
+            byte[] boot_args = bootloader.getBootArgs();
+            if (boot_args.Length == 0)
                 Console.Write("Error!");
         }
 
@@ -474,8 +472,7 @@ namespace UpdateFW
             // not received.
             byte[] buf = new byte[135];
             System.Array.Clear(buf, 0, buf.Length);
-            AbstractTransportClass abstractTransportClass = bootloader.getTransportObj();
-            int len = abstractTransportClass.read(buf, 0, 135, 500);
+            int len = bootloader.getTransportObj().read(buf, 0, 135, 500);
             if (len == 0)
             {
                 Console.WriteLine("len={0}", len);
