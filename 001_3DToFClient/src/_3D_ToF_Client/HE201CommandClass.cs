@@ -65,8 +65,7 @@ namespace _3D_ToF_Client
             pack.Clear();
             pack.insertArray(data, data.Length);
             pack.insertU16(crc);
-            byte[] buf = pack.getPacket();
-            return buf;
+            return pack.getPacket();
         }
     }
 }

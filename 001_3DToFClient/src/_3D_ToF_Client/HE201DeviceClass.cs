@@ -863,7 +863,7 @@ namespace _3D_ToF_Client
                                         frame_cnt = ((UInt32)recv[5] << 24) | ((UInt32)recv[4] << 16) | ((UInt32)recv[3] << 8) | (recv[2]);
                                         int roi_num = (temp & 0x00ff);
                                         ROIDataTypeDef[] roi_data = new ROIDataTypeDef[roi_num];
-                                        uint pos = 24;//包头信息长度
+                                        uint pos = ROI_HEADER_INFO_LEN;//包头信息长度
                                         bool valid = true;
                                         for (int i = 0; i < roi_num; i++)
                                         {
@@ -1068,10 +1068,10 @@ namespace _3D_ToF_Client
                                                     break;
                                                 }
                                                 roi_data[i].id = (byte)(recv[ptr++] & 0x00ff); //第一个字节8位，区域号
-                                                roi_data[i].left_top_x = (byte)(recv[ptr++]);//x0
-                                                roi_data[i].left_top_y = (byte)(recv[ptr++]);//y0
-                                                roi_data[i].right_bottom_x = (byte)(recv[ptr++]);//x1
-                                                roi_data[i].right_bottom_y = (byte)(recv[ptr++]);//y1
+                                                roi_data[i].left_top_x = recv[ptr++];//x0
+                                                roi_data[i].left_top_y = recv[ptr++];//y0
+                                                roi_data[i].right_bottom_x = recv[ptr++];//x1
+                                                roi_data[i].right_bottom_y = recv[ptr++];//y1
                                                 if ((roi_data[i].right_bottom_x < roi_data[i].left_top_x) || (roi_data[i].right_bottom_y < roi_data[i].left_top_y))
                                                 {
                                                     valid = false;
@@ -1320,9 +1320,9 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[3];
             args[0] = dev_addr;
-            args[1] = (int)CMD_FACTORY_INFO;
-            args[2] = (int)CMD_OUTPUT_DATA_TYPE;
-            byte[] recv = simpleCommunication((int)CMD_CALIBRATION, args, 0, args.Length, 100);
+            args[1] = 0xa1;
+            args[2] = 0xa2;
+            byte[] recv = simpleCommunication(CMD_CALIBRATION, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1338,10 +1338,10 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[4];
             args[0] = dev_addr;
-            args[1] = (int)CMD_OUTPUT_DATA_TYPE;
-            args[2] = (int)CMD_SET_RUN_MODE;
-            args[3] = (byte)numAveragedFramesn;
-            byte[] recv = simpleCommunication((int)CMD_CALIBRATION, args, 0, args.Length, 100);
+            args[1] = 0xa2;
+            args[2] = 0xa3;
+            args[3] = numAveragedFramesn;
+            byte[] recv = simpleCommunication(CMD_CALIBRATION, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1361,7 +1361,7 @@ namespace _3D_ToF_Client
         {            
             byte[] args = new byte[1];
             args[0] = dev_addr;
-            byte[] recv = simpleCommunication((int)CMD_GET_DEVICVERSION, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_GET_DEVICVERSION, args, 0, args.Length, 1000);
             if (recv.Length != 0)
             {
                 device_ver.year = ("20" + recv[0]);
@@ -1387,7 +1387,7 @@ namespace _3D_ToF_Client
             info = "Unknown";
             args[0] = dev_addr;
             args[1] = 0x02;
-            byte[] recv = simpleCommunication((int)CMD_FACTORY_INFO, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_FACTORY_INFO, args, 0, args.Length, 1000);
             if (recv.Length != 0)
             {
                 info = Util.ascii2String(recv, 0, recv.Length);
@@ -1421,7 +1421,7 @@ namespace _3D_ToF_Client
                 throw new System.Exception("序列号长度太短");
             }
             byte[] args = pkObj.getPacket();//获取打包数据
-            byte[] recv = simpleCommunication((int)CMD_FACTORY_INFO, args, 0, args.Length, 1500);
+            byte[] recv = simpleCommunication(CMD_FACTORY_INFO, args, 0, args.Length, 1500);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -1443,7 +1443,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 1;
             args[2] = (byte)mode;
-            byte[] recv = simpleCommunication((int)CMD_SET_RUN_MODE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_SET_RUN_MODE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1465,7 +1465,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 1;
             args[2] = (byte)type;
-            byte[] recv = simpleCommunication((int)CMD_OUTPUT_DATA_TYPE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OUTPUT_DATA_TYPE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1482,7 +1482,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 2;
 
-            byte[] recv = simpleCommunication((int)CMD_OUTPUT_DATA_TYPE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OUTPUT_DATA_TYPE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 type = (OutputDataTypeDef)recv[0];
@@ -1504,7 +1504,7 @@ namespace _3D_ToF_Client
             args[3] = (byte)(us >> 8);
             args[4] = (byte)(us >> 16);
             args[5] = (byte)(us >> 24);
-            byte[] recv = simpleCommunication((int)CMD_INTEGRATION_TIME, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTEGRATION_TIME, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1525,7 +1525,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 2;
             time = 0;
-            byte[] recv = simpleCommunication((int)CMD_INTEGRATION_TIME, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTEGRATION_TIME, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 time = recv[0] | (recv[1] << 8) | (recv[2] << 16) | (recv[3] << 24);
@@ -1546,7 +1546,7 @@ namespace _3D_ToF_Client
             args[1] = 1;
             args[2] = (byte)op;
 
-            byte[] recv = simpleCommunication((int)CMD_OPMODE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPMODE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1563,7 +1563,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 2;
 
-            byte[] recv = simpleCommunication((int)CMD_OPMODE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPMODE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 mode = (OpModeTypeDef)recv[0];
@@ -1583,7 +1583,7 @@ namespace _3D_ToF_Client
             args[1] = 2;
             args[2] = (byte)step;
 
-            byte[] recv = simpleCommunication((int)CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1605,7 +1605,7 @@ namespace _3D_ToF_Client
             args[1] = 3;
             args[2] = (byte)step;
             args[3] = (byte)(step >> 8);
-            byte[] recv = simpleCommunication((int)CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1625,7 +1625,7 @@ namespace _3D_ToF_Client
                 args[2] = 1;
             else
                 args[2] = 0;
-            byte[] recv = simpleCommunication((int)CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DLL_DELAY_TEST, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1649,7 +1649,7 @@ namespace _3D_ToF_Client
             args[2] = (byte)(conf.DRNU_Enable ? 1 : 0);
             args[3] = (byte)(conf.Ambient_Enable ? 1 : 0);
             args[4] = (byte)(conf.Temperature_Enable ? 1 : 0);
-            byte[] recv = simpleCommunication((int)CMD_CORRECT_EN, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_CORRECT_EN, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1670,7 +1670,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[2];
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_CORRECT_EN, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_CORRECT_EN, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.DRNU_Enable = recv[0] > 0 ? true : false;
@@ -1690,7 +1690,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfe;
             args[2] = 63;
-            byte[] recv = simpleCommunication((int)CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1710,7 +1710,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfa;
             args[2] = 58;
-            byte[] recv = simpleCommunication((int)CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1730,7 +1730,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfe;
             args[2] = 63;
-            byte[] recv = simpleCommunication((int)CMD_CLEAR_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_CLEAR_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1750,7 +1750,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfa;
             args[2] = 58;
-            byte[] recv = simpleCommunication((int)CMD_CLEAR_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_CLEAR_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1770,7 +1770,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xf1;
             args[2] = 42;
-            byte[] recv = simpleCommunication((int)CMD_CLEAR_PROFILE, args, 0, args.Length, 5000);
+            byte[] recv = simpleCommunication(CMD_CLEAR_PROFILE, args, 0, args.Length, 5000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1790,7 +1790,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xf0;
             args[2] = 31;
-            byte[] recv = simpleCommunication((int)CMD_RESTORE_FACTORY, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_RESTORE_FACTORY, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1809,9 +1809,9 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[3];
             args[0] = dev_addr;
-            args[1] = (int)CMD_SAVE_PROFILE;
-            args[2] = (byte)group_id;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            args[1] = 0xa9;
+            args[2] = group_id;
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1831,8 +1831,8 @@ namespace _3D_ToF_Client
             group_id = 0;
             byte[] args = new byte[2];
             args[0] = dev_addr;
-            args[1] = (int)CMD_CLEAR_PROFILE;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            args[1] = 0xaa;
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 group_id = recv[0];
@@ -1851,11 +1851,11 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[5];
             args[0] = dev_addr;
-            args[1] = (int)CMD_CORRECT_EN;
-            args[2] = (byte)roi_id;
-            args[3] = (byte)threshold_id;
+            args[1] = 0xa8;
+            args[2] = roi_id;
+            args[3] = threshold_id;
             args[4] = (byte)type;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1876,7 +1876,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 1;
             args[2] = (byte)type;
-            byte[] recv = simpleCommunication((int)CMD_PACKET_TYPE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_PACKET_TYPE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1898,7 +1898,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[2];
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_PACKET_TYPE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_PACKET_TYPE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 type = (PacketTypeDef)recv[0];
@@ -1918,11 +1918,11 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[5];
             args[0] = dev_addr;
-            args[1] = (int)CMD_DLL_DELAY_TEST;
-            args[2] = (byte)roi_id;
-            args[3] = (byte)threshold_id;
+            args[1] = 0xa7;
+            args[2] = roi_id;
+            args[3] = threshold_id;
             args[4] = (byte)type;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1945,8 +1945,8 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[11];
             args[0] = dev_addr;
-            args[1] = (int)CMD_FACTORY_INFO;
-            args[2] = (byte)roi_id;
+            args[1] = 0xa1;
+            args[2] = roi_id;
             args[3] = (byte)left_top_x;
             args[4] = (byte)(left_top_x >> 8);
             args[5] = (byte)left_top_y;
@@ -1955,7 +1955,7 @@ namespace _3D_ToF_Client
             args[8] = (byte)(right_bottom_x >> 8);
             args[9] = (byte)right_bottom_y;
             args[10] = (byte)(right_bottom_y >> 8);
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -1976,10 +1976,10 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[4];
             args[0] = dev_addr;
-            args[1] = (int)CMD_OUTPUT_DATA_TYPE;
+            args[1] = 0xa2;
             args[2] = (byte)id;
             args[3] = (byte)(en ? 1 : 0);
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2000,11 +2000,11 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[5];
             args[0] = dev_addr;
-            args[1] = (int)CMD_OPMODE;
+            args[1] = 0xa5;
             args[2] = (byte)roi_id;
             args[3] = (byte)threshold_id;
             args[4] = (byte)(en ? 1 : 0);            
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2027,7 +2027,7 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[13];
             args[0] = dev_addr;
-            args[1] = (int)CMD_INTEGRATION_TIME;
+            args[1] = 0xa4;
             args[2] = (byte)roi_id;
             args[3] = (byte)threshold_id;
             args[4] = (byte)(threshold);
@@ -2039,7 +2039,7 @@ namespace _3D_ToF_Client
             args[10] = (byte)(hysteresis >> 16);
             args[11] = (byte)(hysteresis >> 24);
             args[12] = (byte)(positive ? 1 : 0);
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2063,7 +2063,7 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[15];
             args[0] = dev_addr;
-            args[1] = (int)CMD_INTEGRATION_TIME;
+            args[1] = 0xa4;
             args[2] = (byte)roi_id;
             args[3] = (byte)threshold_id;
             args[4] = (byte)(threshold);
@@ -2077,7 +2077,7 @@ namespace _3D_ToF_Client
             args[12] = (byte)(positive ? 1 : 0);
             args[13] = (byte)(pix_num_threshold);
             args[14] = (byte)(pix_num_threshold >> 8);
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2099,8 +2099,8 @@ namespace _3D_ToF_Client
             roi_number = 0;
             threshold_number = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_CALIBRATION;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            args[1] = 0xa6;
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 roi_number = recv[0];
@@ -2124,8 +2124,8 @@ namespace _3D_ToF_Client
             threshold_number = 0;
             roi_number_group = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_CALIBRATION;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            args[1] = 0xa6;
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 roi_number = recv[0];
@@ -2152,9 +2152,9 @@ namespace _3D_ToF_Client
             conf.alarm_type = new ROIAlarmTypeDef[3];
             conf.pixel_number_threshold = new UInt16[3];
             args[0] = dev_addr;
-            args[1] = (int)CMD_SET_RUN_MODE;
+            args[1] = 0xa3;
             args[2] = (byte)id;
-            byte[] recv = simpleCommunication((int)CMD_ROI, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_ROI, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.id = recv[pos++];
@@ -2245,7 +2245,7 @@ namespace _3D_ToF_Client
             args[7] = (byte)(int2_us >> 8);
             args[8] = (byte)(int2_us >> 16);
             args[9] = (byte)(int2_us >> 24);
-            byte[] recv = simpleCommunication((int)CMD_HDR_INTEGRATION_TIME, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_INTEGRATION_TIME, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2268,7 +2268,7 @@ namespace _3D_ToF_Client
             int2_us = 0;
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_HDR_INTEGRATION_TIME, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_INTEGRATION_TIME, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 int1_us = (recv[0] | (UInt32)(recv[1] << 8) | (UInt32)(recv[2] << 16) | (UInt32)(recv[3] << 24));
@@ -2287,9 +2287,9 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[44];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_INFO;
+            args[pos++] = 0xa1;
             args[pos++] = (byte)conf.hdr_mode;
-            byte[] recv = simpleCommunication((int)CMD_HDR_CONFIG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_CONFIG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2309,7 +2309,7 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[44];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OUTPUT_DATA_TYPE;
+            args[pos++] = 0xa2;
             args[pos++] = conf.hdr_divisor;
             args[pos++] = (byte)(int)(conf.qualtity_overexposed * 1000);
             args[pos++] = (byte)((int)(conf.qualtity_overexposed * 1000) >> 8);
@@ -2354,7 +2354,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(conf.super_hdr_max_integration >> 24);
 
 
-            byte[] recv = simpleCommunication((int)CMD_HDR_CONFIG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_CONFIG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2374,14 +2374,14 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[44];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_SET_RUN_MODE;
+            args[pos++] = 0xa3;
             args[pos++] = (conf.super_hdr_frame_number);
             args[pos++] = (byte)conf.super_hdr_max_integration;
             args[pos++] = (byte)(conf.super_hdr_max_integration >> 8);
             args[pos++] = (byte)(conf.super_hdr_max_integration >> 16);
             args[pos++] = (byte)(conf.super_hdr_max_integration >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_HDR_CONFIG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_CONFIG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2401,7 +2401,7 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[44];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_INTEGRATION_TIME;
+            args[pos++] = 0xa4;
             args[pos++] = (byte)conf.simple_hdr_max_integration;
             args[pos++] = (byte)(conf.simple_hdr_max_integration >> 8);
             args[pos++] = (byte)(conf.simple_hdr_max_integration >> 16);
@@ -2414,7 +2414,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(conf.simple_hdr_min_integration >> 8);
             args[pos++] = (byte)(conf.simple_hdr_min_integration >> 16);
             args[pos++] = (byte)(conf.simple_hdr_min_integration >> 24);
-            byte[] recv = simpleCommunication((int)CMD_HDR_CONFIG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_CONFIG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2436,7 +2436,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[2];
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_HDR_CONFIG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HDR_CONFIG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.hdr_divisor = recv[pos++];
@@ -2488,7 +2488,7 @@ namespace _3D_ToF_Client
             args[4] = (byte)(filter_conf.arg1 >> 8);
             args[5] = (byte)(filter_conf.arg1 >> 16);
             args[6] = (byte)(filter_conf.arg1 >> 24);
-            byte[] recv = simpleCommunication((int)CMD_SMOOTH_FILTER, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_SMOOTH_FILTER, args, 0, args.Length, 500);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2510,7 +2510,7 @@ namespace _3D_ToF_Client
             smooth_conf.arg1 = 0;
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_SMOOTH_FILTER, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_SMOOTH_FILTER, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 smooth_conf.type = (SmoothFilterTypeDef)recv[0];
@@ -2538,7 +2538,7 @@ namespace _3D_ToF_Client
             args[2] = (byte)gpio;
             args[3] = (byte)func;
             args[4] = (byte)polarity;
-            byte[] recv = simpleCommunication((int)CMD_GPIO_OUT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_OUT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -2562,7 +2562,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 2;
             args[2] = (byte)gpio;
-            byte[] recv = simpleCommunication((int)CMD_GPIO_OUT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_OUT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 gpio_conf.gpio = gpio;
@@ -2583,9 +2583,9 @@ namespace _3D_ToF_Client
             parm = new FactoryMISCParam();
             byte[] args = new byte[3];
             args[0] = dev_addr;
-            args[1] = (int)CMD_FACTORY_INFO;
+            args[1] = 0xa1;
             args[2] = 2;
-            byte[] recv = simpleCommunication((int)CMD_FACTORY_MISC, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_FACTORY_MISC, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 parm.sequencer_version = recv[0];
@@ -2600,7 +2600,7 @@ namespace _3D_ToF_Client
                 parm.amplitude_min = (UInt16)(recv[16] | (recv[17] << 8));
                 parm.max_integration_time_2D = (UInt32)(recv[18] + ((UInt32)recv[19] << 8) | ((UInt32)recv[20] << 16) | ((UInt32)recv[21] << 24));
                 parm.max_integration_time_3D = (UInt32)(recv[22] + ((UInt32)recv[23] << 8) | ((UInt32)recv[24] << 16) | ((UInt32)recv[25] << 24));
-                parm.ambient_temper_collect_period_div = (byte)(recv[26]);
+                parm.ambient_temper_collect_period_div = recv[26];
                 parm.ambient_factor = ((recv[27] | (recv[28] << 8) | (recv[29] << 16) | (recv[30] << 24)) / 1000.0);
                 parm.temp_coeff2 = (recv[31] | (recv[32] << 8) | (recv[33] << 16) | (recv[34] << 24)) / 1000.0f;
 
@@ -2625,7 +2625,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[60];
             int pos = 0;
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_INFO;
+            args[pos++] = 0xa1;
             args[pos++] = 1;
             args[pos++] = ((byte)param.illumModFreq);
             args[pos++] = (byte)(int)(param.temp_coeff1 * 1000);
@@ -2672,7 +2672,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)((int)(param.dll_coarse_delay_ns * 1000) >> 16);
             args[pos++] = (byte)((int)(param.dll_coarse_delay_ns * 1000) >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_FACTORY_MISC, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_FACTORY_MISC, args, 0, args.Length, 1000);
 
             if (recv.Length != 0)
             {
@@ -2697,7 +2697,7 @@ namespace _3D_ToF_Client
             args[pos++] = 1;
             args[pos++] = ((byte)(en ? 1 : 0));
 
-            byte[] recv = simpleCommunication((int)CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2729,7 +2729,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(int_min >> 16);
             args[pos++] = (byte)(int_min >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2762,7 +2762,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(int_max >> 16);
             args[pos++] = (byte)(int_max >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2785,7 +2785,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[2];
             args[0] = dev_addr;
             args[1] = 4;
-            byte[] recv = simpleCommunication((int)CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_MULT_DEVICE_INTERFERENCE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 /*共25字节*/
@@ -2814,7 +2814,7 @@ namespace _3D_ToF_Client
             args[pos++] = 1;
             args[pos++] = ((byte)(en ? 0x10 : 0));
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2841,7 +2841,7 @@ namespace _3D_ToF_Client
             args[pos++] = conf.illum_angle_horiz;
             args[pos++] = conf.illum_angle_vertical;
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2866,7 +2866,7 @@ namespace _3D_ToF_Client
             args[pos++] = dev_addr;
             args[pos++] = 3;
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 pos = 0;
@@ -2899,7 +2899,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)((UInt32)(conf.focal_length * 1000.0) >> 16);
             args[pos++] = (byte)((UInt32)(conf.focal_length * 1000.0) >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -2924,7 +2924,7 @@ namespace _3D_ToF_Client
             args[pos++] = dev_addr;
             args[pos++] = 3;
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 pos = 0;
@@ -2968,16 +2968,16 @@ namespace _3D_ToF_Client
             bad_pix_array = new BadPixelCoordinateTypeDef[0];
             byte[] args = new byte[2];
             int pos = 0;
-            int j = 0;
+            int bad_pix_num = 0;
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OUTPUT_DATA_TYPE;
-            byte[] recv = simpleCommunication((int)CMD_BAD_PIXELS, args, 0, args.Length, 100);
+            args[pos++] = 0xa2;
+            byte[] recv = simpleCommunication(CMD_BAD_PIXELS, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 pos = 0;
-                j = recv[1] * 256 + recv[0];
-                bad_pix_array = new BadPixelCoordinateTypeDef[(j)];
-                for (int i = 0; i < j; i++)
+                bad_pix_num = recv[1] * 256 + recv[0];
+                bad_pix_array = new BadPixelCoordinateTypeDef[(bad_pix_num)];
+                for (int i = 0; i < bad_pix_num; i++)
                 {
                     bad_pix_array[i].x = (short)(recv[2 + i * 4 + 1] * 256 + recv[2 + i * 4]);
                     bad_pix_array[i].y = (short)(recv[2 + i * 4 + 3] * 256 + recv[2 + i * 4 + 2]);
@@ -3000,10 +3000,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             number = 0;
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_INFO;
+            args[pos++] = 0xa1;
             args[pos++] = (byte)min;
             args[pos++] = (byte)max;
-            byte[] recv = simpleCommunication((int)CMD_BAD_PIXELS, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_BAD_PIXELS, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 number = recv[1] * 256 + recv[0];
@@ -3021,12 +3021,12 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[6];
             args[0] = dev_addr;
-            args[1] = (int)CMD_SET_RUN_MODE;
+            args[1] = 0xa3;
             args[2] = (byte)x;
             args[3] = (byte)(x >> 8);
             args[4] = (byte)y;
             args[5] = (byte)(y >> 8);
-            byte[] recv = simpleCommunication((int)CMD_BAD_PIXELS, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_BAD_PIXELS, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3045,7 +3045,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 242;
             args[2] = 43;
-            byte[] recv = simpleCommunication((int)CMD_CLEAR_PROFILE, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_CLEAR_PROFILE, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3065,7 +3065,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xf4;
             args[2] = 75;
-            byte[] recv = simpleCommunication((int)CMD_CLEAR_PROFILE, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_CLEAR_PROFILE, args, 0, args.Length, 1000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3090,7 +3090,7 @@ namespace _3D_ToF_Client
             args[pos++] = 1;
             args[pos++] = (byte)offset;
             args[pos++] = (byte)(offset >> 8);
-            byte[] recv = simpleCommunication((int)CMD_DISTANCE_OFFSET, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DISTANCE_OFFSET, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3112,7 +3112,7 @@ namespace _3D_ToF_Client
             offset = 0;
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_DISTANCE_OFFSET, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DISTANCE_OFFSET, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 offset = (short)(recv[1] * 256 + recv[0]);
@@ -3130,12 +3130,12 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[6];
             args[0] = dev_addr;
-            args[1] = (int)CMD_INTEGRATION_TIME;
+            args[1] = 0xa4;
             args[2] = (byte)x;
             args[3] = (byte)(x >> 8);
             args[4] = (byte)y;
             args[5] = (byte)(y >> 8);
-            byte[] recv = simpleCommunication((int)CMD_BAD_PIXELS, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_BAD_PIXELS, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3156,23 +3156,23 @@ namespace _3D_ToF_Client
             info = new HardwareInfoTypeDef();
             byte[] args = new byte[3];
             args[0] = dev_addr;
-            args[1] = (int)CMD_FACTORY_INFO;
+            args[1] = 0xa1;
             args[2] = 0xf1;
-            byte[] recv = simpleCommunication((int)CMD_HARDWARE_INFO, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HARDWARE_INFO, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 info.cpu_id = (UInt32)(recv[0] + ((UInt32)recv[1] << 8) + ((UInt32)recv[2] << 16) + ((UInt32)recv[3] << 24));
                 info.cpu_rev_id = (UInt32)(recv[4] + ((UInt32)recv[5] << 8) + ((UInt32)recv[6] << 16) + ((UInt32)recv[7] << 24));
                 info.cpu_dev_id = (UInt32)(recv[8] + ((UInt32)recv[9] << 8) + ((UInt32)recv[10] << 16) + ((UInt32)recv[11] << 24));
                 info.cpu_hal_ver = (UInt32)(recv[12] + ((UInt32)recv[13] << 8) + ((UInt32)recv[14] << 16) + ((UInt32)recv[15] << 24));
-                info.sensor_driver_ver_major = (byte)(recv[16]);
-                info.sensor_driver_ver_minor = (byte)(recv[17]);
-                info.sensor_driver_ver_rev = (byte)(recv[18]);
-                info.sensor_customer_id = (byte)(recv[19]);
-                info.sensor_ic_type = (byte)(recv[20]);
-                info.sensor_ic_version = (byte)(recv[21]);
-                info.sensor_part_type = (byte)(recv[22]);
-                info.sensor_part_version = (byte)(recv[23]);
+                info.sensor_driver_ver_major = recv[16];
+                info.sensor_driver_ver_minor = recv[17];
+                info.sensor_driver_ver_rev = recv[18];
+                info.sensor_customer_id = recv[19];
+                info.sensor_ic_type = recv[20];
+                info.sensor_ic_version = recv[21];
+                info.sensor_part_type = recv[22];
+                info.sensor_part_version = recv[23];
                 info.sensor_chip_id = (UInt16)(recv[24] * 256 + recv[25]);
                 info.sensor_chip_type = (UInt16)(recv[26] * 256 + recv[27]);
                 info.sensor_sequencer_ver = (UInt16)(recv[28] * 256 + recv[29]);
@@ -3198,7 +3198,7 @@ namespace _3D_ToF_Client
             args[2] = (byte)gpio;
             args[3] = (byte)func;
             args[4] = (byte)polarity;
-            byte[] recv = simpleCommunication((int)CMD_GPIO_IN, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_IN, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3222,7 +3222,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 2;
             args[2] = (byte)gpio;
-            byte[] recv = simpleCommunication((int)CMD_GPIO_IN, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_IN, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 gpio_conf.gpio = gpio;
@@ -3250,7 +3250,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(((int)conf.baudrate) >> 24);
             args[pos++] = (byte)conf.parity;
             args[pos++] = (byte)conf.stop_bits;
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 10);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 10);
 
             return true;
         }
@@ -3282,7 +3282,7 @@ namespace _3D_ToF_Client
 
             args[pos++] = (byte)conf.port;
             args[pos++] = (byte)(conf.port >> 8);
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 1000);
             return true;
         }
         /// <summary>
@@ -3303,7 +3303,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(((int)conf.baudrate) >> 24);
             args[pos++] = (byte)conf.parity;
             args[pos++] = (byte)conf.stop_bits;
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 10);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 10);
             if (recv.Length != 0)
             {
                 return true;
@@ -3329,7 +3329,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(conf.msg_id >> 16);
             args[pos++] = (byte)(conf.msg_id >> 24);
             args[pos++] = (byte)conf.id_type;
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 10);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 10);
             if (recv.Length != 0)
             {
                 return true;
@@ -3346,7 +3346,7 @@ namespace _3D_ToF_Client
             byte[] args = new byte[2];
             args[pos++] = dev_addr;
             args[pos++] = 0xff;
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 2000);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 2000);
             if (recv.Length != 0)
             {
                 return true;
@@ -3365,7 +3365,7 @@ namespace _3D_ToF_Client
             type = TransportTypeDef.TRANSPORT_USB;
             args[pos++] = dev_addr;
             args[pos++] = 4;
-            byte[] recv = simpleCommunication((int)CMD_TRANSPORT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_TRANSPORT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 type = (TransportTypeDef)recv[0];
@@ -3385,7 +3385,7 @@ namespace _3D_ToF_Client
             dev_addr = 0;
             args[0] = 0xff;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_DEV_ADDR, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEV_ADDR, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 dev_addr = recv[0];
@@ -3406,7 +3406,7 @@ namespace _3D_ToF_Client
             args[0] = this.dev_addr;
             args[1] = 1;
             args[2] = new_addr;
-            byte[] recv = simpleCommunication((int)CMD_DEV_ADDR, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEV_ADDR, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 this.dev_addr = new_addr;
@@ -3426,7 +3426,7 @@ namespace _3D_ToF_Client
             args[1] = 3;
             args[2] = value;
 
-            byte[] recv = simpleCommunication((int)CMD_GPIO_OUT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_OUT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3450,7 +3450,7 @@ namespace _3D_ToF_Client
             args[1] = 4;
             args[2] = value;
 
-            byte[] recv = simpleCommunication((int)CMD_GPIO_OUT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_OUT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3472,7 +3472,7 @@ namespace _3D_ToF_Client
             args[1] = 5;
             args[2] = value;
 
-            byte[] recv = simpleCommunication((int)CMD_GPIO_OUT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_GPIO_OUT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3492,9 +3492,9 @@ namespace _3D_ToF_Client
         {
             byte[] args = new byte[7];
             args[0] = dev_addr;
-            args[1] = (int)CMD_FACTORY_INFO;
+            args[1] = 0xa1;
             args[2] = (byte)type;
-            byte[] recv = simpleCommunication((int)CMD_DISTANCE_FILTER, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_DISTANCE_FILTER, args, 0, args.Length, 500);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3514,7 +3514,7 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[44];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OUTPUT_DATA_TYPE;
+            args[pos++] = 0xa2;
             args[pos++] = (byte)(int)(conf.kalman_K * 1000);
             args[pos++] = (byte)((int)(conf.kalman_K * 1000) >> 8);
             args[pos++] = (byte)((int)(conf.kalman_K * 1000) >> 16);
@@ -3527,7 +3527,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)((int)(conf.kalman_threshold) >> 8);
             args[pos++] = (byte)((int)(conf.kalman_threshold) >> 16);
             args[pos++] = (byte)((int)(conf.kalman_threshold) >> 24);
-            byte[] recv = simpleCommunication((int)CMD_DISTANCE_FILTER, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DISTANCE_FILTER, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3550,7 +3550,7 @@ namespace _3D_ToF_Client
             conf.num_check = 0;
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_DISTANCE_FILTER, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DISTANCE_FILTER, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.filter_type = (DistanceFilterTypeDef)recv[0];
@@ -3582,9 +3582,9 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[3];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_INFO;
+            args[pos++] = 0xa1;
             args[pos++] = ((byte)(en ? 1 : 0));
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3604,13 +3604,13 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OUTPUT_DATA_TYPE;
+            args[pos++] = 0xa2;
             args[pos++] = (byte)us;
             args[pos++] = (byte)(us >> 8);
             args[pos++] = (byte)(us >> 16);
             args[pos++] = (byte)(us >> 24);
 
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3630,11 +3630,11 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OPMODE;
+            args[pos++] = 0xa5;
             args[pos++] = (byte)thre;
             args[pos++] = (byte)(thre >> 8);
 
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3654,10 +3654,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_SET_RUN_MODE;
+            args[pos++] = 0xa3;
             args[pos++] = number;
 
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3677,10 +3677,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_INTEGRATION_TIME;
+            args[pos++] = 0xa4;
             args[pos++] = number;
 
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3701,14 +3701,14 @@ namespace _3D_ToF_Client
             byte[] args = new byte[7];
             args[0] = dev_addr;
             args[1] = 2;
-            byte[] recv = simpleCommunication((int)CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_INTERFERENCE_CONF, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.enable = (recv[0] > 0) ? true : false;
                 conf.amplitude_threshold += (UInt16)(recv[1]);
                 conf.amplitude_threshold += (UInt16)(recv[2] << 8);
-                conf.capture_num = (byte)(recv[3]);
-                conf.number_check = (byte)(recv[4]);
+                conf.capture_num = recv[3];
+                conf.number_check = recv[4];
                 conf.integ_time += (UInt32)(recv[5]);
                 conf.integ_time += (UInt32)(recv[6] << 8);
                 conf.integ_time += (UInt32)(recv[7] << 16);
@@ -3728,10 +3728,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_INFO;
+            args[pos++] = 0xa1;
             args[pos++] = ((byte)(en ? 1 : 0));
 
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3751,10 +3751,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OUTPUT_DATA_TYPE;
+            args[pos++] = 0xa2;
             args[pos++] = div;
 
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3774,7 +3774,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfb;
             args[2] = 59;
-            byte[] recv = simpleCommunication((int)CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3794,7 +3794,7 @@ namespace _3D_ToF_Client
             args[0] = dev_addr;
             args[1] = 0xfc;
             args[2] = 60;
-            byte[] recv = simpleCommunication((int)CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
+            byte[] recv = simpleCommunication(CMD_SAVE_PROFILE, args, 0, args.Length, 3000);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -3816,10 +3816,10 @@ namespace _3D_ToF_Client
             byte[] args = new byte[6];
             single_step_drnu = new byte[0];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_SET_RUN_MODE;
+            args[pos++] = 0xa3;
             args[pos++] = step;
 
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 500);
 
             if (recv.Length != 0)
             {
@@ -3850,9 +3850,9 @@ namespace _3D_ToF_Client
             byte[] args = new byte[6];
             drnu_table = new short[(int)pr.calibraion_num_step];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_INTEGRATION_TIME;
+            args[pos++] = 0xa4;
             args[pos++] = (byte)freq;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 500);
             if (recv.Length != 0)
             {
                 pos = 0;
@@ -3877,10 +3877,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_OPMODE;
+            args[pos++] = 0xa5;
             args[pos++] = step;
             args[pos++] = diff_cm;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 500);
 
             if (recv.Length != 0)
             {
@@ -3903,11 +3903,11 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_CALIBRATION;
+            args[pos++] = 0xa6;
             args[pos++] = (byte)freq;
             args[pos++] = step;
             args[pos++] = diff_cm;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 500);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 500);
 
             if (recv.Length != 0)
             {
@@ -3930,8 +3930,8 @@ namespace _3D_ToF_Client
             byte[] args = new byte[6];
             tempr = 0;
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_DLL_DELAY_TEST;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 500);
+            args[pos++] = 0xa7;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 500);
 
             if (recv.Length != 0)
             {
@@ -3954,7 +3954,7 @@ namespace _3D_ToF_Client
             args[pos++] = 5;
             args[pos++] = ((byte)(en ? 0x10 : 0));
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3975,7 +3975,7 @@ namespace _3D_ToF_Client
             args[pos++] = 4;
             args[pos++] = conf.angle_vertical;
 
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] > 0)
@@ -3997,7 +3997,7 @@ namespace _3D_ToF_Client
             int pos = 0;
             args[pos++] = dev_addr;
             args[pos++] = 6;
-            byte[] recv = simpleCommunication((int)CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_OPTICAL_PARAM, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 pos = 0;
@@ -4018,10 +4018,10 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_SAVE_PROFILE;
+            args[pos++] = 0xa9;
             args[pos++] = ((byte)(en ? 1 : 0));
 
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4041,8 +4041,8 @@ namespace _3D_ToF_Client
             conf = new DCSOverflowConfTypeDef();
             byte[] args = new byte[7];
             args[0] = dev_addr;
-            args[1] = (int)CMD_CORRECT_EN;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xa8;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 conf.enable = (recv[0] > 0) ? true : false;
@@ -4063,12 +4063,12 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_CLEAR_PROFILE;
+            args[pos++] = 0xaa;
             args[pos++] = (byte)min;
             args[pos++] = (byte)(min >> 8);
             args[pos++] = (byte)max;
             args[pos++] = (byte)(max >> 8);
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4091,11 +4091,11 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_RESTORE_FACTORY;
+            args[pos++] = 0xab;
             args[pos++] = (byte)threshold;
             args[pos++] = (byte)(threshold >> 8);
             args[pos++] = ratio;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4120,12 +4120,12 @@ namespace _3D_ToF_Client
 			threshold = 0;
             ratio = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_ROI;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xac;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length > 2)
             {
                 threshold = (ushort)(recv[0] + recv[1] * 0x100);
-				ratio = (byte)recv[2];
+				ratio = recv[2];
                 return true;
             }
             return false;
@@ -4186,15 +4186,15 @@ namespace _3D_ToF_Client
                 ROI_length = 2;
             }
             int ROI_num = (int)((double)(main_axis_length + delta_axis_length) / (double)ROI_length + 0.5);
-            double v_angle_per_pix = conf.viewing_angle_horiz / 180.0 * Math.PI / 160;
-            double h_angle_per_pix = conf.viewing_angle_vertical / 180.0 * Math.PI / 60;
-            int pos_x = (int)(30 - (main_axis_length));//偏离值调整
+            double v_angle_per_pix = conf.viewing_angle_horiz / 180.0 * Math.PI / SharedObjects.width;
+            double h_angle_per_pix = conf.viewing_angle_vertical / 180.0 * Math.PI / SharedObjects.height;
+            int pos_y = 30 - main_axis_length;//偏离值调整
             int r_x = 80;
             int r_y = 30;
             for (int i = 0; i < ROI_num; i++)
             {
-                double v_angle = Math.Abs(pos_x - r_y) * h_angle_per_pix;//高度位置偏离
-                if (pos_x < 30)
+                double v_angle = Math.Abs(pos_y - r_y) * h_angle_per_pix;//高度位置偏离
+                if (pos_y < 30)
                 {
                     double angle_minH = Math.Atan2(max_height - camera_height, main_axis_max_length);
                     double distance = 0;
@@ -4210,9 +4210,9 @@ namespace _3D_ToF_Client
                     }
                     //计算当前高度图宽对应实际宽度需要的长度
                     int len = (int)(max_width / 2 * conf.focal_length / distance / diff_image + 1.5) * 2;
-                    if (len > 160) len = 160;
+                    if (len > SharedObjects.width) len = SharedObjects.width;
                     r_x = (80 - len / 2);
-                    if (!SetROIRegion((byte)i, (UInt16)r_x, (UInt16)pos_x, (UInt16)(r_x + len), (UInt16)(pos_x + ROI_length)))
+                    if (!SetROIRegion((byte)i, (UInt16)r_x, (UInt16)pos_y, (UInt16)(r_x + len), (UInt16)(pos_y + ROI_length)))
                     {
                         return false;
                     }
@@ -4237,9 +4237,9 @@ namespace _3D_ToF_Client
                     }
                     //计算当前高度图宽对应实际宽度需要的长度
                     int len = (int)(max_width / 2 * conf.focal_length / distance / diff_image + 1.5) * 2;
-                    if (len > 160) len = 160;
+                    if (len > SharedObjects.width) len = SharedObjects.width;
                     r_x = (80 - len / 2);
-                    if (!SetROIRegion((byte)i, (UInt16)r_x, (UInt16)pos_x, (UInt16)(r_x + len), (UInt16)(pos_x + ROI_length)))
+                    if (!SetROIRegion((byte)i, (UInt16)r_x, (UInt16)pos_y, (UInt16)(r_x + len), (UInt16)(pos_y + ROI_length)))
                     {
 
                         return false;
@@ -4269,7 +4269,7 @@ namespace _3D_ToF_Client
 
                     return false;
                 }
-                pos_x = pos_x + ROI_length;
+                pos_y = pos_y + ROI_length;
             }
             return true;
         }
@@ -4283,9 +4283,9 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = ((int)CMD_HDR_CONFIG);
+            args[pos++] = 0xad;
             args[pos++] = dB;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4306,8 +4306,8 @@ namespace _3D_ToF_Client
             byte[] args = new byte[7];            
             threshold_dB = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_HDR_INTEGRATION_TIME;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xae;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 threshold_dB = recv[0];
@@ -4326,9 +4326,9 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[6];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_SMOOTH_FILTER;
+            args[pos++] = 0xaf;
             args[pos++] = ((byte)(en ? 1 : 0));
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4348,8 +4348,8 @@ namespace _3D_ToF_Client
             byte[] args = new byte[7];  
             en = false;
             args[0] = dev_addr;
-            args[1] = (int)CMD_GPIO_OUT;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xb0;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 en = recv[0] > 0 ? true : false;
@@ -4368,14 +4368,14 @@ namespace _3D_ToF_Client
             int pos = 0;
             byte[] args = new byte[10];
             args[pos++] = dev_addr;
-            args[pos++] = (int)CMD_FACTORY_MISC;
+            args[pos++] = 0xb1;
             args[pos++] = (byte)(sec);
             args[pos++] = (byte)(sec>>8);
             args[pos++] = (byte)(integ_time_us);
             args[pos++] = (byte)(integ_time_us>>8);
             args[pos++] = (byte)(integ_time_us>>16);
             args[pos++] = (byte)(integ_time_us>>24);
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4397,8 +4397,8 @@ namespace _3D_ToF_Client
             sec = 0;
             integ_time = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_MULT_DEVICE_INTERFERENCE;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xb2;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length >= 2)
             {
                 sec = (UInt16)(recv[0] + recv[1] * 0x100);
@@ -4425,8 +4425,8 @@ namespace _3D_ToF_Client
             gp_in_num = 1;
             gp_out_num = 1;
             args[0] = dev_addr;
-            args[1] = (int)CMD_OPTICAL_PARAM;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xb3;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length >= 2)
             {
                 gp_in_num = recv[0];
@@ -4449,7 +4449,7 @@ namespace _3D_ToF_Client
             args[pos++] = (byte)(ms >> 8);
             args[pos++] = (byte)(ms >> 16);
             args[pos++] = (byte)(ms >> 24);
-            byte[] recv = simpleCommunication((int)CMD_HEARTBEAT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HEARTBEAT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4468,7 +4468,7 @@ namespace _3D_ToF_Client
             args[pos++] = 2;
             args[pos++] = (byte)(en?1:0);
             
-            byte[] recv = simpleCommunication((int)CMD_HEARTBEAT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HEARTBEAT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4486,7 +4486,7 @@ namespace _3D_ToF_Client
             keep_time = 0;
             args[0] = dev_addr;
             args[1] = 3;
-            byte[] recv = simpleCommunication((int)CMD_HEARTBEAT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HEARTBEAT, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 en = (recv[0] > 0) ? true : false;
@@ -4506,7 +4506,7 @@ namespace _3D_ToF_Client
             args[pos++] = dev_addr;
             args[pos++] = 4;
             
-            byte[] recv = simpleCommunication((int)CMD_HEARTBEAT, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_HEARTBEAT, args, 0, args.Length, 100);
 
             return true;
         }
@@ -4527,7 +4527,7 @@ namespace _3D_ToF_Client
             args[pos++] = 180;
             args[pos++] = (byte)max;
             args[pos++] = (byte)(max >> 8);
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length != 0)
             {
                 if (recv[0] == 1)
@@ -4547,8 +4547,8 @@ namespace _3D_ToF_Client
             byte[] args = new byte[7];
             max = 0;
             args[0] = dev_addr;
-            args[1] = (int)CMD_BAD_PIXELS;
-            byte[] recv = simpleCommunication((int)CMD_DEBUG, args, 0, args.Length, 100);
+            args[1] = 0xb5;
+            byte[] recv = simpleCommunication(CMD_DEBUG, args, 0, args.Length, 100);
             if (recv.Length >= 2)
             {
                 max = (UInt16)(recv[0] + recv[1] * 0x100);
@@ -4576,8 +4576,8 @@ namespace _3D_ToF_Client
             byte[] args = new byte[7];
             error = AttitudeSensorErrorTypeDef.AS_ERROR_NONE;
             args[0] = dev_addr;
-            args[1] = (int)0xff;
-            byte[] recv = simpleCommunication((int)CMD_ATTITUDE_SENSOR, args, 0, args.Length, 10000);
+            args[1] = 0xff;
+            byte[] recv = simpleCommunication(CMD_ATTITUDE_SENSOR, args, 0, args.Length, 10000);
             if (recv.Length >=1)
             {
                 if ((recv[0] & 0x03) != 0x03)
@@ -4599,7 +4599,7 @@ namespace _3D_ToF_Client
             angles =new double[3];
             args[0] = dev_addr;
             args[1] = 0x1;
-            byte[] recv = simpleCommunication((int)CMD_ATTITUDE_SENSOR, args, 0, args.Length, 1000);
+            byte[] recv = simpleCommunication(CMD_ATTITUDE_SENSOR, args, 0, args.Length, 1000);
             if (recv.Length >= 1)
             {
                 int temp = 0;
