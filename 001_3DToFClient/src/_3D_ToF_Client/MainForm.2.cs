@@ -61,7 +61,7 @@ namespace _3D_ToF_Client
 
                         for (int i = 0; i < SimpleRoiData.Length; i++)
                         {
-                            id = (byte)SimpleRoiData[i].id;
+                            id = SimpleRoiData[i].id;
                             // The ROI id is used directly as the second index, so every id the
                             // device sends must fit within the RoiBuffer dimension. Entries are
                             // filled only for the current group.
@@ -110,7 +110,7 @@ namespace _3D_ToF_Client
                         #region 将ROI数据存入Buffer    
                         for (int i = 0; i < FullRoiData.Length; i++)
                         {
-                            id = (byte)FullRoiData[i].id; 
+                            id = FullRoiData[i].id; 
                             g_params.RoiBuffer[g_params.CurrentROIGroupID, id].PixelNumber = FullRoiData[i].pixel_number;
                             g_params.RoiBuffer[g_params.CurrentROIGroupID, id].RoiIDEnable = true;
                             g_params.RoiBuffer[g_params.CurrentROIGroupID, id].startPosition_x = FullRoiData[i].left_top_x;
@@ -266,7 +266,6 @@ namespace _3D_ToF_Client
         /// </summary>
         private Bitmap FullRoiDataToBmp(HE201DeviceClass.ROIDataTypeDef[] FullRoiData, out int[] distance, out ushort[] OtherData)
         {
-            Bitmap bitmap;
             int index = 0;
             distance = new int[SharedObjects.FRAMESIZE];
             int[] displayDistance = new int[SharedObjects.FRAMESIZE];
@@ -301,14 +300,13 @@ namespace _3D_ToF_Client
                     }
                 }
             }
-            bitmap = util.ToBMPmap(displayDistance, width, height);
-            return bitmap;
+            return util.ToBMPmap(displayDistance, width, height);
         }
         #endregion
 
 
         /// <summary>
-        /// TofObserver子类，属于观察者模式的观察者中的新消息处理方法
+        /// InterfaceObserver接口实现，属于观察者模式的观察者中的新消息处理方法
         /// BeginInvoke(new updateUIHandler(updateUI),new object[] { args }),
         /// BeginInvoke为UI的异步调用
         /// </summary>
@@ -383,7 +381,7 @@ namespace _3D_ToF_Client
                             bitmap = FullRoiDataToBmp(FullRoiData, out Distance, out otherData);
                             #endregion
 
-                            #region 将单帧数据（160*120）组成二维数组，再转化为点云信息，并用psTool类，绘制出点云
+                            #region 将单帧数据（160*120）组成二维数组，再转化为点云信息，并用RendingPointCloudElem类，绘制出点云
                             if (isPointCloudView)
                             {
                                 pointClouds = util.toXYZ(Distance, width, height);
@@ -451,7 +449,7 @@ namespace _3D_ToF_Client
                                 // Values from 65300 up are kept out of min and distance_avg.
                                 // Readings forced to 65531 elsewhere in this file fall in that
                                 // range.
-                                if (DepthData.distance[i] > 0 && DepthData.distance[i] < 65300) //根据有效值进行计算
+                                if (DepthData.distance[i] > 0 && DepthData.distance[i] < SharedObjects.LOW_AMPLITUDE) //根据有效值进行计算
                                 {
                                     min = (DepthData.distance[i] < min) ? DepthData.distance[i] : min;
                                     distance_avg += DepthData.distance[i];

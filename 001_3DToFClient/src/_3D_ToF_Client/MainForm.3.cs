@@ -73,8 +73,8 @@ namespace _3D_ToF_Client
             scene.RenderBoundingVolumes = false;
 
             LookAtCamera camera = GetCamera();
-            camera.Near = 0.1f;
-            camera.Far = 10000f;
+            camera.Near = near;
+            camera.Far = far;
             camera.Position = new Vertex(0, 0, -5f);
             camera.Target = new Vertex(0, 0, 0f);
             // The up vector points along negative Y, so the image is shown with Y increasing
@@ -129,8 +129,8 @@ namespace _3D_ToF_Client
             LookAtCamera camera = GetCamera();
             scene.SceneContainer.Children.Clear();
             scene.RenderBoundingVolumes = false;
-            camera.Near = 0.1f;
-            camera.Far = 10000f;
+            camera.Near = near;
+            camera.Far = far;
             camera.Position = new Vertex(0, 0, -5f);
             camera.Target = new Vertex(0, 0, 0f);
             camera.UpVector = new Vertex(0, -1f, 0);

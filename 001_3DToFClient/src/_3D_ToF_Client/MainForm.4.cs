@@ -585,17 +585,17 @@ namespace _3D_ToF_Client
             dic.Add("Qualtity weak", g_params.AdvanceParamBuffer.HdrParam.qualtity_weak);
             dic.Add("Qualtity weak serious", g_params.AdvanceParamBuffer.HdrParam.qualtity_weak_serious);
             //General Purpose Input/Output configuration
-            int gpio_num;
-            int gpio_pin;
+            int num_gpio_in;
+            int num_gpio_out;
             // If the GPIO count cannot be read, one pin is assumed, so at least GpioIn[0] is
             // written. The "Gpio number" key records how many indexed entries follow, and GpioIn
             // must hold at least that many elements.
-            if (!HE201.GetNumberOfGPIO(out gpio_num, out gpio_pin))
+            if (!HE201.GetNumberOfGPIO(out num_gpio_in, out num_gpio_out))
             {
-                gpio_num = gpio_pin = 1;
+                num_gpio_in = num_gpio_out = 1;
             }
-            dic.Add("Gpio number", gpio_num);
-            for (int i = 0; i < gpio_num; i++)
+            dic.Add("Gpio number", num_gpio_in);
+            for (int i = 0; i < num_gpio_in; i++)
             {
                 // Keys are numbered by appending the index, giving "Gpio In0", "Gpio In1", and so
                 // on; a loader must use the same names.

@@ -796,7 +796,7 @@ namespace _3D_ToF_Client
                 {
                     // A field that isn't a number from 0 to 65535 makes Convert.ToUInt16 throw,
                     // rather than returning 0.
-                    ReadData[j * width + i] = (UInt16)(Convert.ToUInt16(number[i]));
+                    ReadData[j * width + i] = Convert.ToUInt16(number[i]);
                 }
             }
 

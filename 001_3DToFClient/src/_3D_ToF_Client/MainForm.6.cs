@@ -213,7 +213,7 @@ namespace _3D_ToF_Client
 							// points are marked blue.
 							if (PointCloudData.point_data[i].z == 0)
 							{
-								if (PointCloudData1.point_data[i].z > 0 && PointCloudData1.point_data[i].z < 65300)
+								if (PointCloudData1.point_data[i].z > 0 && PointCloudData1.point_data[i].z < SharedObjects.LOW_AMPLITUDE)
 								{
 									PointCloudData.point_data[i] = PointCloudData1.point_data[i];
 									r = 255;
@@ -227,7 +227,7 @@ namespace _3D_ToF_Client
 									PointCloudData.point_data[i].z = 0;
 								}
 							}
-							else if (PointCloudData.point_data[i].z >= 65300)
+							else if (PointCloudData.point_data[i].z >= SharedObjects.LOW_AMPLITUDE)
 							{
 								PointCloudData.point_data[i].x = 0;
 								PointCloudData.point_data[i].y = 0;
@@ -260,7 +260,7 @@ namespace _3D_ToF_Client
 
 							// Only points with z in (0, 65300) are kept; everything else is
 							// written as 0,0,0.
-							if (PointCloudData1.point_data[i].z > 0 && PointCloudData1.point_data[i].z < 65300)
+							if (PointCloudData1.point_data[i].z > 0 && PointCloudData1.point_data[i].z < SharedObjects.LOW_AMPLITUDE)
 							{
 								PointCloudData.point_data[i] = PointCloudData1.point_data[i];
 							}
@@ -346,7 +346,7 @@ namespace _3D_ToF_Client
 					{
 						// The array holds g_params.ROInumber entries and grows for a frame with
 						// more ROI lines before the terminator.
-						HE201DeviceClass.ROIDataTypeDef[] RecoverData2 = new HE201DeviceClass.ROIDataTypeDef[g_params.ROInumber];
+						HE201DeviceClass.ROIDataTypeDef[] RecoverData = new HE201DeviceClass.ROIDataTypeDef[g_params.ROInumber];
 						UInt16[] dist = new UInt16[SharedObjects.FRAMESIZE];
 						int i = 0;
 						while (true)
@@ -366,46 +366,46 @@ namespace _3D_ToF_Client
 							}
 							string[] fullRoiStrAfterSplit = readCache.Split(split_token.ToCharArray());
 							index = 0;
-							if (i == RecoverData2.Length) Array.Resize(ref RecoverData2, i + 1);
+							if (i == RecoverData.Length) Array.Resize(ref RecoverData, i + 1);
 							// Every line repeats the group id, so args[0] ends up holding the
 							// value from the last line.
 							args[0] = Convert.ToByte(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].id = Convert.ToByte(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].left_top_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].left_top_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].right_bottom_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].right_bottom_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].pixel_number = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].amplitude = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].valid_amplitude = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_average = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_max = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_min = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].saturation_count = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].threshold_state = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].frame_cnt = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].id = Convert.ToByte(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].left_top_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].left_top_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].right_bottom_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].right_bottom_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].pixel_number = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].amplitude = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].valid_amplitude = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_average = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_max = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_min = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].saturation_count = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].threshold_state = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_max_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_max_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_x = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_y = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].frame_cnt = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
 							// Skips the fps column written between frame_cnt and
 							// dist_min_threshold.
 							index++;
-							RecoverData2[i].dist_min_threshold = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_pix_num_threshold = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_count = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_threshold = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_pix_num_threshold = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_count = Convert.ToUInt16(fullRoiStrAfterSplit[index++]);
 							i++;
 						}
 						// Every frame of this file type carries its distance rows, whatever packet
 						// type is chosen now.
 						ret = ReadDistDataFromFile(out dist, SharedObjects.width, SharedObjects.height);
-						args[1] = RecoverData2;
+						args[1] = RecoverData;
 						args[2] = Array.ConvertAll(dist, d => (int)d);
 					}
 					break;
 				case "SimpleRoiData Recording Data":
 					{
-						HE201DeviceClass.SimpleROIDataTypeDef[] RecoverData2 = new HE201DeviceClass.SimpleROIDataTypeDef[g_params.ROInumber];
+						HE201DeviceClass.SimpleROIDataTypeDef[] RecoverData = new HE201DeviceClass.SimpleROIDataTypeDef[g_params.ROInumber];
 						int i = 0;
 
 						while (true)
@@ -421,24 +421,24 @@ namespace _3D_ToF_Client
 							}
 							string[] simpleRoiStrAfterSplit = readCache.Split(split_token.ToCharArray());
 							index = 0;
-							if (i == RecoverData2.Length) Array.Resize(ref RecoverData2, i + 1);
+							if (i == RecoverData.Length) Array.Resize(ref RecoverData, i + 1);
 							args[0] = Convert.ToInt32(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].id = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].valid_amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_average = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_max = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].distance_min = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].saturation_count = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].threshold_state = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_max_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].dist_min_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
-							RecoverData2[i].frame_cnt = Convert.ToUInt32(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].id = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].valid_amplitude = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_average = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_max = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].distance_min = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].saturation_count = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].threshold_state = Convert.ToByte(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_max_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_max_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_x = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].dist_min_y = Convert.ToUInt16(simpleRoiStrAfterSplit[index++]);
+							RecoverData[i].frame_cnt = Convert.ToUInt32(simpleRoiStrAfterSplit[index++]);
 							i++;
 						}
-						args[1] = RecoverData2;
+						args[1] = RecoverData;
 						ret = 1;
 					}
 					break;
@@ -592,17 +592,17 @@ namespace _3D_ToF_Client
 		private void checkBox4_CheckedChanged(object sender, EventArgs e)
 		{
 			isObstacle = checkBox4.Checked;
-			ObstacleForm o = ObstacleForm.getInstance();
+			ObstacleForm obstacleForm = ObstacleForm.getInstance();
 			if (checkBox4.Checked == true)
 			{
-				o.Show();
+				obstacleForm.Show();
 			}
 			else
 			{
 				// This flag is set before Close so the obstacle form can tell that the close came
 				// from this checkbox.
 				ObstacleForm.isObstacleFromClose = true;
-				o.Close();
+				obstacleForm.Close();
 			}
 		}
 		private void numericUpDown1_ValueChanged(object sender, EventArgs e)
@@ -632,7 +632,6 @@ namespace _3D_ToF_Client
 			// second one feeds the obstacle list returned below.
 			byte[] ObstacleBitImage_SLBTSL = new byte[SharedObjects.FRAMESIZE];///行列局部阈值分割
 			byte[] ObstacleBitImage_SLBTSLR = new byte[SharedObjects.FRAMESIZE];
-			Util.ConnectedDomainModeTypeDef connectType = Util.ConnectedDomainModeTypeDef.EIGHT_CONNECTED_DOMAIN;
 			ObstacleBitImage_SLBTSL = DistanceImageBackgroundSplitByLocalThresholdSplitLine(Distance, SharedObjects.width, SharedObjects.height, threshold_offset);
 			ObstacleBitImage_SLBTSLR = DistanceImageBackgroundSplitByLocalThresholdSplitLineRow(Distance, SharedObjects.width, SharedObjects.height, threshold_offset);
 			byte[] Bit_Accumu_Normal_1 = Util.getInstance().QuickAdaptiveThreshold(ObstacleBitImage_SLBTSL, SharedObjects.width, SharedObjects.height);
@@ -652,7 +651,7 @@ namespace _3D_ToF_Client
 			byte[] masks;
 			byte[] maskc;
 			Util.ConnectedDomainInfoTypeDef[] bin_cd_info = Util.getInstance().BinImageConnectedDomainMark(Bit_Accumu_Normal_1, SharedObjects.width, SharedObjects.height, Util.ConnectedDomainModeTypeDef.EIGHT_CONNECTED_DOMAIN, out masks, connected_pix_num_thre);
-			Util.ConnectedDomainInfoTypeDef[] bin_cd_info2 = Util.getInstance().BinImageConnectedDomainMark(Bit_Accumu_Normal_2, SharedObjects.width, SharedObjects.height, connectType, out maskc, connected_pix_num_thre);//Eight 
+			Util.ConnectedDomainInfoTypeDef[] bin_cd_info2 = Util.getInstance().BinImageConnectedDomainMark(Bit_Accumu_Normal_2, SharedObjects.width, SharedObjects.height, Util.ConnectedDomainModeTypeDef.EIGHT_CONNECTED_DOMAIN, out maskc, connected_pix_num_thre);//Eight 
 			// The region count is cast to byte, so more than 255 regions wraps around and only the
 			// remainder get entries.
 			byte obstacle_number = (byte)bin_cd_info2.Length;
@@ -675,7 +674,7 @@ namespace _3D_ToF_Client
 			}
 			bool first_time = true;
 			UInt32 deep_sum = 0;
-			UInt32 deep_sum2 = 0;
+			UInt32 valid_pix_count = 0;
 			int[] Distance_obstacle = new int[Distance.Length];
 			for (int i = 0; i < obstacle_number; i++)
 			{
@@ -689,7 +688,7 @@ namespace _3D_ToF_Client
 				}
 				first_time = true;
 				deep_sum = 0;
-				deep_sum2 = 0;
+				valid_pix_count = 0;
 				obstacleDatas[i].Id = (byte)(i);
 				for (int m = 0; m < SharedObjects.height; m++)
 				{
@@ -718,10 +717,10 @@ namespace _3D_ToF_Client
 							// the extreme points use only pixels with z below 65300, so the two
 							// counts can differ.
 							obstacleDatas[i].PixelNumber++;
-							if (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z < 65300)
+							if (obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z < SharedObjects.LOW_AMPLITUDE)
 							{
 								deep_sum = deep_sum + (UInt32)obstacleDatas[i].PixelBuffer[n + m * SharedObjects.width].z;
-								deep_sum2++;
+								valid_pix_count++;
 
 								// Left, right, upper and down are tested each on its own, so one
 								// pixel can update several of them in a step.
@@ -802,8 +801,8 @@ namespace _3D_ToF_Client
 				// A region whose pixels are all at 65300 or above would divide by zero, so the
 				// divisor is forced to 1 and the average becomes 0. Example: z of 1000, 1200 and
 				// 1400 gives 3600 / 3 = 1200.
-				deep_sum2 = deep_sum2 == 0 ? (UInt32)1 : deep_sum2;
-				obstacleDatas[i].DistanceAverage = (UInt16)(deep_sum / deep_sum2);
+				valid_pix_count = valid_pix_count == 0 ? (UInt32)1 : valid_pix_count;
+				obstacleDatas[i].DistanceAverage = (UInt16)(deep_sum / valid_pix_count);
 			}
 
 			return Distance_obstacle;
@@ -851,26 +850,26 @@ namespace _3D_ToF_Client
 			byte[,] t = { { 255, 255, 255 }, { 255, 255, 255 }, { 255, 255, 255 } };
 			for (int k = 0; k < count; k++)
 			{
-				for (int i = 0; i < 60; i++)
+				for (int i = 0; i < SharedObjects.height; i++)
 				{
-					for (int j = 0; j < 160; j++)
+					for (int j = 0; j < SharedObjects.width; j++)
 					{
 						// The outer ring has no full window, so it is left unchanged rather than
 						// read out of range.
-						if (j - 1 < 0 || j + 1 >= 160 || i - 1 < 0 || i + 1 >= 60)
+						if (j - 1 < 0 || j + 1 >= SharedObjects.width || i - 1 < 0 || i + 1 >= SharedObjects.height)
 						{
 							continue;
 						}
-						res[i * 160 + j] = (byte)(
-							imgcopy[(i - 1) * 160 + (j - 1)] & t[0, 0]
-							& (imgcopy[(i - 1) * 160 + j] & t[0, 1])
-							& (imgcopy[(i - 1) * 160 + (j + 1)] & t[0, 2])
-							& (imgcopy[i * 160 + (j - 1)] & t[1, 0])
-							& (imgcopy[i * 160 + j] & t[1, 1])
-							& (imgcopy[i * 160 + (j + 1)] & t[1, 2])
-							& (imgcopy[(i + 1) * 160 + (j - 1)] & t[2, 0])
-							& (imgcopy[(i + 1) * 160 + j] & t[2, 1])
-							& (imgcopy[(i + 1) * 160 + (j + 1)] & t[2, 2]));
+						res[i * SharedObjects.width + j] = (byte)(
+							imgcopy[(i - 1) * SharedObjects.width + (j - 1)] & t[0, 0]
+							& (imgcopy[(i - 1) * SharedObjects.width + j] & t[0, 1])
+							& (imgcopy[(i - 1) * SharedObjects.width + (j + 1)] & t[0, 2])
+							& (imgcopy[i * SharedObjects.width + (j - 1)] & t[1, 0])
+							& (imgcopy[i * SharedObjects.width + j] & t[1, 1])
+							& (imgcopy[i * SharedObjects.width + (j + 1)] & t[1, 2])
+							& (imgcopy[(i + 1) * SharedObjects.width + (j - 1)] & t[2, 0])
+							& (imgcopy[(i + 1) * SharedObjects.width + j] & t[2, 1])
+							& (imgcopy[(i + 1) * SharedObjects.width + (j + 1)] & t[2, 2]));
 					}
 				}
 				// Each pass must read the previous pass's result, not the partly written res.

@@ -25,18 +25,18 @@ namespace _3D_ToF_Client
         /// </summary>
         static public byte[] dilatationBitImage(byte[] img, int count)
         {
-            byte[] d_in = new byte[img.Length];
-            byte[] d_out = new byte[img.Length];
+            byte[] d_dst = new byte[img.Length];
+            byte[] d_src = new byte[img.Length];
 
-            Array.Copy(img, d_in, img.Length);
-            Array.Copy(img, d_out, img.Length);
+            Array.Copy(img, d_dst, img.Length);
+            Array.Copy(img, d_src, img.Length);
 
             byte[,] structuting_element = {
                     { 255, 255, 255 },
                     { 255, 255, 255 },
                     { 255, 255, 255 }};
 
-            // Each pass reads only d_out, the previous pass, and writes d_in. Values written
+            // Each pass reads only d_src, the previous pass, and writes d_dst. Values written
             // earlier in the same pass therefore do not spread further within that pass.
             for (int k = 0; k < count; k++)
             {
@@ -53,24 +53,24 @@ namespace _3D_ToF_Client
                             (i + 1) >= SharedObjects.height)
                             continue;
 
-                        d_in[i * SharedObjects.width + j] =
+                        d_dst[i * SharedObjects.width + j] =
                                         (byte)(
-                                          (d_out[(i - 1) * SharedObjects.width + (j - 1)] & structuting_element[0, 0]) |
-                                          (d_out[(i - 1) * SharedObjects.width + j] & structuting_element[0, 1]) |
-                                          (d_out[(i - 1) * SharedObjects.width + (j + 1)] & structuting_element[0, 2]) |
-                                          (d_out[i * SharedObjects.width + (j - 1)] & structuting_element[1, 0]) |
-                                          (d_out[i * SharedObjects.width + j] & structuting_element[1, 1]) |
-                                          (d_out[i * SharedObjects.width + (j + 1)] & structuting_element[1, 2]) |
-                                          (d_out[(i + 1) * SharedObjects.width + (j - 1)] & structuting_element[2, 0]) |
-                                          (d_out[(i + 1) * SharedObjects.width + j] & structuting_element[2, 1]) |
-                                          (d_out[(i + 1) * SharedObjects.width + (j + 1)] & structuting_element[2, 2])
+                                          (d_src[(i - 1) * SharedObjects.width + (j - 1)] & structuting_element[0, 0]) |
+                                          (d_src[(i - 1) * SharedObjects.width + j] & structuting_element[0, 1]) |
+                                          (d_src[(i - 1) * SharedObjects.width + (j + 1)] & structuting_element[0, 2]) |
+                                          (d_src[i * SharedObjects.width + (j - 1)] & structuting_element[1, 0]) |
+                                          (d_src[i * SharedObjects.width + j] & structuting_element[1, 1]) |
+                                          (d_src[i * SharedObjects.width + (j + 1)] & structuting_element[1, 2]) |
+                                          (d_src[(i + 1) * SharedObjects.width + (j - 1)] & structuting_element[2, 0]) |
+                                          (d_src[(i + 1) * SharedObjects.width + j] & structuting_element[2, 1]) |
+                                          (d_src[(i + 1) * SharedObjects.width + (j + 1)] & structuting_element[2, 2])
                                          );
                     }
                 }
                 // Carry this pass's result into the source of the next pass.
-                Array.Copy(d_in, d_out, d_in.Length);
+                Array.Copy(d_dst, d_src, d_dst.Length);
             }
-            return d_in;
+            return d_dst;
         }
 
         /// <summary>
@@ -143,22 +143,22 @@ namespace _3D_ToF_Client
                     // 65300. The check covers the 3x3 block plus the four pixels two steps away
                     // along the row and the column.
                     if (edge >= edge_thre && !(
-                        in_image[(i - 1) * SharedObjects.width + (j - 1)] < 65300 &&
-                        in_image[(i - 1) * SharedObjects.width + j] < 65300 &&
-                        in_image[(i - 1) * SharedObjects.width + (j + 1)] < 65300 &&
-                        in_image[(i) * SharedObjects.width + (j - 1)] < 65300 &&
-                        in_image[(i) * SharedObjects.width + j] < 65300 &&
-                        in_image[(i) * SharedObjects.width + (j + 1)] < 65300 &&
-                        in_image[(i + 1) * SharedObjects.width + (j - 1)] < 65300 &&
-                        in_image[(i + 1) * SharedObjects.width + (j)] < 65300 &&
-                        in_image[(i + 1) * SharedObjects.width + (j + 1)] < 65300 &&
-                        in_image[(i) * SharedObjects.width + (j - 2)] < 65300 &&
-                        in_image[(i) * SharedObjects.width + (j + 2)] < 65300 &&
-                        in_image[(i - 2) * SharedObjects.width + (j)] < 65300 &&
-                        in_image[(i + 2) * SharedObjects.width + (j)] < 65300
+                        in_image[(i - 1) * SharedObjects.width + (j - 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i - 1) * SharedObjects.width + j] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i - 1) * SharedObjects.width + (j + 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i) * SharedObjects.width + (j - 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i) * SharedObjects.width + j] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i) * SharedObjects.width + (j + 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i + 1) * SharedObjects.width + (j - 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i + 1) * SharedObjects.width + (j)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i + 1) * SharedObjects.width + (j + 1)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i) * SharedObjects.width + (j - 2)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i) * SharedObjects.width + (j + 2)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i - 2) * SharedObjects.width + (j)] < SharedObjects.LOW_AMPLITUDE &&
+                        in_image[(i + 2) * SharedObjects.width + (j)] < SharedObjects.LOW_AMPLITUDE
                         ))
                     {
-                        ref_image[i * SharedObjects.width + j] = 65300;
+                        ref_image[i * SharedObjects.width + j] = SharedObjects.LOW_AMPLITUDE;
                         continue;
                     }
                     if (edge >= edge_thre)
@@ -217,7 +217,7 @@ namespace _3D_ToF_Client
         /// </summary>
         static public byte[] DistanceImageBackgroundSplitByGlobalThreshold(int[] data, int width, int height, int thre_offset)
         {
-            double mean_data = 0;
+            double dist_sum = 0;
             int valid_pix_count = 0;
             byte[] dst_array = new byte[width * height];
 
@@ -225,19 +225,19 @@ namespace _3D_ToF_Client
             // at least FRAMESIZE entries.
             for (int i = 0; i < SharedObjects.FRAMESIZE; i++)
             {
-                if (data[i] < 65300)
+                if (data[i] < SharedObjects.LOW_AMPLITUDE)
                 {
-                    mean_data += data[i];
+                    dist_sum += data[i];
                     valid_pix_count++;
                 }
             }
             // If no pixel is below 65300, valid_pix_count is 0 and the division is 0.0 / 0.
-            ushort mean_value = (ushort)(mean_data / valid_pix_count);
+            ushort mean_value = (ushort)(dist_sum / valid_pix_count);
 
 
             for (int i = 0; i < SharedObjects.FRAMESIZE; i++)
             {
-                if (data[i] < 65300)
+                if (data[i] < SharedObjects.LOW_AMPLITUDE)
                 {
                     // Depth is scaled against mean + offset, so nearer pixels come out brighter.
                     // With a mean of 1000 and an offset of 200, depth 600 gives 255 - 127 = 128.
@@ -245,15 +245,15 @@ namespace _3D_ToF_Client
                     int color = (int)((float)data[i] / (float)(mean_value + thre_offset) * 255);
                     dst_array[i] = (byte)(color > 255 ? 0 : 255 - color);
                 }
-                else if (data[i] == 65300)
+                else if (data[i] == SharedObjects.LOW_AMPLITUDE)
                 {
                     dst_array[i] = (byte)0;
                 }
-                else if(data[i] == 65400)
+                else if(data[i] == SharedObjects.SATURATION)
                 {
                     dst_array[i] = (byte)255;
                 }
-                else if (data[i] == 65500)
+                else if (data[i] == SharedObjects.ADC_OVERFLOW)
                 {
                     dst_array[i] = (byte)255;
                 }
@@ -272,7 +272,7 @@ namespace _3D_ToF_Client
 
             for (int row = 0; row < SharedObjects.height; row = row + split_line)
             {
-                double mean_data = 0;
+                double dist_sum = 0;
                 int valid_pix_count = 0;
 
                 for (int i = row * SharedObjects.width; i < row * SharedObjects.width + split_line * width; i++)
@@ -281,9 +281,9 @@ namespace _3D_ToF_Client
                     // split_line. The index check stops it there.
                     if (i < (SharedObjects.width * SharedObjects.height))
                     {
-                        if (data[i] < 65300)
+                        if (data[i] < SharedObjects.LOW_AMPLITUDE)
                         {
-                            mean_data += data[i];
+                            dist_sum += data[i];
                             valid_pix_count++;
                         }
                     }
@@ -293,27 +293,27 @@ namespace _3D_ToF_Client
                     }
                 }
                 // A band with no pixel below 65300 divides by a zero count here.
-                ushort mean_value = (ushort)(mean_data / valid_pix_count);
+                ushort mean_value = (ushort)(dist_sum / valid_pix_count);
 
                 for (int i = row * SharedObjects.width; i < row * SharedObjects.width + split_line * width; i++)
                 {
                     if (i < (SharedObjects.width * SharedObjects.height))
                     {
-                        if (data[i] < 65300)
+                        if (data[i] < SharedObjects.LOW_AMPLITUDE)
                         {
                             // The offset added to the band mean is the threshold_offset field.
                             int color = (int)((float)data[i] / (float)(mean_value + threshold_offset) * 255);
                             dst_array[i] = (byte)(color > 255 ? 0 : 255 - color);
                         }
-                        else if (data[i] == 65300)
+                        else if (data[i] == SharedObjects.LOW_AMPLITUDE)
                         {
                             dst_array[i] = (byte)0;
                         }
-                        else if (data[i] == 65400)
+                        else if (data[i] == SharedObjects.SATURATION)
                         {
                             dst_array[i] = (byte)255;
                         }
-                        else if(data[i] == 65500)
+                        else if(data[i] == SharedObjects.ADC_OVERFLOW)
                         {
                             dst_array[i] = (byte)255;
                         }
@@ -343,16 +343,16 @@ namespace _3D_ToF_Client
                 int row_width = (int )(SharedObjects.width / column_split_ratio + 0.5);
                 for (int col = 0; col < column_split_ratio; col++)
                 {
-                    double mean_Value = 0;
+                    double dist_sum = 0;
                     int valid_count = 0;
                     for (int r = row; r < row + split_line; r++)
                     for (int i = r * SharedObjects.width + row_width * col; i < r * SharedObjects.width + row_width * (col + 1); i++)
                     {
                         if (i < (SharedObjects.width * SharedObjects.height))
                         {
-                            if (data[i] < 65300)
+                            if (data[i] < SharedObjects.LOW_AMPLITUDE)
                             {
-                                mean_Value += data[i];
+                                dist_sum += data[i];
                                 valid_count++;
                             }
                         }
@@ -361,27 +361,27 @@ namespace _3D_ToF_Client
                             break;
                         }
                     }
-                    ushort mean_value = (ushort)(mean_Value / valid_count);
+                    ushort mean_value = (ushort)(dist_sum / valid_count);
 
                     for (int r = row; r < row + split_line; r++)
                     for (int i = r * SharedObjects.width + row_width * col; i < r * SharedObjects.width + row_width * (col + 1); i++)
                     {
                         if (i < (SharedObjects.width * SharedObjects.height))
                         {
-                            if (data[i] < 65300)
+                            if (data[i] < SharedObjects.LOW_AMPLITUDE)
                             {
                                 int color = (int)((float)data[i] / (float)(mean_value + threshold_offset) * 255);
                                 dst_array[i] = (byte)(color > 255 ? 0 : 255 - color);
                             }
-                            else if (data[i] == 65300)
+                            else if (data[i] == SharedObjects.LOW_AMPLITUDE)
                             {
                                 dst_array[i] = (byte)0;
                             }
-                            else if (data[i] == 65400)
+                            else if (data[i] == SharedObjects.SATURATION)
                             {
                                 dst_array[i] = (byte)255;
                             }
-                            else if(data[i] == 65500)
+                            else if(data[i] == SharedObjects.ADC_OVERFLOW)
                             {
                                 dst_array[i] = (byte)255;
                             }
@@ -655,7 +655,6 @@ namespace _3D_ToF_Client
         /// </summary>
         static public PointCloudDataTypeDef PointCloudRotateAndMove(PointCloudDataTypeDef PointCloudData)
         {
-            PointCloudDataTypeDef dstData = PointCloudData;
             for (int i = 0; i < PointCloudData.points; i++)
             {
                 PointCloudData.point_data[i] = OnePointCloudRotateAndMove(PointCloudData.point_data[i]);

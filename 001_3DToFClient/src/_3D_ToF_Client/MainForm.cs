@@ -64,7 +64,7 @@ namespace _3D_ToF_Client
         private Thread serverThread;
 
         private HE201DeviceClass.SpecialRIDTypeDef current_rid = default(HE201DeviceClass.SpecialRIDTypeDef);
-        public float[,,] pointClouds = new float[160, 60, 3];
+        public float[,,] pointClouds = new float[SharedObjects.width, SharedObjects.height, 3];
         private int FilterCount = 0;
         private HE201DeviceClass.HDRConfTypeDef Current_auto_hdr_conf = default(HE201DeviceClass.HDRConfTypeDef);
         private uint keep_count = 0u;
@@ -532,8 +532,6 @@ namespace _3D_ToF_Client
         /// </summary>
         private Boolean LoadAdvanceParam()
         {
-            Boolean result = true;
-
             // The run mode is set before the configuration reads, the same way
             // ConnectInitAndUpdataUI does before each batch of reads.
             HE201.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
@@ -554,8 +552,7 @@ namespace _3D_ToF_Client
                 return false;
             }
 
-            int i = (int)(factoryMISCParam.illumModFreq);
-            g_params.AdvanceParamBuffer.MultiCameraID = i.ToString();
+            g_params.AdvanceParamBuffer.MultiCameraID = ((int)factoryMISCParam.illumModFreq).ToString();
 
             g_params.AdvanceParamBuffer.AmpMin = factoryMISCParam.amplitude_min;
 
@@ -651,7 +648,7 @@ namespace _3D_ToF_Client
             HE201.GetAMRThreshold(out threshold);
             g_params.AdvanceParamBuffer.AmrThreshold = threshold;
 
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -692,7 +689,7 @@ namespace _3D_ToF_Client
                 HE201.SetKeepAliveTime(keepAliveTime);
                 HE201.KeepAlive();
                 timer_keepAlive.Enabled = true;
-                timer_keepAlive.Interval = (int)(950);
+                timer_keepAlive.Interval = 950;
                 timer_keepAlive.Start();
             }
 
