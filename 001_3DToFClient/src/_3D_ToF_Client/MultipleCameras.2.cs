@@ -65,8 +65,8 @@ namespace _3D_ToF_Client
       LookAtCamera camera = this.GetCamera();
       scene.SceneContainer.Children.Clear();
       scene.RenderBoundingVolumes = false;
-      camera.Near = 0.10000000149011612;
-      camera.Far = 10000.0;
+      camera.Near = near;
+      camera.Far = far;
       camera.Position = new Vertex(0.0f, 0.0f, -5f);
       camera.Target = new Vertex(0.0f, 0.0f, 0.0f);
       camera.UpVector = new Vertex(0.0f, -1f, 0.0f);
@@ -194,8 +194,8 @@ namespace _3D_ToF_Client
       LookAtCamera camera = this.GetCamera();
       scene.SceneContainer.Children.Clear();
       scene.RenderBoundingVolumes = false;
-      camera.Near = 0.10000000149011612;
-      camera.Far = 10000.0;
+      camera.Near = near;
+      camera.Far = far;
       // Position, target and up vector are set here so InitElements builds both arc-ball effects
       // from this camera. Setting them after InitElements would leave the arc-balls using the old
       // pose.
@@ -250,7 +250,7 @@ namespace _3D_ToF_Client
         this.objectArcBallEffect.ArcBall.Scale = 0.014f;
       else if ((double) this.objectArcBallEffect.ArcBall.Scale > 0.1)
       {
-        this.objectArcBallEffect.ArcBall.Scale = (float) near;
+        this.objectArcBallEffect.ArcBall.Scale = near;
       }
     }
 
@@ -260,8 +260,8 @@ namespace _3D_ToF_Client
       scene.SceneContainer.Children.Clear();
       scene.RenderBoundingVolumes = false;
       LookAtCamera camera = this.GetCamera();
-      camera.Near = 0.10000000149011612;
-      camera.Far = 10000.0;
+      camera.Near = near;
+      camera.Far = far;
       camera.Position = new Vertex(0.0f, 0.0f, -5f);
       camera.Target = new Vertex(0.0f, 0.0f, 0.0f);
       camera.UpVector = new Vertex(0.0f, -1f, 0.0f);
@@ -348,22 +348,22 @@ namespace _3D_ToF_Client
     //UI Options Display
     private void comboBox_Mirror_SelectedIndexChanged(object sender, EventArgs e)
     {
-      MultipleCameras.MirrorTypeDef device = MultipleCameras.MirrorTypeDef.MIRROR_DISABLE;
+      MultipleCameras.MirrorTypeDef mirrorType = MultipleCameras.MirrorTypeDef.MIRROR_DISABLE;
       // The combo text must match the enum member names exactly, including the existing spelling.
       // Unknown text falls back to MIRROR_DISABLE.
       switch (this.comboBox_Mirror.Text)
       {
         case "MIRROR_HORIZONTAL":
-          device = MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL;
+          mirrorType = MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL;
           break;
         case "MIRROR_VERTICLA":
-          device = MultipleCameras.MirrorTypeDef.MIRROR_VERTICLA;
+          mirrorType = MultipleCameras.MirrorTypeDef.MIRROR_VERTICLA;
           break;
         case "MIRROR_HORIZONTAL_VERTICLA":
-          device = MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL_VERTICLA;
+          mirrorType = MultipleCameras.MirrorTypeDef.MIRROR_HORIZONTAL_VERTICLA;
           break;
         case "MIRROR_DISABLE":
-          device = MultipleCameras.MirrorTypeDef.MIRROR_DISABLE;
+          mirrorType = MultipleCameras.MirrorTypeDef.MIRROR_DISABLE;
           break;
       }
       // This applies the mirror setting to every connected device whose serial matches the
@@ -372,7 +372,7 @@ namespace _3D_ToF_Client
       {
         if (this.comboBox_DeviceID.Text == deviceInfo[index].SerialNO)
         {
-          deviceInfo[index].mirrorType = device;
+          deviceInfo[index].mirrorType = mirrorType;
         }
       }
     }
@@ -388,7 +388,7 @@ namespace _3D_ToF_Client
       MouseClickIndx = MouseClickX + MouseClickY * width;
       // pictureBox_Draw and pictureBox1 both select device 0. Each following pair (2/3, 4/5, 6/7)
       // selects devices 1, 2 and 3.
-      MouseClickDeviceIndx = (byte) 0;
+      MouseClickDeviceIndx = 0;
     }
 
     //UI Display
@@ -397,7 +397,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox1.Width;
       MouseClickY = e.Y * height / this.pictureBox1.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 0;
+      MouseClickDeviceIndx = 0;
     }
 
     //UI Display
@@ -406,7 +406,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox2.Width;
       MouseClickY = e.Y * height / this.pictureBox2.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 1;
+      MouseClickDeviceIndx = 1;
     }
 
     //UI Display
@@ -415,7 +415,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox3.Width;
       MouseClickY = e.Y * height / this.pictureBox3.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 1;
+      MouseClickDeviceIndx = 1;
     }
 
     //UI Display
@@ -424,7 +424,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox4.Width;
       MouseClickY = e.Y * height / this.pictureBox4.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 2;
+      MouseClickDeviceIndx = 2;
     }
 
     //UI Display
@@ -433,7 +433,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox5.Width;
       MouseClickY = e.Y * height / this.pictureBox5.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 2;
+      MouseClickDeviceIndx = 2;
     }
 
     //UI Display
@@ -442,7 +442,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox6.Width;
       MouseClickY = e.Y * height / this.pictureBox6.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 3;
+      MouseClickDeviceIndx = 3;
     }
 
     //UI Display
@@ -452,7 +452,7 @@ namespace _3D_ToF_Client
       MouseClickX = e.X * width / this.pictureBox7.Width;
       MouseClickY = e.Y * height / this.pictureBox7.Height;
       MouseClickIndx = MouseClickX + MouseClickY * width;
-      MouseClickDeviceIndx = (byte) 3;
+      MouseClickDeviceIndx = 3;
 
       //Hardware information
       if (this.devList.Count > 3)
@@ -488,7 +488,7 @@ namespace _3D_ToF_Client
       // taken as the device's attitude.
       if (MessageBox.Show("姿态获取时需保证支架水平放置，请确认", "提示", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
         return;
-      MessageBoxTimeoutA((IntPtr) 0, "姿态获取中请耐心等待，2秒后自动关闭", "消息框", 0, (ushort) 0, 2000);
+      MessageBoxTimeoutA((IntPtr) 0, "姿态获取中请耐心等待，2秒后自动关闭", "消息框", 0, 0, 2000);
       // All sensors are self-tested first, so no angle is stored unless every connected device
       // passes. The first failure aborts the whole operation.
       for (int index = 0; index < ConnectNumber; ++index)
@@ -512,7 +512,7 @@ namespace _3D_ToF_Client
         double[] angle = new double[5];
         // The attitude is read five times 30 ms apart, and only the last reading is kept. The
         // earlier reads give the sensor time to settle.
-        for (int speed = 0; speed < 5; ++speed)
+        for (int reading = 0; reading < 5; ++reading)
         {
           if (!heDeviceClass.GetSensorAttitude(out angle))
           {
@@ -624,18 +624,18 @@ namespace _3D_ToF_Client
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
         
-        int index1 = 0;
+        int selectedIndex = 0;
         // Every device is stopped, not only the selected one. The list holds the serials in
         // connect order, as devList does. If no serial matches the combo text, device 0 is used.
-        for (int index2 = 0; index2 < ConnectNumber; ++index2)
+        for (int index = 0; index < ConnectNumber; ++index)
         {
-          var heDeviceClass = (HE201DeviceClass) this.devList[index2];
+          var heDeviceClass = (HE201DeviceClass) this.devList[index];
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
-          if (this.comboBox_DeviceID.Items.IndexOf(this.comboBox_DeviceID.Text) == index2)
-              index1 = index2;
+          if (this.comboBox_DeviceID.Items.IndexOf(this.comboBox_DeviceID.Text) == index)
+              selectedIndex = index;
         }
 
-        this.g_params.deviceObj = this.devList[index1];
+        this.g_params.deviceObj = this.devList[selectedIndex];
         var hardwareInfo = HardwareInfo.getInstance();
         hardwareInfo.Show();
       }
@@ -654,7 +654,7 @@ namespace _3D_ToF_Client
         isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
-        int num = 0;
+        int index = 0;
         // Devices are stopped and saved one at a time. The first failure reports that device's
         // serial and skips the rest, so devices earlier in the list may already be saved.
         foreach (AbstractDeviceClass dev in this.devList)
@@ -663,12 +663,12 @@ namespace _3D_ToF_Client
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
           if (!heDeviceClass.ProfileSaveToCurrent())
           {
-            MessageBox.Show(deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
+            MessageBox.Show(deviceInfo[index].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
             return;
           }
-          ++num;
+          ++index;
         }
-        MessageBoxTimeoutA((IntPtr) 0, "已保存到用户配置，1秒后自动关闭", "消息框", 0, (ushort) 0, 1000);
+        MessageBoxTimeoutA((IntPtr) 0, "已保存到用户配置，1秒后自动关闭", "消息框", 0, 0, 1000);
       }
     }
 
@@ -699,7 +699,7 @@ namespace _3D_ToF_Client
         isStartFlag = false;
         this.button9.Text = this.g_params.getLocalizationString("KEY_MAIN_START");
         this.button9.BackColor = Color.Orange;
-        int num = 0;
+        int index = 0;
         // The restore stops at the first failing device. Devices restored before it keep the
         // factory profile, and none are disconnected.
         foreach (AbstractDeviceClass dev in this.devList)
@@ -708,12 +708,12 @@ namespace _3D_ToF_Client
           heDeviceClass.setRunMode(HE201DeviceClass.RunModeTypeDef.MinOfRunModeType);
           if (!heDeviceClass.ProfileRestoreFactory())
           {
-            MessageBox.Show(deviceInfo[num].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
+            MessageBox.Show(deviceInfo[index].SerialNO + "  设置失败", "提示", MessageBoxButtons.OK);
             return;
           }
-          ++num;
+          ++index;
         }
-        MessageBoxTimeoutA((IntPtr) 0, "已恢复出厂设置，1秒后关闭并自动断开连接", "消息框", 0, (ushort) 0, 1000);
+        MessageBoxTimeoutA((IntPtr) 0, "已恢复出厂设置，1秒后关闭并自动断开连接", "消息框", 0, 0, 1000);
 
         //退出
         foreach (AbstractDeviceClass dev in this.devList)
@@ -757,8 +757,8 @@ namespace _3D_ToF_Client
         LookAtCamera camera = this.GetCamera();
         scene.SceneContainer.Children.Clear();
         scene.RenderBoundingVolumes = false;
-        camera.Near = 0.10000000149011612;
-        camera.Far = 10000.0;
+        camera.Near = near;
+        camera.Far = far;
         camera.Position = new Vertex(0.0f, 0.0f, -5f);
         camera.Target = new Vertex(0.0f, 0.0f, 0.0f);
         camera.UpVector = new Vertex(0.0f, -1f, 0.0f);

@@ -254,9 +254,9 @@ namespace _3D_ToF_Client
                 }
                 // The first value read by GetDevAddr is passed back unchanged, so only the user
                 // device ID is changed.
-                byte version = 0;
-                HE201.GetDevAddr(out version);
-                if (!HE201.SetDevAddr(version, g_params.AdvanceParamBuffer.UserDevID))
+                byte addr = 0;
+                HE201.GetDevAddr(out addr);
+                if (!HE201.SetDevAddr(addr, g_params.AdvanceParamBuffer.UserDevID))
                 {
                     return false;
                 }
@@ -542,7 +542,7 @@ namespace _3D_ToF_Client
                 return;
             }
 
-            int i1 = 0;
+            int index = 0;
             // deviceInfo is indexed in step with devList, so both lists must hold the same devices
             // in the same order for the serial number in the error message to be right.
             foreach (var dev in devList)
@@ -552,17 +552,17 @@ namespace _3D_ToF_Client
                 // new settings and the ones after it keep their old settings.
                 if (!SetAdvanceParam(HE201))
                 {
-                    MessageBox.Show(deviceInfo[i1].SerialNO + "设置失败,请重试", "提示", MessageBoxButtons.OKCancel);
+                    MessageBox.Show(deviceInfo[index].SerialNO + "设置失败,请重试", "提示", MessageBoxButtons.OKCancel);
                     return;
                 }
                 // Saving to the current profile follows the apply step, so only settings that were
                 // applied without error get saved.
                 if (HE201.ProfileSaveToCurrent() == false)
                 {
-                    MessageBox.Show(deviceInfo[i1].SerialNO + "设置失败,请重试", "提示", MessageBoxButtons.OKCancel);
+                    MessageBox.Show(deviceInfo[index].SerialNO + "设置失败,请重试", "提示", MessageBoxButtons.OKCancel);
                     return;
                 }
-                i1++;
+                index++;
             }
             MessageBoxTimeoutA(IntPtr.Zero, "配置文件已生效，1秒后自动关闭", "消息框", 0, 0, 1000);
         }

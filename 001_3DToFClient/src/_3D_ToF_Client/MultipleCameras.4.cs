@@ -105,7 +105,7 @@ namespace _3D_ToF_Client
                         AbstractDeviceClass.version_t version = new AbstractDeviceClass.version_t();
                         //读取相机基本信息并打印出来
                         HE201_Dev.getDeviceVersion(ref version);
-                        string tempstr = "V" + version.major + "." + version.minor;
+                        string deviceVersionStr = "V" + version.major + "." + version.minor;
                         Version currentVerion = Assembly.GetExecutingAssembly().GetName().Version;
 
                         string serialNO = "";
@@ -131,13 +131,12 @@ namespace _3D_ToF_Client
                                 MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
                                 return;
                             }
-                            int temp = i;
-                            HE201DeviceClass.IllumModFreqTypeDef temp1 = HE201DeviceClass.IllumModFreqTypeDef.ILLUM_MOD_FREQ_10000KHZ;
+                            HE201DeviceClass.IllumModFreqTypeDef modFreq = HE201DeviceClass.IllumModFreqTypeDef.ILLUM_MOD_FREQ_10000KHZ;
                             // Each unit gets its own modulation code by stepping the enum up from
                             // the 10000 kHz member: loop index 0 gives that member plus 1, index 1
                             // gives plus 2, so no two cameras in one session share a code.
-                            temp1 += (temp + 1);
-                            factory_param.illumModFreq = temp1;
+                            modFreq += (i + 1);
+                            factory_param.illumModFreq = modFreq;
 
                             if (!HE201_Dev.SetFactoryMISCParam(factory_param))
                             {
@@ -184,7 +183,7 @@ namespace _3D_ToF_Client
                             // loop stops. Cameras that connected earlier in the loop stay in
                             // devList.
                             device.disconnect();
-                            MessageBox.Show("软件版本不匹配，请更新软件后重试!!当前设备版本为:" + tempstr);
+                            MessageBox.Show("软件版本不匹配，请更新软件后重试!!当前设备版本为:" + deviceVersionStr);
                             return;
                         }
 
@@ -251,7 +250,7 @@ namespace _3D_ToF_Client
                         AbstractDeviceClass.version_t version = new AbstractDeviceClass.version_t();
                         //读取相机基本信息并打印出来
                         HE201_Dev.getDeviceVersion(ref version);
-                        string tempstr = "V" + version.major + "." + version.minor;
+                        string deviceVersionStr = "V" + version.major + "." + version.minor;
                         Version currentVerion = Assembly.GetExecutingAssembly().GetName().Version;
 
                         string serialNO = "";
@@ -275,13 +274,12 @@ namespace _3D_ToF_Client
                                 MessageBox.Show(g_params.getLocalizationString("KEY_MAIN_FAILED"));
                                 return;
                             }
-                            int temp = i;
-                            HE201DeviceClass.IllumModFreqTypeDef temp1 = HE201DeviceClass.IllumModFreqTypeDef.ILLUM_MOD_FREQ_10000KHZ;
+                            HE201DeviceClass.IllumModFreqTypeDef modFreq = HE201DeviceClass.IllumModFreqTypeDef.ILLUM_MOD_FREQ_10000KHZ;
                             // Same stepping as the serial path: the i-th camera gets the 10000 kHz
                             // member plus (i + 1), which keeps the modulation codes distinct
                             // across the connected set.
-                            temp1 += temp + 1;
-                            factory_param.illumModFreq = temp1;
+                            modFreq += i + 1;
+                            factory_param.illumModFreq = modFreq;
 
                             if (HE201_Dev.SetFactoryMISCParam(factory_param) == false)
                             {
@@ -317,7 +315,7 @@ namespace _3D_ToF_Client
                         else
                         {
                             device.disconnect();
-                            MessageBox.Show("软件版本不匹配，请更新软件后重试!!当前设备版本为:" + tempstr);
+                            MessageBox.Show("软件版本不匹配，请更新软件后重试!!当前设备版本为:" + deviceVersionStr);
                             return;
                         }
 
@@ -742,9 +740,7 @@ namespace _3D_ToF_Client
 
             //先写入固定的表头字符
             String str = "";
-            String ss = "";
-            ss = "NO.," + "AngleX,"+"AngleY,"+"AngleZ,"+"MoveX,"+"MoveY,"+"MoveZ";
-            ut.WriteLineToFile(ss);
+            ut.WriteLineToFile("NO.," + "AngleX,"+"AngleY,"+"AngleZ,"+"MoveX,"+"MoveY,"+"MoveZ");
 
 
 
@@ -801,10 +797,10 @@ namespace _3D_ToF_Client
                 }
             }
 
-            HE201DeviceClass HE201_Dev1 = (HE201DeviceClass)devList[index];
+            HE201DeviceClass targetDev = (HE201DeviceClass)devList[index];
             //打开以太网配置页面
-            string ss = ".";
-            string[] result = new string[50];
+            string separator = ".";
+            string[] octets = new string[50];
             EthernetFrom formEthernet = new EthernetFrom();
             formEthernet.StartPosition = FormStartPosition.CenterParent;
             formEthernet.ShowDialog();
@@ -820,27 +816,27 @@ namespace _3D_ToF_Client
             ethernetConf.gateway = new Byte[4];
             // Each address is split on dots and every part is converted to a byte. A part that is
             // not a number from 0 to 255 throws here.
-            result = g_params.ethernet_conf.ip.Split(ss.ToCharArray());
-            ethernetConf.ip[0] = Convert.ToByte(result[0]); ethernetConf.ip[1] = Convert.ToByte(result[1]);
-            ethernetConf.ip[2] = Convert.ToByte(result[2]); ethernetConf.ip[3] = Convert.ToByte(result[3]);
+            octets = g_params.ethernet_conf.ip.Split(separator.ToCharArray());
+            ethernetConf.ip[0] = Convert.ToByte(octets[0]); ethernetConf.ip[1] = Convert.ToByte(octets[1]);
+            ethernetConf.ip[2] = Convert.ToByte(octets[2]); ethernetConf.ip[3] = Convert.ToByte(octets[3]);
 
-            result = g_params.ethernet_conf.netmask.Split(ss.ToCharArray());
-            ethernetConf.netmask[0] = Convert.ToByte(result[0]); ethernetConf.netmask[1] = Convert.ToByte(result[1]);
-            ethernetConf.netmask[2] = Convert.ToByte(result[2]); ethernetConf.netmask[3] = Convert.ToByte(result[3]);
+            octets = g_params.ethernet_conf.netmask.Split(separator.ToCharArray());
+            ethernetConf.netmask[0] = Convert.ToByte(octets[0]); ethernetConf.netmask[1] = Convert.ToByte(octets[1]);
+            ethernetConf.netmask[2] = Convert.ToByte(octets[2]); ethernetConf.netmask[3] = Convert.ToByte(octets[3]);
 
-            result = g_params.ethernet_conf.gateway.Split(ss.ToCharArray());
-            ethernetConf.gateway[0] = Convert.ToByte(result[0]); ethernetConf.gateway[1] = Convert.ToByte(result[1]);
-            ethernetConf.gateway[2] = Convert.ToByte(result[2]); ethernetConf.gateway[3] = Convert.ToByte(result[3]);
+            octets = g_params.ethernet_conf.gateway.Split(separator.ToCharArray());
+            ethernetConf.gateway[0] = Convert.ToByte(octets[0]); ethernetConf.gateway[1] = Convert.ToByte(octets[1]);
+            ethernetConf.gateway[2] = Convert.ToByte(octets[2]); ethernetConf.gateway[3] = Convert.ToByte(octets[3]);
 
             ethernetConf.port = (UInt16)g_params.ethernet_conf.port;
 
-            if (HE201_Dev1.ConfigEthernet(ethernetConf) == false)
+            if (targetDev.ConfigEthernet(ethernetConf) == false)
             {
                 MessageBox.Show("ConfigEthernet error!");
                 return;
             }
 
-            HE201_Dev1.disconnect();
+            targetDev.disconnect();
 
             MessageBoxTimeoutA((IntPtr)0, "ip修改成功，已断开连接，2秒后自动关闭", "消息框", 0, 0, 2000);
             // The views go back to the connect order first, so deviceInfo is in step with devList.
@@ -872,17 +868,17 @@ namespace _3D_ToF_Client
             
                 DrawEnable = true;
             // 必须先选中了ROI_ID才能进行 DrawROI
-            byte temp = Convert.ToByte(comboBox_ROI_ID.Text.ToString());
+            byte roiID = Convert.ToByte(comboBox_ROI_ID.Text.ToString());
             // Drawing again over an ID that already has an enabled region asks first. Declining
             // leaves the region as it is and turns drawing off.
-            if (temp == CurrentRoiID && M_RoiBuffer[CurrentROIGroupID,CurrentRoiID].RoiIDEnable)     // ID相等且区域有效
+            if (roiID == CurrentRoiID && M_RoiBuffer[CurrentROIGroupID,CurrentRoiID].RoiIDEnable)     // ID相等且区域有效
             {
                 // 弹出是否重置框
                 DialogResult dr = MessageBox.Show("是否需要重新绘制", "请重新绘制", MessageBoxButtons.OKCancel);
                 if (dr == DialogResult.OK)
                 {
                     // 区域缓存清除
-                    ROI.clearRoiBuffer(M_RoiBuffer, CurrentROIGroupID, temp);
+                    ROI.clearRoiBuffer(M_RoiBuffer, CurrentROIGroupID, roiID);
                 }
                 else
                 {
@@ -892,8 +888,8 @@ namespace _3D_ToF_Client
             }
 
             // 变更ROI区域缓存
-            CurrentRoiID = temp;
-            M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].RoiId = temp;
+            CurrentRoiID = roiID;
+            M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].RoiId = roiID;
             // The region is disabled while it is being drawn. It counts as valid only after the
             // drawing finishes.
             M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].RoiIDEnable = false;   // DrawROI启用后,RoiIDEnable是不启用状态的

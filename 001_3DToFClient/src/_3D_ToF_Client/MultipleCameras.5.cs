@@ -48,8 +48,8 @@ namespace _3D_ToF_Client
 
         private void pictureBox9_MouseMove(object sender, MouseEventArgs e)
         {
-            Point[] pTest = new Point[4];
-            Point[] pTest2 = new Point[4];
+            Point[] dragCorners = new Point[4];
+            Point[] roiCorners = new Point[4];
             if (picMouseDownFlag && DrawEnable)
             {
                 // 向左或向上拖动时起点与终点互换，保证起点始终在左上角
@@ -77,32 +77,32 @@ namespace _3D_ToF_Client
                     end_y = pictureBox9.Height - 1;
                 }
 
-                pTest[0].X = (int)start_x;
-                pTest[0].Y = (int)start_y;
-                pTest[1].X = (int)end_x;
-                pTest[1].Y = (int)start_y;
-                pTest[2].X = (int)start_x;
-                pTest[2].Y = (int)end_y;
-                pTest[3].X = (int)end_x;
-                pTest[3].Y = (int)end_y;
+                dragCorners[0].X = start_x;
+                dragCorners[0].Y = start_y;
+                dragCorners[1].X = end_x;
+                dragCorners[1].Y = start_y;
+                dragCorners[2].X = start_x;
+                dragCorners[2].Y = end_y;
+                dragCorners[3].X = end_x;
+                dragCorners[3].Y = end_y;
 
                 bool b_coord_conflict = false;
                 for (int roiId = 0; roiId < g_params.ROInumber; roiId++)
                 {
-                    pTest2[0].X = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_x) * pictureBox9.Width / w);
-                    pTest2[0].Y = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_y) * pictureBox9.Height / h);
-                    pTest2[1].X = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w);
-                    pTest2[1].Y = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_y) * pictureBox9.Height / h);
-                    pTest2[2].X = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_x) * pictureBox9.Width / w);
-                    pTest2[2].Y = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_y) * pictureBox9.Height / h);
-                    pTest2[3].X = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w);
-                    pTest2[3].Y = (int)((M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_y) * pictureBox9.Height / h);
+                    roiCorners[0].X = (M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_x) * pictureBox9.Width / w;
+                    roiCorners[0].Y = (M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_y) * pictureBox9.Height / h;
+                    roiCorners[1].X = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w;
+                    roiCorners[1].Y = (M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_y) * pictureBox9.Height / h;
+                    roiCorners[2].X = (M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_x) * pictureBox9.Width / w;
+                    roiCorners[2].Y = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_y) * pictureBox9.Height / h;
+                    roiCorners[3].X = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w;
+                    roiCorners[3].Y = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_y) * pictureBox9.Height / h;
                    
                     int roi_x = (M_RoiBuffer[CurrentROIGroupID, roiId].startPosition_x) * pictureBox9.Width / w;
-                    int rpi_En = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w;
+                    int roi_x_end = (M_RoiBuffer[CurrentROIGroupID, roiId].endPosition_x) * pictureBox9.Width / w;
                     // Disabled regions, and regions whose scaled width is zero, are ignored by the
                     // overlap test.
-                    if (M_RoiBuffer[CurrentROIGroupID, roiId].RoiIDEnable && (roi_x != rpi_En))
+                    if (M_RoiBuffer[CurrentROIGroupID, roiId].RoiIDEnable && (roi_x != roi_x_end))
                     {
                         for (int i = 0; i < 4; i++)
                         {
@@ -110,16 +110,16 @@ namespace _3D_ToF_Client
                             // Two rectangles conflict when a corner of either one lies strictly
                             // inside the other. Shared edges do not count, and a rectangle with
                             // zero width is never treated as containing anything.
-                            if ((pTest[i].X > pTest2[0].X)
-                                && (pTest[i].X < pTest2[3].X)
-                                && (pTest[i].Y > pTest2[0].Y)
-                                && (pTest[i].Y < pTest2[3].Y)
-                                && (pTest2[0].X != pTest2[3].X)
-                                || (pTest2[i].X > pTest[0].X)
-                                && (pTest2[i].X < pTest[3].X)
-                                && (pTest2[i].Y > pTest[0].Y)
-                                && (pTest2[i].Y < pTest[3].Y)
-                                && (pTest[0].X != pTest[3].X))
+                            if ((dragCorners[i].X > roiCorners[0].X)
+                                && (dragCorners[i].X < roiCorners[3].X)
+                                && (dragCorners[i].Y > roiCorners[0].Y)
+                                && (dragCorners[i].Y < roiCorners[3].Y)
+                                && (roiCorners[0].X != roiCorners[3].X)
+                                || (roiCorners[i].X > dragCorners[0].X)
+                                && (roiCorners[i].X < dragCorners[3].X)
+                                && (roiCorners[i].Y > dragCorners[0].Y)
+                                && (roiCorners[i].Y < dragCorners[3].Y)
+                                && (dragCorners[0].X != dragCorners[3].X))
                             {
                                 b_coord_conflict = true;
                                 break;
@@ -149,10 +149,10 @@ namespace _3D_ToF_Client
 
                     Pen p = new Pen(g_params.PenColor[CurrentRoiID], 2);
 
-                    rect.X = (int)start_x;
-                    rect.Y = (int)start_y;
-                    rect.Width = (int)rectWidth;
-                    rect.Height = (int)rectHeigh;
+                    rect.X = start_x;
+                    rect.Y = start_y;
+                    rect.Width = rectWidth;
+                    rect.Height = rectHeigh;
 
                     g.DrawRectangle(p, rect);
                     p.Dispose();
@@ -245,10 +245,10 @@ namespace _3D_ToF_Client
                     rect = new Rectangle(0, 0, 0, 0);
                     Pen p = new Pen(g_params.PenColor[CurrentRoiID], 2);
 
-                    rect.X = (int)start_x;
-                    rect.Y = (int)start_y;
-                    rect.Width = (int)rectWidth;
-                    rect.Height = (int)rectHeigh;
+                    rect.X = start_x;
+                    rect.Y = start_y;
+                    rect.Width = rectWidth;
+                    rect.Height = rectHeigh;
 
                     Graphics g = Graphics.FromImage(pictureDrawBitmap);
                     g.DrawRectangle(p, rect);
@@ -256,8 +256,8 @@ namespace _3D_ToF_Client
                     g.Dispose();
                     this.pictureBox9.Image = pictureDrawBitmap;
 
-                    setRoiStartPosition(CurrentRoiID, (int)start_x, (int)start_y);
-                    setRoiEndPosition(CurrentRoiID, (int)start_x + (int)rectWidth, (int)start_y + (int)rectHeigh);
+                    setRoiStartPosition(CurrentRoiID, start_x, start_y);
+                    setRoiEndPosition(CurrentRoiID, start_x + rectWidth, start_y + rectHeigh);
 
                     int x0 = M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].startPosition_x;
                     int y0 = M_RoiBuffer[CurrentROIGroupID, CurrentRoiID].startPosition_y;
@@ -313,16 +313,16 @@ namespace _3D_ToF_Client
                     int x1 = (int)(M_RoiBuffer[CurrentROIGroupID, i].endPosition_x) * pictureBox9.Width / w;
                     int y1 = (int)(M_RoiBuffer[CurrentROIGroupID, i].endPosition_y) * pictureBox9.Height / h;
 
-                    rect.Width = (int)(x1 - rect.X);
-                    rect.Height = (int)(y1 - rect.Y);
+                    rect.Width = x1 - rect.X;
+                    rect.Height = y1 - rect.Y;
                     g_buff.DrawRectangle(p, rect);
 
                     Rectangle screen;
                     screen = new Rectangle(0, 0, 0, 0);
                     screen.X = 1;
                     screen.Y = 1;
-                    screen.Width = (int)(pictureBox9.Width - 1);
-                    screen.Height = (int)(pictureBox9.Height - 1);
+                    screen.Width = pictureBox9.Width - 1;
+                    screen.Height = pictureBox9.Height - 1;
                     g_buff.DrawRectangle(p, screen);
                     p.Dispose();
 
@@ -339,8 +339,8 @@ namespace _3D_ToF_Client
                         rect.Y = (int)(M_RoiBuffer[CurrentROIGroupID, i].startPosition_y) * pictureBox9.Height / h;
                         int x1 = (int)(M_RoiBuffer[CurrentROIGroupID, i].endPosition_x) * pictureBox9.Width / w;
                         int y1 = (int)(M_RoiBuffer[CurrentROIGroupID, i].endPosition_y) * pictureBox9.Height / h;
-                        rect.Width = (int)(x1 - rect.X);
-                        rect.Height = (int)(y1 - rect.Y);
+                        rect.Width = x1 - rect.X;
+                        rect.Height = y1 - rect.Y;
 
                         g_buff.DrawRectangle(p, rect);
                     }
@@ -466,9 +466,9 @@ namespace _3D_ToF_Client
                 M_RoiBuffer[CurrentROIGroupID, MouseClickCurrentRoiID].threshold[thrid].ReferenceType = ROIRT.Text;
                 M_RoiBuffer[CurrentROIGroupID, MouseClickCurrentRoiID].threshold[thrid].pixel_number_threshold = pixel_number;
             }
-            catch (Exception a)
+            catch (Exception ex)
             {
-                MessageBox.Show( a.Message);
+                MessageBox.Show( ex.Message);
             }
         }
 
@@ -517,7 +517,6 @@ namespace _3D_ToF_Client
         /// </summary>
         private static bool HysteresisSingleUpdate(int input_value, int threshold, int hystersis)
         {
-            bool alarm_state = false;
             if (input_value >= threshold)
             {
                 hysteresis_state = true;
@@ -529,9 +528,7 @@ namespace _3D_ToF_Client
                     hysteresis_state = false;
                 }
             }
-            alarm_state = hysteresis_state;
-            alarm_state = !alarm_state;
-            return alarm_state;
+            return !hysteresis_state;
         }
 
         /// <summary>
@@ -612,7 +609,7 @@ namespace _3D_ToF_Client
                 #region 生成报警信号
 
 
-                for (int Th = 0; Th < 3; Th++)
+                for (int Th = 0; Th < g_params.ThresholdNumber; Th++)
                 {
 
                     if ((M_RoiBuffer[CurrentROIGroupID, (byte)j].threshold[Th].ThrsholdEnable))
@@ -728,16 +725,14 @@ namespace _3D_ToF_Client
             #region 保存文件头部说明
 
             String s = "";
-            string str = "";
             // Each row holds group, ROI, enable and the four corner coordinates, followed by four
             // fields per threshold: value, enable, hysteresis and pixel limit. For example,
             // enabled ROI 1 of group 0 spanning (10,20)-(50,60) starts with "0,1,1,10,20,50,60,".
-            str = "GroupID,ROI_ID,Enable,StartX,SatrtY,EndX,EndY,Thr0,Thr0En,Hys0,PixNum0,Thr1,Thr1En,Hys1,PixNum1,Thr2,Thr2En,Hys2,PixNum2,";
-            Utils.Util.getInstance().WriteLineToFile(str);
+            Utils.Util.getInstance().WriteLineToFile("GroupID,ROI_ID,Enable,StartX,SatrtY,EndX,EndY,Thr0,Thr0En,Hys0,PixNum0,Thr1,Thr1En,Hys1,PixNum1,Thr2,Thr2En,Hys2,PixNum2,");
             s = "";
 
-            StringBuilder strHeader = new StringBuilder();
-            strHeader.Append(s);
+            StringBuilder strRow = new StringBuilder();
+            strRow.Append(s);
             byte RegEn = 0;
             util.HeaderProcessed = true;
 
@@ -747,48 +742,48 @@ namespace _3D_ToF_Client
                 for (int j = 0; j < g_params.ROInumber; j++)
                 {
                     s = "";
-                    strHeader = new StringBuilder();
-                    strHeader.Append(s);
+                    strRow = new StringBuilder();
+                    strRow.Append(s);
 
                     RegEn = M_RoiBuffer[i, j].RoiIDEnable == true ? (byte)1 : (byte)0;
 
-                    strHeader.Append(i.ToString());//Group ID
-                    strHeader.Append(",");
-                    strHeader.Append(j.ToString());//Roi ID
-                    strHeader.Append(",");
-                    strHeader.Append(RegEn.ToString());
-                    strHeader.Append(",");
+                    strRow.Append(i.ToString());//Group ID
+                    strRow.Append(",");
+                    strRow.Append(j.ToString());//Roi ID
+                    strRow.Append(",");
+                    strRow.Append(RegEn.ToString());
+                    strRow.Append(",");
 
-                    strHeader.Append(M_RoiBuffer[i, j].startPosition_x.ToString());
-                    strHeader.Append(",");
-                    strHeader.Append(M_RoiBuffer[i, j].startPosition_y.ToString());
-                    strHeader.Append(",");
-                    strHeader.Append(M_RoiBuffer[i, j].endPosition_x.ToString());
-                    strHeader.Append(",");
-                    strHeader.Append(M_RoiBuffer[i, j].endPosition_y.ToString());
-                    strHeader.Append(",");
+                    strRow.Append(M_RoiBuffer[i, j].startPosition_x.ToString());
+                    strRow.Append(",");
+                    strRow.Append(M_RoiBuffer[i, j].startPosition_y.ToString());
+                    strRow.Append(",");
+                    strRow.Append(M_RoiBuffer[i, j].endPosition_x.ToString());
+                    strRow.Append(",");
+                    strRow.Append(M_RoiBuffer[i, j].endPosition_y.ToString());
+                    strRow.Append(",");
 
                     for (int thr = 0; thr < g_params.ThresholdNumber; thr++)
                     {
                         RegEn = M_RoiBuffer[i, j].threshold[thr].ThrsholdEnable == true ? (byte)1 : (byte)0;
-                        strHeader.Append(M_RoiBuffer[i, j].threshold[thr].Threshold);
-                        strHeader.Append(",");
-                        strHeader.Append(RegEn.ToString());
-                        strHeader.Append(",");
+                        strRow.Append(M_RoiBuffer[i, j].threshold[thr].Threshold);
+                        strRow.Append(",");
+                        strRow.Append(RegEn.ToString());
+                        strRow.Append(",");
 
-                        strHeader.Append(M_RoiBuffer[i, j].threshold[thr].hysteresis);//死区
-                        strHeader.Append(",");
-                        strHeader.Append(M_RoiBuffer[i, j].threshold[thr].pixel_number_threshold);//像素门限值
-                        strHeader.Append(",");
+                        strRow.Append(M_RoiBuffer[i, j].threshold[thr].hysteresis);//死区
+                        strRow.Append(",");
+                        strRow.Append(M_RoiBuffer[i, j].threshold[thr].pixel_number_threshold);//像素门限值
+                        strRow.Append(",");
                     }
 
                     // Both conditions hold for every loop pass, so every row ends with a newline.
                     // Every row also keeps a trailing comma before it.
                     if ((i != g_params.ROIGroupNumber) && (j != g_params.ROInumber))
                     {
-                        strHeader.Append("\n");
+                        strRow.Append("\n");
                     }
-                    s = strHeader.ToString();
+                    s = strRow.ToString();
                    
                     Console.WriteLine(s);
                     util.wHandle.Write(s);

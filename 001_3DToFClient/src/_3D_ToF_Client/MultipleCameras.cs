@@ -349,7 +349,7 @@ namespace _3D_ToF_Client
             sceneControl1.MouseWheel += sceneControl1_MouseWheel;
 
             this.comboBox_Mirror.Items.Clear();
-            for (byte i = 0; i < 4; i++)
+            for (byte i = 0; i < (int)MirrorTypeDef.NumberOfMirrorTypeDef; i++)
             {
                 this.comboBox_Mirror.Items.Add((MirrorTypeDef)i).ToString();
             }
@@ -802,11 +802,11 @@ namespace _3D_ToF_Client
         /// </summary>
         private static void PointCloudRotateMove(int indx)
         {
-            double B = 3.1415926;
+            double pi = 3.1415926;
 
-            double ax = (deviceInfo[indx].angle_x) / 180.0 * B;
-            double ay = (deviceInfo[indx].angle_y) / 180.0 * B;
-            double az = (deviceInfo[indx].angle_z) / 180.0 * B;
+            double ax = (deviceInfo[indx].angle_x) / 180.0 * pi;
+            double ay = (deviceInfo[indx].angle_y) / 180.0 * pi;
+            double az = (deviceInfo[indx].angle_z) / 180.0 * pi;
 
             double px, py, pz;
             px = py = pz = 0.0;
@@ -869,11 +869,11 @@ namespace _3D_ToF_Client
             point_cloud_out.points = point_cloud_data.points;
             point_cloud_out.height = point_cloud_data.height;
             point_cloud_out.width = point_cloud_data.width;
-            double B = 3.1415926;
+            double pi = 3.1415926;
 
-            ax = (ax) / 180.0 * B;
-            ay = (ay) / 180.0 * B;
-            az = (az) / 180.0 * B;
+            ax = (ax) / 180.0 * pi;
+            ay = (ay) / 180.0 * pi;
+            az = (az) / 180.0 * pi;
 
             double[,] Rx = new double[3, 3] { { 1.0, 0.0, 0.0 },
                                               { 0.0, Math.Cos(ax), -Math.Sin(ax)},
