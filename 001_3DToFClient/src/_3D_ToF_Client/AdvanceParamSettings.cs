@@ -635,39 +635,39 @@ namespace _3D_ToF_Client
         /// </summary>
         private HE201DeviceClass.GPIOTypeDef StringToGPIOTypeDef(string gpio, bool flag)
         {
-            HE201DeviceClass.GPIOTypeDef geter;
+            HE201DeviceClass.GPIOTypeDef gpioType;
             switch (gpio)
             {
                 case "GPOUT_1":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
                     break;
                 case "GPOUT_2":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPOUT_2;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPOUT_2;
                     break;
                 case "GPOUT_3":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPOUT_3;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPOUT_3;
                     break;
                 case "GPIN_1":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPIN_1;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPIN_1;
                     break;
                 case "GPIN_2":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPIN_2;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPIN_2;
                     break;
                 case "GPIN_3":
-                    geter = HE201DeviceClass.GPIOTypeDef.GPIN_3;
+                    gpioType = HE201DeviceClass.GPIOTypeDef.GPIN_3;
                     break;
                 default:
                     if (flag)
                     {
-                        geter = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
+                        gpioType = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
                     }
                     else
                     {
-                        geter = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
+                        gpioType = HE201DeviceClass.GPIOTypeDef.GPOUT_1;
                     }
                     break;
             }
-            return geter;
+            return gpioType;
         }
         private void button4_Click(object sender, EventArgs e)
         {
@@ -828,12 +828,10 @@ namespace _3D_ToF_Client
             if (SharedObjects.isMutilCamera)
             {
                 multi.Enabled = true;
-                int tmp = 0;
                 HE201DeviceClass.IllumModFreqTypeDef freq = HE201DeviceClass.IllumModFreqTypeDef.ILLUM_MOD_FREQ_10000KHZ;
                 for (int i = 0; i < 16; i++)
                 {
-                    tmp = (int)freq + i;
-                    multi.Items.Add(tmp.ToString());
+                    multi.Items.Add(((int)freq + i).ToString());
                 }
                 multi.Text = "0";
             }

@@ -319,10 +319,10 @@ namespace _3D_ToF_Client
                     break;
                 case "SimpleDepthData":
                     current_rid = HE201DeviceClass.SpecialRIDTypeDef.RID_SIMPLE_3D_PACKET;
-                    HE201DeviceClass.DepthDataTypeDef depth2_data = (HE201DeviceClass.DepthDataTypeDef)args[1];
+                    HE201DeviceClass.DepthDataTypeDef simple_depth_data = (HE201DeviceClass.DepthDataTypeDef)args[1];
                     // Simple depth packets update the shared data only; the shown image stays as
                     // it was.
-                    g_params.DepthData = depth2_data;
+                    g_params.DepthData = simple_depth_data;
                     break;
                 case "AmplitudeData":
                     current_rid = HE201DeviceClass.SpecialRIDTypeDef.RID_AMPLITUDE;
@@ -625,8 +625,8 @@ namespace _3D_ToF_Client
 
             // This is the angle per pixel in radians: the view angle divided by the pixel count
             // along that axis.
-            view_y = (double)(SharedObjects.ViewAngleHorizontal / 180.0 * 3.1415926 / (double)SharedObjects.width);
-            view_x = (double)(SharedObjects.ViewAngleVertical / 180.0 * 3.1415926 / (double)SharedObjects.height);
+            view_y = SharedObjects.ViewAngleHorizontal / 180.0 * 3.1415926 / (double)SharedObjects.width;
+            view_x = SharedObjects.ViewAngleVertical / 180.0 * 3.1415926 / (double)SharedObjects.height;
             view = 0;
             double ss = 0;
             for (ushort y = 0; y < SharedObjects.height; y++)
@@ -648,7 +648,7 @@ namespace _3D_ToF_Client
                         // vertical angles. For example, at 5 degrees off centre horizontally on
                         // the centre row, a reading of 1000 gives (1000 × 0.9962 + 1000) / 2,
                         // truncated to 998.
-                        _depth_data[x + (y * SharedObjects.width)] = ((ushort)(((double)_depth_data[x + (y * SharedObjects.width)] * (double)(Math.Cos(view)) + (double)_depth_data[x + (y * SharedObjects.width)] * (double)(Math.Cos(ss))) / 2));
+                        _depth_data[x + (y * SharedObjects.width)] = ((ushort)(((double)_depth_data[x + (y * SharedObjects.width)] * Math.Cos(view) + (double)_depth_data[x + (y * SharedObjects.width)] * Math.Cos(ss)) / 2));
                     }
                 }
             }
@@ -956,7 +956,7 @@ namespace _3D_ToF_Client
         /// <returns>返回滤波后的距离二维矩阵</returns>
         public static int[] DistanceAverageFilter(int[] distance, int number)
         {
-            int[] Distance = new int[SharedObjects.FRAMESIZE];
+            int[] filtered = new int[SharedObjects.FRAMESIZE];
             int[] distance_count = new int[SharedObjects.FRAMESIZE];
             for (int k = 0; k < number; k++)
             {
@@ -967,7 +967,7 @@ namespace _3D_ToF_Client
                     // 1010) / 2 = 1005.
                     if (distance[i + k * SharedObjects.FRAMESIZE] != 0 && distance[i + k * SharedObjects.FRAMESIZE] < SharedObjects.LOW_AMPLITUDE)
                     {
-                        Distance[i] += distance[i + (k * SharedObjects.FRAMESIZE)];
+                        filtered[i] += distance[i + (k * SharedObjects.FRAMESIZE)];
                         distance_count[i]++;
                     }
                 }
@@ -978,14 +978,14 @@ namespace _3D_ToF_Client
                 // zero.
                 if (distance_count[k] == 0)
                 {
-                    Distance[k] = 0;
+                    filtered[k] = 0;
                 }
                 else
                 {
-                    Distance[k] = Distance[k] / distance_count[k];
+                    filtered[k] = filtered[k] / distance_count[k];
                 }
             }
-            return Distance;
+            return filtered;
         }
 
         /// <summary>
@@ -996,36 +996,36 @@ namespace _3D_ToF_Client
         /// <returns>返回滤波后的距离二维矩阵</returns>
         public static int[] DistanceMedianFilter(int[] distance, int number)
         {
-            int[] Distance = new int[SharedObjects.FRAMESIZE];
-            int[] _distance = new int[number];
+            int[] filtered = new int[SharedObjects.FRAMESIZE];
+            int[] samples = new int[number];
             for (int i = 0; i < SharedObjects.FRAMESIZE; i++)
             {
                 for (int k = 0; k < number; k++)
                 {
                     // This gathers the same pixel from each of the number frames that are stacked
                     // back to back.
-                    _distance[k] = distance[k * SharedObjects.FRAMESIZE + i];
+                    samples[k] = distance[k * SharedObjects.FRAMESIZE + i];
                 }
-                int max_value = 0;
-                // An in-place bubble sort; max_value is only the swap temporary.
-                for(int n=0;n<_distance.Length;n++)
+                int swap_temp = 0;
+                // An in-place bubble sort.
+                for(int n=0;n<samples.Length;n++)
                 {
-                    for (int m = 0; m < _distance.Length - 1 - n; m++)
+                    for (int m = 0; m < samples.Length - 1 - n; m++)
                     {
-                        if (_distance[m] > _distance[m+1])
+                        if (samples[m] > samples[m+1])
                         {
-                            max_value = _distance[m];
-                            _distance[m] = _distance[m + 1];
-                            _distance[m + 1] = max_value;
+                            swap_temp = samples[m];
+                            samples[m] = samples[m + 1];
+                            samples[m + 1] = swap_temp;
                         }
                     }
                 }
                 // The middle index after sorting. For samples 1000, 5000 and 1010, the sort gives
                 // 1000, 1010, 5000 and the result is 1010, so the jump is removed. With an even
                 // count, the lower of the two middle values is taken.
-                Distance[i] = _distance[(number - 1) / 2];
+                filtered[i] = samples[(number - 1) / 2];
             }
-            return Distance;
+            return filtered;
         }
 
         /// <summary>

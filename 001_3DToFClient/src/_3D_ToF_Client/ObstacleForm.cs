@@ -135,8 +135,7 @@ namespace _3D_ToF_Client
                             args[0] = "DepthData";
                             DepthDataTypeDef dataIn = (DepthDataTypeDef)(e.data);
 
-                            ObstacleDataTypedef[] obstacleDatas = MainForm.obstacleDatas;
-                            args[1] = obstacleDatas;
+                            args[1] = MainForm.obstacleDatas;
                             break;
                         }
                     case SpecialRIDTypeDef.RID_SIMPLE_3D_PACKET:
@@ -187,7 +186,7 @@ namespace _3D_ToF_Client
 
         }
 
-        /* ObsctacleForm界面初始化 */
+        /* ObstacleForm界面初始化 */
         private void ObstacleFromInit()
         {
             // The config is static and shared by every instance, so each new window resets it to 1
@@ -299,15 +298,15 @@ namespace _3D_ToF_Client
         public static int inValidData = 0;
 
         /* 障碍物滤波: 按平均距离排序, 取有效范围内的前若干个障碍物 */
-        private void ObstacleFilter(ObstacleDataTypedef[] obstacleDatas, out ObstacleDataTypedef[] FilterObstacleData)
+        private void ObstacleFilter(ObstacleDataTypedef[] obstacleDatas, out ObstacleDataTypedef[] filteredData)
         {
             // Always yields five slots, each with a FRAMESIZE pixel buffer, even when the input is
             // empty or MainForm.isObstacle is false; the display then shows zeros.
-            FilterObstacleData = new ObstacleDataTypedef[5];
+            filteredData = new ObstacleDataTypedef[5];
             ObstacleDataTypedef temp;
             for (int i = 0; i < 5; i++)
             {
-                FilterObstacleData[i].PixelBuffer = new PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
+                filteredData[i].PixelBuffer = new PerPointCloudDataTypeDef[SharedObjects.FRAMESIZE];
             }
 
             if (obstacleDatas.Length != 0 && MainForm.isObstacle)
@@ -345,7 +344,7 @@ namespace _3D_ToF_Client
                         if (obstacleDatas[i].DistanceAverage > ObstacleParamConfig.ValidRangeMin
                             && obstacleDatas[i].DistanceAverage < ObstacleParamConfig.ValidRangeMax)
                         {
-                            FilterObstacleData[validIdx++] = obstacleDatas[i];
+                            filteredData[validIdx++] = obstacleDatas[i];
                         }
                     }
                 }

@@ -151,8 +151,7 @@ namespace _3D_ToF_Client
             }
 
             InitDistanceData();
-            uint type = 0;
-            MessageBeep(type);
+            MessageBeep(0);
         }
 
         private void resetChartAxis()
@@ -509,28 +508,28 @@ namespace _3D_ToF_Client
                     else
                     {
                         // Dividing by 1000 gives the chart's metre scale, so 1234 plots as 1.234.
-                        ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[0] / 1000);
+                        ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[0] / 1000;
                     }
                     break;
                 case ChartUpdateType.MAX_DISTANCE:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[1] / 1000);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[1] / 1000;
                     break;
                 case ChartUpdateType.MIN_DISTANCE:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[2] / 1000);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[2] / 1000;
                     break;
                 case ChartUpdateType.VAL_AMPLITUDE:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[3]);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[3];
                     break;
                 case ChartUpdateType.WHO_AMOLITUDE:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[4]);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[4];
                     break;
                 case ChartUpdateType.SAT_NUMBER:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[5]);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[5];
                     break;
                 case ChartUpdateType.PIX_DISTANCE:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
@@ -540,20 +539,20 @@ namespace _3D_ToF_Client
                     }
                     else
                     {
-                        ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[6] / 1000);
+                        ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[6] / 1000;
                     }
                     break;
                 case ChartUpdateType.POINT_CLOUD_PIXEL_X:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[7]/1000);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[7] / 1000;
                     break;
                 case ChartUpdateType.POINT_CLOUD_PIXEL_Y:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[8] / 1000);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[8] / 1000;
                     break;
                 case ChartUpdateType.POINT_CLOUD_PIXEL_Z:
                     Array.Copy(ChartDataBuffer, 1, ChartDataBuffer, 0, ChartDataBuffer.Length - 1);
-                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ((double)ChartAllData[9] / 1000);
+                    ChartDataBuffer[ChartDataBuffer.Length - 1] = ChartAllData[9] / 1000;
                     break;
 
             }

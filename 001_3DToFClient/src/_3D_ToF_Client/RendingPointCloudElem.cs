@@ -58,7 +58,7 @@ namespace _3D_ToF_Client
 
                     // Readings at or above 65300 are drawn at depth zero, but the colour index was
                     // already taken from the raw value above.
-                    if (newData[x, y, 2] >= 65300)
+                    if (newData[x, y, 2] >= SharedObjects.LOW_AMPLITUDE)
                         newData[x, y, 2] = 0.0f;
                     xyzdata[x, y, 2] = newData[x, y, 2];
                 }
