@@ -4,7 +4,7 @@ namespace _3D_ToF_Client
     {
         /// <summary>
         /// 设计器支持所需的方法：左侧为四路深度图 / 点云 / 拼接图，右侧为设备、视图映射与ROI设置。
-        /// （控件字段与 Dispose 在 MultipleCameras.cs / MultipleCameras.5.cs 中）
+        /// （控件字段与 Dispose 在 MultipleCameras.cs / MultipleCameras.Roi.cs 中）
         /// </summary>
         private void InitializeComponent()
         {
